@@ -261,7 +261,7 @@ public static class CellFactory
 
         // Country and currency fields are checked before the type template, so they get their own
         // editor whatever their value type.
-        var typeCode = CodeTables.bld(elt.MyElement);
+        var typeCode = CodeTables.GetMcaValueTypeCode(elt.MyElement);
         // special processing needed if data item is a country name field
         if (taxonomy.IsCountryNameField(elt))
         {

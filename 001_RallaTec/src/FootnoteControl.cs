@@ -84,7 +84,7 @@ public sealed partial class FootnoteControl : UserControl
         DataManager.IsDirty = true;
 
 
-        String strLabelContent = HtmlTextHelper.ToPlainText(newFootnote.Content).Trim();
+        String strLabelContent = HtmlTextHelper.GetPlainText(newFootnote.Content).Trim();
         TreeNode footnoteNode = new TreeNode("FN - " + strLabelContent.Substring(Math.Min(100, strLabelContent.Length)));
         footnoteNode.Tag = newFootnote;
         footnoteNode.ImageIndex = 0;
@@ -148,7 +148,7 @@ public sealed partial class FootnoteControl : UserControl
 
     private void UpdateFootnoteTextForNode(ApexFootnote footnote, TreeNode footnoteNode)
     {
-		String strLabelContent = HtmlTextHelper.ToPlainText(footnote.Content).Trim();
+		String strLabelContent = HtmlTextHelper.GetPlainText(footnote.Content).Trim();
       // Labels use at most the first 100 characters of the plain text. For example, a
       // 250-character footnote shows "FN - " followed by its first 100 characters, and empty
       // content shows just "FN - ".

@@ -295,12 +295,12 @@ public sealed class NodeDetailViewer : UserControl
 			int index = lvwCalculation.SelectedIndices.OfType<int>().First() - 1;
 			// Without the bounds check, activating the source row (-1) or the total row (Count)
 			// would index outside the children list.
-			if (index < 0 || index >= sourceNode.children.Count)
+			if (index < 0 || index >= sourceNode.Children.Count)
 			{
 				return;
 			}
 
-			Node node = sourceNode.children[index] as Node;
+			Node node = sourceNode.Children[index] as Node;
 
 			if (node != null)
 			{

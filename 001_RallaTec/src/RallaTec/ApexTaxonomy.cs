@@ -313,7 +313,7 @@ namespace RallaTec
 
 		/// <summary>
 		/// Maps the Rounding data item to an XBRL decimals value. For example, "None" gives 2, so
-		/// values keep cents. "1000" gives -1 and "1000000" gives -4. Unknown strings throw.
+		/// values keep cents. "1000" gives -3 and "1000000" gives -6. Unknown strings throw.
 		/// </summary>
 		public int GetNumberOfDigitsOfPrecision(DataManager dm)
 		{
@@ -341,15 +341,15 @@ namespace RallaTec
 					case "http://unitedstates/Rounding/None":
 						return 2;
 					case "http://unitedstates/Rounding/1000":
-						return -1;
-					case "http://unitedstates/Rounding/100000":
 						return -3;
-					case "http://unitedstates/Rounding/1000000":
-						return -4;
-					case "http://unitedstates/Rounding/10000000":
+					case "http://unitedstates/Rounding/100000":
 						return -5;
-					case "http://unitedstates/Rounding/1000000000":
+					case "http://unitedstates/Rounding/1000000":
+						return -6;
+					case "http://unitedstates/Rounding/10000000":
 						return -7;
+					case "http://unitedstates/Rounding/1000000000":
+						return -9;
 				}
 			}
 
@@ -891,23 +891,23 @@ namespace RallaTec
 		/// </summary>
 		private AtomicDataItem ElementNameToElementValueAlgorithm(Node node, bool updateContextFlag)
 		{
-			CodeTables.McaValueTypeCode typeCode = CodeTables.GetValueTypeCode(node.MyElement);
+			CodeTables.McaValueTypeCode typeCode = CodeTables.GetMcaValueTypeCode(node.MyElement);
 			ApexContextProperty acp = FindContextForNode(node, updateContextFlag);
 			
 			AtomicDataItem returnItem;
 			if (typeCode == CodeTables.McaValueTypeCode.Token)
 			{
-				returnItem = new AtomicDataItem(node.MyElement.Name, acp.ContextID, typeCode, CodeTables.GetDefaultValue(typeCode));
+				returnItem = new AtomicDataItem(node.MyElement.Name, acp.ContextID, typeCode, CodeTables.CreateMcaValueForMcaValueTypeCode(typeCode));
 			}
 			else if (typeCode == CodeTables.McaValueTypeCode.Tuple)
 			{
-				returnItem = new AtomicDataItem(node.MyElement.Name, acp.ContextID, typeCode, CodeTables.GetDefaultValue(typeCode));
+				returnItem = new AtomicDataItem(node.MyElement.Name, acp.ContextID, typeCode, CodeTables.CreateMcaValueForMcaValueTypeCode(typeCode));
 				TupleIndicatorDataItem tupleItem = new TupleIndicatorDataItem(returnItem);
 				returnItem = tupleItem;
 			}
 			else
 			{
-				returnItem = new AtomicDataItem(node.MyElement.Name, acp.ContextID, typeCode, CodeTables.GetDefaultValue(typeCode));
+				returnItem = new AtomicDataItem(node.MyElement.Name, acp.ContextID, typeCode, CodeTables.CreateMcaValueForMcaValueTypeCode(typeCode));
 			}
 			return returnItem;
 		}
@@ -930,7 +930,7 @@ namespace RallaTec
 					return contexts.Where(l => l.ContextID == "DU_DUR_FY").First();
 				}
 			}
-			else if (node.PeriodType == "forever")
+			else if (node.PeriodType == "instant")
 			{
 				if (updateContextFlag == false)
 				{

@@ -31,7 +31,7 @@ namespace RallaTec.Core.Data
         /// </summary>
         public Jalvono.MAX.AXE.XBRLParser.UnitProperty GetAsUnitProperty()
         {
-            Jalvono.MAX.AXE.XBRLParser.UnitProperty mec = new Jalvono.MAX.AXE.XBRLParser.UnitProperty(this.ID, Jalvono.MAX.AXE.XBRLParser.UnitProperty.UnitTypeCode.STANDARD);
+            Jalvono.MAX.AXE.XBRLParser.UnitProperty mec = new Jalvono.MAX.AXE.XBRLParser.UnitProperty(this.ID, Jalvono.MAX.AXE.XBRLParser.UnitProperty.UnitTypeCode.Standard);
             mec.StandardMeasure.MeasureNamespace = MeasureNamespace;
             mec.StandardMeasure.MeasureSchema = schema;
             mec.StandardMeasure.MeasureValue = ID;

@@ -311,9 +311,9 @@ namespace RallaTec.Core.Data
                 // the same element do not add the delta again.
                 if (processedAdis.Where(p => p.ProcessedDataItem.ElementName == split.Node.MyElement.Name).FirstOrDefault() == null)
                 {
-                    // The lookup is by element name only. When an element has both a this-year and
-                    // a last-year item, whichever one the set returns first is adjusted.
-                    var matchedADI = dataItems.Where(c => c.ElementName == split.Node.MyElement.Name).Cast<AtomicDataItem>().FirstOrDefault();
+                    // The lookup is by element name and the edited item's context, so only the
+                    // total of the same year is adjusted.
+                    var matchedADI = dataItems.Where(c => c.ElementName == split.Node.MyElement.Name && c.ContextId == di.ContextId).Cast<AtomicDataItem>().FirstOrDefault();
 
                     // An element with no data item is skipped, and the walk does not go on to that
                     // node's parent.
@@ -336,10 +336,9 @@ namespace RallaTec.Core.Data
                         {
                             ProjectSpecificElementNameToCalculationNodes[split.Node.Parent.Name].ForEach(cn =>
                                 {
-                                    // Each step carries the original delta, not the step's own
-                                    // value, so every ancestor moves by the same amount whatever
-                                    // its path.
-                                    queue.Enqueue(new CalculationStep<decimal>(cn, change));
+                                    // The parent moves by the step's own change times the
+                                    // weight of the arc from the parent to this node.
+                                    queue.Enqueue(new CalculationStep<decimal>(cn, split.Value * decimal.Parse(split.Node.CalculationWeight ?? "1", System.Globalization.CultureInfo.InvariantCulture)));
                                 });
                         }
                     }
@@ -437,7 +436,7 @@ namespace RallaTec.Core.Data
             }
             else
             {
-                if (!AvailedExemptions.Contains(n.Name))
+                if (AvailedExemptions.Contains(n.Name))
                 {
                     AvailedExemptions.Remove(n.Name);
                 }
@@ -459,8 +458,8 @@ namespace RallaTec.Core.Data
             if (string.IsNullOrEmpty(eLinkName)) return dataItemList;
 
             // Statement labels are matched without regard to case.
-            var elr = t.PresentationRoot.GetExtendedLinkNodes()
-                .Select(nt => nt.GetBase())
+            var elr = t.PresentationRoot.IterateTrees()
+                .Select(nt => nt.GroupPeekTypeSafe())
                 .Where(b => b.Label.ToUpper() == eLinkName.ToUpper())
                 .FirstOrDefault();
 
@@ -492,11 +491,11 @@ namespace RallaTec.Core.Data
         /// </summary>
         private void BuildProjectSpecificCalulationTreeLookups()
         {
-            var allELRnames = t.GetAllApplicableExtendedLinks(this);
+            var allELRnames = t.GetAllELRsToShowInPresentation(this);
 
             foreach (string nm in allELRnames)
             {
-                var calcELR = t.CalculationRoot.GetExtendedLinkNodes().Where(nt => nt.GetBase().Label == nm).FirstOrDefault();
+                var calcELR = t.CalculationRoot.IterateTrees().Where(nt => nt.GroupPeekTypeSafe().Label == nm).FirstOrDefault();
 
                 if( calcELR != null)
                 {
@@ -679,19 +678,19 @@ namespace RallaTec.Core.Data
         }
 
         /// <summary>
-        /// Instant and Duration nodes both map to the duration contexts. Nodes with period type
-        /// none map to point-in-time contexts. A periodStart label gives the instant one year
+        /// Duration nodes, and nodes with period type none, map to the duration contexts. Instant
+        /// nodes map to point-in-time contexts. A periodStart label gives the instant one year
         /// earlier, so this year's opening balance uses last year's instant. Any other label, or
         /// any other period type, throws.
         /// </summary>
         private ApexContextProperty GetContextPropertyForNode(Node n, bool lastYear)
         {
-            if (n.PeriodType == Element.PeriodType.Instant.ToString() || n.PeriodType == Element.PeriodType.Duration.ToString())
+            if (n.PeriodType == Element.PeriodType.duration.ToString() || n.PeriodType == Element.PeriodType.none.ToString())
             {
                 if (!lastYear) return contexts.Where(cp => cp.ContextID == CodeTables.CONTEXTID_THISYEAR_DURATION).First();
                 else return contexts.Where(cp => cp.ContextID == CodeTables.CONTEXTID_LASTYEAR_DURATION).First();
             }
-            else if (n.PeriodType == Element.PeriodType.none.ToString())
+            else if (n.PeriodType == Element.PeriodType.instant.ToString())
             {
                 if (!lastYear)
                 {
@@ -749,31 +748,31 @@ namespace RallaTec.Core.Data
         private void BuildContexts()
         {
             var tc = new ApexContextProperty(CodeTables.CONTEXTID_TWOYEARS_POINTINTIME);
-            tc.PeriodType = Jalvono.MAX.AXE.XBRLParser.Element.PeriodType.Instant;
+            tc.PeriodType = Jalvono.MAX.AXE.XBRLParser.Element.PeriodType.instant;
             tc.PeriodDisplayName = "Instant: 31-Mar-2009";
             tc.PeriodStartDate = new DateTime(2009, 3, 31);
             tc.PeriodEndDate = new DateTime(2009, 3, 31);
 
             var td = new ApexContextProperty(CodeTables.CONTEXTID_LASTYEAR_DURATION);
-            td.PeriodType = Jalvono.MAX.AXE.XBRLParser.Element.PeriodType.Duration;
+            td.PeriodType = Jalvono.MAX.AXE.XBRLParser.Element.PeriodType.duration;
             td.PeriodDisplayName = "Duration: 1-Apr-2009 - 31-Mar-2010";
             td.PeriodStartDate = new DateTime(2009, 4, 1);
             td.PeriodEndDate = new DateTime(2010, 3, 31);
 
             var tp = new ApexContextProperty(CodeTables.CONTEXTID_LASTYEAR_POINTINTIME);
-            tp.PeriodType = Jalvono.MAX.AXE.XBRLParser.Element.PeriodType.Instant;
+            tp.PeriodType = Jalvono.MAX.AXE.XBRLParser.Element.PeriodType.instant;
             tp.PeriodDisplayName = "Instant: 31-Mar-2010";
             tp.PeriodStartDate = new DateTime(2010, 3, 31);
             tp.PeriodEndDate = new DateTime(2010, 3, 31);
 
             var lp = new ApexContextProperty(CodeTables.CONTEXTID_THISYEAR_DURATION);
-            lp.PeriodType = Jalvono.MAX.AXE.XBRLParser.Element.PeriodType.Duration;
+            lp.PeriodType = Jalvono.MAX.AXE.XBRLParser.Element.PeriodType.duration;
             lp.PeriodDisplayName = "Duration: 1-Apr-2010 - 31-Mar-2011";
             lp.PeriodStartDate = new DateTime(2010, 4, 1);
             lp.PeriodEndDate = new DateTime(2011, 3, 31);
 
             var lo = new ApexContextProperty(CodeTables.CONTEXTID_THISYEAR_POINTINTIME);
-            lo.PeriodType = Jalvono.MAX.AXE.XBRLParser.Element.PeriodType.Instant;
+            lo.PeriodType = Jalvono.MAX.AXE.XBRLParser.Element.PeriodType.instant;
             lo.PeriodDisplayName = "Instant: 31-Mar-2011";
             lo.PeriodStartDate = new DateTime(2011, 3, 31);
             lo.PeriodEndDate = new DateTime(2011, 3, 31);
@@ -862,9 +861,7 @@ namespace RallaTec.Core.Data
                     if (acp.PeriodStartDate != dt)
                     {
                         acp.PeriodStartDate = dt;
-                        // This branch sets the backing field directly, so no DataSaveStateChanged
-                        // event is raised. The end-date branch raises it.
-                        isDirty = true;
+                        IsDirty = true;
                     }
                 }
                 else
@@ -1112,9 +1109,8 @@ namespace RallaTec.Core.Data
 
         public HashSet<string> AvailedExemptions
         {
-            // The set returned is the taxonomy's own set of allowed exemptions, so adding or
-            // removing through this property changes it there.
-            get { return t.AllowedExemptions;  }
+            // The project's own availed exemptions; the taxonomy's AllowedExemptions bounds them.
+            get { return availedExemptions;  }
         }
 
         /// <summary>
@@ -1159,12 +1155,11 @@ namespace RallaTec.Core.Data
         }
 
         /// <summary>
-        /// The dirty flag is cleared before writing, so a write that fails leaves the project shown
-        /// as saved.
+        /// The dirty flag is cleared after writing, so a write that fails leaves the project shown
+        /// as unsaved.
         /// </summary>
         public void SaveData(string fName)
         {
-            IsDirty = false;
 
             try
             {
@@ -1182,6 +1177,7 @@ namespace RallaTec.Core.Data
                     serializer.WriteObject(xmlWriter, this);
                     xmlWriter.Close();
                 }
+                IsDirty = false;
             }
             catch (Exception e)
             {
@@ -1190,9 +1186,21 @@ namespace RallaTec.Core.Data
             }
         }
 
+        /// <summary>
+        /// Reads a file written by SaveData and lays it over this project, then rebuilds the
+        /// calculation lookups for the project's statements.
+        /// </summary>
         public void LoadData(string fName)
         {
+            DataManager loaded;
+            using (XmlReader xmlReader = XmlReader.Create(fName))
+            {
+                loaded = (DataManager)new DataContractSerializer(typeof(DataManager)).ReadObject(xmlReader);
+            }
 
+            SetData(loaded);
+
+            BuildProjectSpecificCalulationTreeLookups();
         }
 
         /// <summary>
@@ -1226,6 +1234,9 @@ namespace RallaTec.Core.Data
 
             if (otherDM.Footnotes != null)
                 Footnotes = otherDM.Footnotes;
+
+            if (otherDM.availedExemptions != null)
+                availedExemptions = new HashSet<string>(otherDM.availedExemptions, StringComparer.OrdinalIgnoreCase);
 
             if (otherDM.dataItemsLoadedFromFile != null)
                 otherDM.dataItemsLoadedFromFile.Cast<AtomicDataItem>().PeekEach( loaded => 
@@ -1607,10 +1618,10 @@ namespace RallaTec.Core.Data
                     if (thisDuration.ContextID == CodeTables.CONTEXTID_THISYEAR_DURATION) // update appropriate instances
                     {
                         lastDuration = contexts.Where(c => c.ContextID == CodeTables.CONTEXTID_LASTYEAR_POINTINTIME).First();
-                        // This year's start date is copied as it is to last year's instant,
-                        // without subtracting a day, unlike UpdateAllContexts.
-                        lastDuration.PeriodStartDate = thisDuration.PeriodStartDate;
-                        lastDuration.PeriodEndDate = thisDuration.PeriodStartDate;
+                        // Last year's instant is the day before this year's start, as in
+                        // UpdateAllContexts.
+                        lastDuration.PeriodStartDate = thisDuration.PeriodStartDate == DateTime.MinValue ? DateTime.MinValue : thisDuration.PeriodStartDate.AddDays(-1);
+                        lastDuration.PeriodEndDate = lastDuration.PeriodStartDate;
                     }
                     else if ( thisDuration.ContextID == CodeTables.CONTEXTID_LASTYEAR_DURATION ) // update appropriate instances
                     {
