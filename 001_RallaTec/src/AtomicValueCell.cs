@@ -86,7 +86,7 @@ public sealed class AtomicValueCell : DataGridViewButtonCell
         if (item == null)
             throw new Exception(Res.B);
         string originalText = item.Value.IsNull() ? string.Empty : item.Value.GetAsString();
-        string s = HtmlTextHelper.GetHtml(originalText).Trim();
+        string s = HtmlTextHelper.GetPlainText(originalText).Trim();
         string pre = string.Empty;
         bool skipNextNoneTextChar = false;
         for (int i = 0; i < s.Length; i++)

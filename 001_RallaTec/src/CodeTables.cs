@@ -28,7 +28,7 @@ public static class CodeTables
         Tuple
     }
 
-    public const string DEIElementName_DocType = "dei_DocumentType";
+    public const string DEIElementName_DocType = "s135886646";
     public const string DEIEntityReportingCurrencyISOCode = "dei_EntityReportingCurrencyISOCode";
 
     // The same five periods, date for date, as ApexTaxonomy.GenerateContextPropertyHashSet builds.

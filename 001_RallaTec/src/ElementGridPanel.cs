@@ -23,7 +23,7 @@ internal sealed class ElementGridPanel
 	public ElementGridPanel(ReportView taskingManager)
 	{
 		this.SetHost(taskingManager);
-		dataManager = this.GetHost().GetReport().DataManager;
+		dataManager = this.GetHost().GetReport().run;
 	}
 	
 	public ReportView GetHost()
@@ -38,7 +38,7 @@ internal sealed class ElementGridPanel
 	
 	private RallaTec.ApexTaxonomy GetTaxonomy()
 	{
-		return this.GetHost().GetReport().GetTaxonomy();
+		return this.GetHost().GetReport().GetReportService();
 	}
 	
 	public void AddValueEditingHandler(System.EventHandler<System.EventArgs> value)
@@ -537,7 +537,7 @@ internal sealed class ElementGridPanel
 			}
 
 			//Here is where we save an exemption for the element. This element is the root item, not the calc list item
-			this.dataManager.SetNewExemptionValue(taxonomyElement, type);
+			this.dataManager.SetNewExemptionValue(taxonomyElement, (RallaTec.Core.Utility.TriStateTreeView.CheckedState)type);
 			
 			this.RaiseValueEdited(e);
 			return;
@@ -926,7 +926,7 @@ internal sealed class ElementGridPanel
 
 		if (label.GetNode() != null)
 		{
-			this.GetHost().GetReport().GetWorkspace().GetResultsPanel().ShowDetails(atomicDataItem, label.GetNode(), this.GetHost().GetContextInfo(), this.dataManager, this.GetTaxonomy());
+			this.GetHost().GetReport().GetWorkspace().GetEditorPanel().ShowDetails(atomicDataItem, label.GetNode(), this.GetHost().GetContextInfo(), this.dataManager, this.GetTaxonomy());
 		}
 	}
 

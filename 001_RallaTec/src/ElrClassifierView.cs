@@ -628,7 +628,7 @@ public sealed partial class ElrClassifierView : UserControl
         {
             return;
         }
-        FootnoteEditor.DisplayFootnote(footnote);
+        FootnoteEditor.SelectFootnote(footnote);
     }
 
     internal void RefreshSearchItems()
@@ -639,7 +639,7 @@ public sealed partial class ElrClassifierView : UserControl
         }
 
         // The combo box is rebuilt from the report service each time an ELR is moved.
-        tcbReferenceSearch.Items.AddRange(ws.GetReportService().GetReferenceItems(ws.run).ToArray());
+        tcbReferenceSearch.Items.AddRange(ws.GetReportService().GetAllPresentationNames(ws.run).ToArray());
     }
 
     private void reference_SelectedIndexChanged(object sender, EventArgs e)

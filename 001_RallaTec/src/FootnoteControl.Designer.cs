@@ -125,7 +125,7 @@ public partial class FootnoteControl : UserControl
 		// 
 		// treeImageList
 		// 
-		this.treeImageList.ImageStream = ((System.Windows.Forms.ImageListStreamer)(resources.GetObject("treeImageList.ImageStream")));
+		this.treeImageList.Images.AddRange(new System.Drawing.Image[] { new System.Drawing.Bitmap(16, 16), new System.Drawing.Bitmap(16, 16) });
 		this.treeImageList.TransparentColor = System.Drawing.Color.Transparent;
 		this.treeImageList.Images.SetKeyName(0, "FootnoteIcon");
 		this.treeImageList.Images.SetKeyName(1, "LabelIcon");
@@ -296,7 +296,7 @@ public partial class FootnoteControl : UserControl
 		// 
 		// imageList1
 		// 
-		this.imageList1.ImageStream = ((System.Windows.Forms.ImageListStreamer)(resources.GetObject("imageList1.ImageStream")));
+		this.imageList1.Images.AddRange(new System.Drawing.Image[] { new System.Drawing.Bitmap(16, 16), new System.Drawing.Bitmap(16, 16) });
 		this.imageList1.TransparentColor = System.Drawing.Color.Transparent;
 		this.imageList1.Images.SetKeyName(0, "FootnoteIcon");
 		this.imageList1.Images.SetKeyName(1, "LabelIcon");

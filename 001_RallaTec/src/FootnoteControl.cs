@@ -34,7 +34,7 @@ public sealed partial class FootnoteControl : UserControl
 	/// </summary>
 	private DataManager DataManager
 	{
-		get { return Host.GetViewModel().DataManager; }
+		get { return Host.GetViewModel().run; }
 	}
 
 
@@ -456,6 +456,12 @@ public sealed partial class FootnoteControl : UserControl
 			list.Add("4");
 			list.Add("5");
 			SetItems(list);
+		}
+
+		private void SetItems(System.Collections.ObjectModel.ObservableCollection<string> list)
+		{
+			items = list;
+			selectedItem = list.FirstOrDefault();
 		}
 	}
 

@@ -117,7 +117,7 @@ public sealed class NodeDetailViewer : UserControl
 
 				// Takes the first data item bound to this child. A child with no data item gets a
 				// gray placeholder row and adds nothing to the total.
-				AtomicDataItem dataItem = dataItems.Where(item => item.Node == node2).Cast<AtomicDataItem>()
+				AtomicDataItem dataItem = dataItems.Where(item => item.ElementName == node2.Name && item.ContextId == folder.ContextId).Cast<AtomicDataItem>()
 					.FirstOrDefault();
 
 				if (dataItem == null)

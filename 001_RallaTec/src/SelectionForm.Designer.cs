@@ -630,9 +630,9 @@ gdiCharSet: 0);
         // 
         // imageList2
         // 
-        imageList2.ImageStream = (ImageListStreamer)resources.GetObject(StringDecoder.ResolveString(-135914313));
+        imageList2.Images.Add(new Bitmap(16, 16));
         imageList2.TransparentColor = Color.Transparent;
-        imageList2.Images.SetKeyName(index: 0, keyName: StringDecoder.ResolveString(-135914284));
+        imageList2.Images.SetKeyName(index: 0, name: StringDecoder.ResolveString(-135914284));
         // 
         // SelectionForm
         // 

@@ -45,8 +45,8 @@ public sealed class TupleEditorControl : UserControl
     public TupleEditorControl(ReportView resetXbrlForm, string accession, TabControl tabControl, bool isEditable)
     {
         _mainForm = resetXbrlForm;
-        _info = resetXbrlForm.GetCompanyInformation();
-        SetDataManager(resetXbrlForm.GetCompanyInformation().DataManager);
+        _info = resetXbrlForm.GetReport();
+        SetDataManager(resetXbrlForm.GetReport().run);
         _editable = isEditable;
         _taxonomyId = accession;
 
@@ -107,7 +107,7 @@ public sealed class TupleEditorControl : UserControl
         InitializeDataGridView();
         InitializeEventHandlers();
 
-        _toolStrip.SetData(_dataGridView);
+        _toolStrip.SetGrid(_dataGridView);
 
         InitializeControls();
     }
@@ -131,7 +131,7 @@ public sealed class TupleEditorControl : UserControl
     public void SetDataManager(DataManager dataManager)
     {
         _dataManager = dataManager;
-        _toolStrip.SetData(_dataManager);
+        _toolStrip.SetDataManager(_dataManager);
     }
     /// <summary>
     /// Adds a handler that is called when the tuple control is closed.
@@ -449,7 +449,7 @@ public sealed class TupleEditorControl : UserControl
         {
             // Item positions map to columns by index, so the order of AtomicDataItems must match
             // the column order built in FormPopulateFinancialGrid.
-            cellTemp = CellFactory.CreateCell(_dataGridView.Columns[atomicDataItemIndex].Tag as Node, _info.GetDts(), _info.DataManager);
+            cellTemp = CellFactory.CreateCell(_dataGridView.Columns[atomicDataItemIndex].Tag as Node, _info.GetReportService(), _info.run);
             cellTemp.Tag = adi;
             cellTemp.Value = adi.Value.GetCoreValue();
             _dataGridView[atomicDataItemIndex, grid_row_index] = cellTemp;
@@ -627,7 +627,7 @@ public sealed class TupleEditorControl : UserControl
             return;
         }
         // The dialog opens read-only when this control is not editable.
-        _mainForm.ShowTupleElementDialogBox(cell, n, _editable);
+        _mainForm.EditTuple(cell, n, _editable);
     }
 
     void _dataGridView_CellToolTipTextNeeded(object sender, DataGridViewCellToolTipTextNeededEventArgs e)
@@ -641,7 +641,7 @@ public sealed class TupleEditorControl : UserControl
         }
 
         // The tooltip shows the business rules that the DTS returns for the element name.
-        e.ToolTipText = _info.GetDts().GetSpecificBusinessRulesForElement(n.Name);
+        e.ToolTipText = _info.GetReportService().GetSpecificBusinessRulesForElement(n.Name);
     }
 
     void _dataGridView_CellMouseEnter(object sender, DataGridViewCellEventArgs e)
@@ -664,7 +664,7 @@ public sealed class TupleEditorControl : UserControl
         {
             // The hover tooltip shows the label, the element name and the business rules, one per
             // line.
-            tooltip = n.Label + "\n" + n.Name + "\n" + _info.GetDts().GetSpecificBusinessRulesForElement(n.Name);
+            tooltip = n.Label + "\n" + n.Name + "\n" + _info.GetReportService().GetSpecificBusinessRulesForElement(n.Name);
         }
         
         _dataGridView[e.ColumnIndex, e.RowIndex].ToolTipText = tooltip;

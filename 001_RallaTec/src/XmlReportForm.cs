@@ -63,7 +63,7 @@ public sealed class XmlReportForm : Form
             base.Text = Res.E;
             if (_manager != null)
             {
-                this.Text = this.Text + Res.F + ReportSeries.GetFullName();
+                this.Text = this.Text + Res.F + ReportSeries.GetDocumentName();
             }
         }
     }
@@ -114,7 +114,7 @@ public sealed class XmlReportForm : Form
             MessageBox.Show(Res.G, this.ProductName);
             return;
         }
-        saveFileDialog1.FileName = ReportSeries.GetFullName();
+        saveFileDialog1.FileName = ReportSeries.GetDocumentName();
         DialogResult result = saveFileDialog1.ShowDialog();
         if (result == DialogResult.OK)
         {
@@ -477,7 +477,7 @@ public sealed class XmlReportForm : Form
         // 
         // img
         // 
-        this.img.ImageStream = (System.Windows.Forms.ImageListStreamer)resources.GetObject(StringDecoder.ResolveString(-135910565));
+        this.img.Images.AddRange(new System.Drawing.Image[] { new System.Drawing.Bitmap(16, 16), new System.Drawing.Bitmap(16, 16) });
         this.img.TransparentColor = System.Drawing.Color.Transparent;
         this.img.Images.SetKeyName(0, StringDecoder.ResolveString(-135910419));
         this.img.Images.SetKeyName(1, StringDecoder.ResolveString(-135910539));

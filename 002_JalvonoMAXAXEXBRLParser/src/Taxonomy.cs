@@ -34,6 +34,9 @@ namespace Jalvono.MAX.AXE.XBRLParser
         /// <summary>Directories searched for a linkbase not found beside the schema.</summary>
         public string[] AdditionalDirectoriesForLoad { get; set; }
 
+        /// <summary>The namespace of the schema's elements.</summary>
+        public string TargetNamespace { get; private set; }
+
         /// <summary>The schema's elements, keyed by id.</summary>
         public Hashtable AllElements { get; private set; }
 
@@ -49,6 +52,7 @@ namespace Jalvono.MAX.AXE.XBRLParser
                 return false;
             }
             schema = XDocument.Load(this.schemaPath);
+            TargetNamespace = (string)schema.Root.Attribute("targetNamespace");
             AllElements.Clear();
             foreach (XElement decl in schema.Root.Elements(xs + "element"))
             {

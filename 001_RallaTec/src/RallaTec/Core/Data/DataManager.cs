@@ -1582,6 +1582,9 @@ namespace RallaTec.Core.Data
         {
             if (IsBuilding) return;
 
+            // The applicable statements may have changed, so their calculations are looked up again.
+            if (e.UpdateType == ExtendedLinkUpdateType.RecalculateExtendedLinks) BuildProjectSpecificCalulationTreeLookups();
+
             EventHandler<ExtendedLinkUpdateEventArgs> handler = UpdateExtendedLinks;
             if (handler != null)
             {

@@ -1,0 +1,7 @@
+namespace RallaTec.Core.Controls
+{
+    /// <summary>Describes the tuple a column shows.</summary>
+    public class TupleDescriptor
+    {
+    }
+}
