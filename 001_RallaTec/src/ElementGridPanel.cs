@@ -273,7 +273,8 @@ internal sealed class ElementGridPanel
 		this.GetGrid().AutoSizeRowsMode = DataGridViewAutoSizeRowsMode.AllCells;
 		
 		this.GetGrid().Columns[StringDecoder.ResolveString(-135896262)].Resizable = DataGridViewTriState.True;
-		using (System.Drawing.Font boldFont = new System.Drawing.Font(this.GetGrid().DefaultCellStyle.Font, System.Drawing.FontStyle.Bold))
+		// The column keeps using the font, so it is not disposed here.
+		System.Drawing.Font boldFont = new System.Drawing.Font(this.GetGrid().DefaultCellStyle.Font, System.Drawing.FontStyle.Bold);
 		{
 			this.GetGrid().Columns[StringDecoder.ResolveString(-135896262)].DefaultCellStyle.Font = boldFont;
 		}

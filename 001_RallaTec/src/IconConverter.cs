@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using System.Drawing;
-using System.Drawing.Imaging;
 using System.IO;
 
 /// <summary>
@@ -22,23 +21,38 @@ public static class IconConverter
         Icon icon;
         if (!icons.TryGetValue(image, out icon))
         {
-            using (MemoryStream png = new MemoryStream())
+            Bitmap bitmap = new Bitmap(image);
+            int maskStride = ((bitmap.Width + 31) / 32) * 4;
             using (MemoryStream ico = new MemoryStream())
             using (BinaryWriter writer = new BinaryWriter(ico))
             {
-                image.Save(png, ImageFormat.Png);
-                // An icon file holding one PNG picture: the header, one directory entry, the PNG.
+                // An icon file with one 32-bit picture: the header, one directory entry, then the
+                // bitmap header, the pixels bottom-up and an empty transparency mask.
+                int size = 40 + bitmap.Width * bitmap.Height * 4 + maskStride * bitmap.Height;
                 writer.Write((short)0);
                 writer.Write((short)1);
                 writer.Write((short)1);
-                writer.Write((byte)image.Width);
-                writer.Write((byte)image.Height);
+                writer.Write((byte)bitmap.Width);
+                writer.Write((byte)bitmap.Height);
                 writer.Write((short)0);
                 writer.Write((short)1);
                 writer.Write((short)32);
-                writer.Write((int)png.Length);
+                writer.Write(size);
                 writer.Write(22);
-                writer.Write(png.ToArray());
+                writer.Write(40);
+                writer.Write(bitmap.Width);
+                writer.Write(bitmap.Height * 2);
+                writer.Write((short)1);
+                writer.Write((short)32);
+                writer.Write(new byte[24]);
+                for (int y = bitmap.Height - 1; y >= 0; y--)
+                {
+                    for (int x = 0; x < bitmap.Width; x++)
+                    {
+                        writer.Write(bitmap.GetPixel(x, y).ToArgb());
+                    }
+                }
+                writer.Write(new byte[maskStride * bitmap.Height]);
                 writer.Flush();
                 ico.Position = 0;
                 icon = new Icon(ico);
