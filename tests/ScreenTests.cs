@@ -10,16 +10,33 @@ using Xunit;
 /// The screens as the program joins them: a workspace over a project, its classifier in the main
 /// form, the statement on screen.
 /// </summary>
-public class ScreenTests
+public class ScreenTests : IDisposable
 {
-    private static ElrWorkspace Open(DataManager dm, string file = null)
+    private readonly System.Collections.Generic.List<Form> forms = new System.Collections.Generic.List<Form>();
+
+    public void Dispose()
     {
-        var form = new MainForm(null);
+        forms.ForEach(f => f.Dispose());
+    }
+
+    /// <summary>The main form without its own taxonomy load and project start.</summary>
+    private sealed class HostForm : MainForm
+    {
+        public HostForm() : base(null) { }
+
+        protected override void OnLoad(EventArgs e) { }
+    }
+
+    private ElrWorkspace Open(DataManager dm, string file = null)
+    {
+        var form = new HostForm();
+        forms.Add(form);
         var workspace = new ElrWorkspace(form, Project.Taxonomy, dm, file);
         var view = new ElrClassifierView(workspace);
         workspace.SetWorkspace(view);
         form.GetViewerPanel().Controls.Add(view);
-        view.RefreshAll();
+        form.Show();
+        Application.DoEvents();
         return workspace;
     }
 
@@ -88,5 +105,107 @@ public class ScreenTests
     private static System.Drawing.Color SystemColors(DataGridViewCell cell)
     {
         return cell.Style.BackColor;
+    }
+
+    private static void Click(Control owner, string text)
+    {
+        owner.Controls.OfType<ToolStrip>().SelectMany(t => t.Items.Cast<ToolStripItem>()).First(i => i.Text == text).PerformClick();
+    }
+
+    [Fact]
+    public void TupleTabEditsRowsAndDoneShowsTheRowCount()
+    {
+        var dm = Project.New();
+        var workspace = Open(dm);
+        dm.ELRAssignUnclassifiedELRToBS("http://apex.example/role/Notes");
+        workspace.SelectElr("http://apex.example/role/Notes");
+        var grid = Grid(workspace);
+        var row = (FactCollection)grid.Rows[2].Tag;
+        Field<ReportView>(row, "view").EditTuple((TupleIndicatorDataItem)row.CurrentItem, row.GetNode(), false);
+        var tabs = (TabControl)grid.Parent.Parent.Parent;
+        var editor = tabs.TabPages[1].Controls.OfType<TupleEditorControl>().Single();
+        var toolbar = editor.Controls.OfType<EditorToolbarControl>().Single();
+        Click(toolbar, "Add row");
+        Click(toolbar, "Add row");
+        Click(toolbar, "Add row");
+        editor.GetGrid()[0, 0].Value = "Alpha";
+        editor.GetGrid()[0, 2].Value = "Gamma";
+        string table = row.CurrentItem.Value.GetAsString();
+        Assert.Equal("Alpha", dm.GetTupleRows(table)[0].AtomicDataItems[0].Value.GetAsString());
+        Assert.Equal("Gamma", dm.GetTupleRows(table)[2].AtomicDataItems[0].Value.GetAsString());
+        editor.GetGrid().Rows[2].Selected = true;
+        Click(toolbar, "Move up");
+        Assert.Equal("Gamma", dm.GetTupleRows(table)[1].AtomicDataItems[0].Value.GetAsString());
+        editor.GetGrid().CurrentCell = editor.GetGrid()[0, 0];
+        Click(toolbar, "Delete row");
+        Assert.Equal(new[] { "Gamma", "" }, dm.GetTupleRows(table).Select(r => r.AtomicDataItems[0].Value.GetAsString()));
+        Click(toolbar, "Done");
+        Assert.Equal(1, tabs.TabPages.Count);
+        Assert.Equal("2 rows", grid[2, 2].FormattedValue);
+    }
+
+    [Fact]
+    public void FootnotesAreAddedLinkedToTheSelectedFactAndShownForIt()
+    {
+        var dm = Project.New();
+        var workspace = Open(dm);
+        workspace.SelectElr("http://apex.example/role/BalanceSheet");
+        var view = workspace.GetWorkspace();
+        typeof(ElrClassifierView).GetMethod("tsbSearchAll_Click", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(view, new object[] { null, EventArgs.Empty });
+        var footnotes = view.FootnoteEditor;
+        Field<ToolStripButton>(footnotes, "btnAddFootnote").PerformClick();
+        var tree = Field<TreeView>(footnotes, "tvFootnotes");
+        Assert.Equal("FN - ", tree.Nodes[0].Text);
+        Field<HtmlViewerControl>(footnotes, "minHTMLeditor1").HTML = "<b>Cash</b> is held in two banks";
+        Grid(workspace).CurrentCell = Grid(workspace)[2, 1];
+        Field<ToolStripButton>(footnotes, "btnAddDataItem").PerformClick();
+        Assert.Equal("Cash is held in two banks", dm.Footnotes.Single().PlainTextTrimmedContent);
+        Assert.Same(Project.Item(dm, "Cash"), dm.Footnotes.Single().LinkedFacts.Single());
+        Assert.StartsWith("FN - Cash is held", tree.Nodes[0].Text);
+
+        tree.SelectedNode = null;
+        Grid(workspace).CurrentCell = Grid(workspace)[2, 2];
+        Grid(workspace).CurrentCell = Grid(workspace)[2, 1];
+        Assert.Same(tree.Nodes[0], tree.SelectedNode);
+    }
+
+    [Fact]
+    public void InstanceHoldsContextsUnitsFactsTuplesAndFootnotes()
+    {
+        var dm = Project.New();
+        Action<string, object> set = (name, value) => dm.SetDataValueToAtomicDataItem(Project.Item(dm, name), Project.Node(name), value);
+        set("DC_CA_Currency", "EUR");
+        set("Rounding", "http://unitedstates/Rounding/1000");
+        set("Cash", (decimal?)12.5m);
+        set("SharesOutstanding", (decimal?)1000m);
+        set("RecordEvent", "Opinion");
+        var indicator = (TupleIndicatorDataItem)Project.Item(dm, "RelatedPartyTuple");
+        string table = dm.BuildNewTupleData(indicator, Project.Node("RelatedPartyTuple"), false);
+        var tupleRow = dm.AddNewTupleRow(dm.GetTupleTemplate("RelatedPartyTuple", false), table);
+        dm.SetDataValueToTupleElement(tupleRow.AtomicDataItems[0], null, "Alpha");
+        dm.SetDataValueToTupleElement(tupleRow.AtomicDataItems[1], null, (decimal?)7m);
+        var footnote = new ApexFootnote { Content = "Held in two banks" };
+        footnote.LinkedFacts.Add(Project.Item(dm, "Cash"));
+        dm.Footnotes.Add(footnote);
+
+        var worker = new System.ComponentModel.BackgroundWorker();
+        var doc = new ReportBuilder(dm, Open(dm), dm.contexts, worker).Build();
+        var ns = new XmlNamespaceManager(doc.NameTable);
+        ns.AddNamespace("x", "http://www.xbrl.org/2003/instance");
+        ns.AddNamespace("a", "http://apex.example/2012");
+        ns.AddNamespace("link", "http://www.xbrl.org/2003/linkbase");
+        Assert.Equal(5, doc.SelectNodes("//x:context", ns).Count);
+        var cash = (XmlElement)doc.SelectSingleNode("//a:Cash", ns);
+        Assert.Equal(CodeTables.CONTEXTID_THISYEAR_POINTINTIME, cash.GetAttribute("contextRef"));
+        Assert.Equal("EUR", cash.GetAttribute("unitRef"));
+        Assert.Equal("-3", cash.GetAttribute("decimals"));
+        Assert.Equal("12500", cash.InnerText);
+        Assert.Equal("1000", doc.SelectSingleNode("//a:SharesOutstanding", ns).InnerText);
+        Assert.NotNull(doc.SelectSingleNode("//x:unit[@id='EUR']/x:measure", ns));
+        Assert.Equal("Opinion", doc.SelectSingleNode("//a:RecordEvent", ns).InnerText);
+        Assert.Equal("Alpha", doc.SelectSingleNode("//a:RelatedPartyTuple/a:RelatedPartyName", ns).InnerText);
+        Assert.Equal("EUR", ((XmlElement)doc.SelectSingleNode("//a:RelatedPartyTuple/a:RelatedPartyAmount", ns)).GetAttribute("unitRef"));
+        Assert.Equal("#" + cash.GetAttribute("id"), ((XmlElement)doc.SelectSingleNode("//link:loc", ns)).GetAttribute("href", "http://www.w3.org/1999/xlink"));
+        Assert.Equal("Held in two banks", doc.SelectSingleNode("//link:footnote", ns).InnerText);
     }
 }

@@ -1,4 +1,6 @@
 using System;
+using System.Collections.Generic;
+using System.Linq;
 using System.Windows.Forms;
 using Jalvono.MAX.AXE.XBRLParser;
 using RallaTec.Core.Data;
@@ -72,28 +74,61 @@ public class EditorToolbarControl : UserControl
         }
     }
 
+    /// <summary>
+    /// Runs a row handler on a sound grid: Mono keeps a replaced current cell as the current one,
+    /// which makes removing rows fail, so the cell now in its place is made current first.
+    /// </summary>
+    private EventHandler Wrap(EventHandler<EventArgs> handler)
+    {
+        return (s, e) =>
+        {
+            if (grid != null && grid.CurrentCell != null)
+            {
+                List<DataGridViewRow> selected = grid.SelectedRows.Cast<DataGridViewRow>().ToList();
+                DataGridViewCell cell = grid.CurrentCell;
+                grid.CurrentCell = null;
+                grid.CurrentCell = cell;
+                selected.ForEach(r => r.Selected = true);
+            }
+            handler(s, e);
+        };
+    }
+
     public void EditingCompleted(EventHandler<EventArgs> handler)
     {
-        done.Click += (s, e) => handler(s, e);
+        done.Click += Wrap((s, e) =>
+        {
+            // Mono fails when the selected last tab is removed, so the first tab is selected first.
+            Control tabs = Parent;
+            while (tabs != null && !(tabs is TabControl))
+            {
+                tabs = tabs.Parent;
+            }
+            if (tabs != null)
+            {
+                ((TabControl)tabs).SelectedIndex = 0;
+            }
+            handler(s, e);
+        });
     }
 
     public void AddRowEvent(EventHandler<EventArgs> handler)
     {
-        addRow.Click += (s, e) => handler(s, e);
+        addRow.Click += Wrap(handler);
     }
 
     public void MoveUpRowEvent(EventHandler<EventArgs> handler)
     {
-        moveUp.Click += (s, e) => handler(s, e);
+        moveUp.Click += Wrap(handler);
     }
 
     public void MoveDownRowEvent(EventHandler<EventArgs> handler)
     {
-        moveDown.Click += (s, e) => handler(s, e);
+        moveDown.Click += Wrap(handler);
     }
 
     public void DeleteRowEvent(EventHandler<EventArgs> handler)
     {
-        deleteRow.Click += (s, e) => handler(s, e);
+        deleteRow.Click += Wrap(handler);
     }
 }

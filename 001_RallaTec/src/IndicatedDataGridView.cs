@@ -23,9 +23,41 @@ public class IndicatedDataGridView : DataGridView
         Invalidate();
     }
 
+    /// <summary>
+    /// The current cell. When the cell at the current place is replaced, Mono keeps handing out
+    /// the old cell, with a wrong place; the cell now at the place last made current is given.
+    /// </summary>
+    public new DataGridViewCell CurrentCell
+    {
+        get
+        {
+            DataGridViewCell cell = base.CurrentCell;
+            if (cell != null && !IsInGrid(cell) && currentRow < RowCount && currentColumn < ColumnCount)
+            {
+                return this[currentColumn, currentRow];
+            }
+            return cell;
+        }
+        set { base.CurrentCell = value; }
+    }
+
+    private int currentRow;
+    private int currentColumn;
+
+    private bool IsInGrid(DataGridViewCell cell)
+    {
+        return cell.RowIndex >= 0 && cell.RowIndex < RowCount && cell.ColumnIndex >= 0 && cell.ColumnIndex < ColumnCount
+            && this[cell.ColumnIndex, cell.RowIndex] == cell;
+    }
+
     protected override void OnCurrentCellChanged(System.EventArgs e)
     {
         base.OnCurrentCellChanged(e);
+        if (base.CurrentCell != null && IsInGrid(base.CurrentCell))
+        {
+            currentRow = base.CurrentCell.RowIndex;
+            currentColumn = base.CurrentCell.ColumnIndex;
+        }
         Workspace.CurrentCellChanged(CurrentCell);
     }
 

@@ -212,7 +212,7 @@ public class ReportBuilder
         element.SetAttribute("unitRef", WriteUnit(unit));
         bool monetary = item.itemType == CodeTables.McaValueTypeCode.Monetary;
         element.SetAttribute("decimals", monetary || item.itemType == CodeTables.McaValueTypeCode.PerShare ? decimals.ToString(CultureInfo.InvariantCulture) : "INF");
-        element.InnerText = XmlConvert.ToString(item.Value.GetAsDecimal() * (monetary ? multiplier : 1));
+        element.InnerText = (item.Value.GetAsDecimal() * (monetary ? multiplier : 1)).ToString("0.############", CultureInfo.InvariantCulture);
     }
 
     private void WriteFootnotes(XmlElement root)
