@@ -18,7 +18,8 @@ public sealed class CalendarDataGridViewCell : BaseCalendarCell
         CalendarEditingControl ctl = this.DataGridView.EditingControl as CalendarEditingControl;
         // A null cell value reaches the editor as a blank picker instead of falling back to
         // today's date.
-        ctl.SetNullableValue((DateTime?)Value);
+        // Mono edits the cell in a text box, not in this control, so the control may be absent.
+        if (ctl != null) ctl.SetNullableValue((DateTime?)Value);
     }
 
     public override void DetachEditingControl()

@@ -1,6 +1,4 @@
 using System;
-using System.Collections.Generic;
-using System.Linq;
 using System.Windows.Forms;
 using Jalvono.MAX.AXE.XBRLParser;
 using RallaTec.Core.Data;
@@ -74,21 +72,14 @@ public class EditorToolbarControl : UserControl
         }
     }
 
-    /// <summary>
-    /// Runs a row handler on a sound grid: Mono keeps a replaced current cell as the current one,
-    /// which makes removing rows fail, so the cell now in its place is made current first.
-    /// </summary>
+    /// <summary>Runs a row handler once the grid's current cell is sound (see RepairCurrentCell).</summary>
     private EventHandler Wrap(EventHandler<EventArgs> handler)
     {
         return (s, e) =>
         {
-            if (grid != null && grid.CurrentCell != null)
+            if (grid != null)
             {
-                List<DataGridViewRow> selected = grid.SelectedRows.Cast<DataGridViewRow>().ToList();
-                DataGridViewCell cell = grid.CurrentCell;
-                grid.CurrentCell = null;
-                grid.CurrentCell = cell;
-                selected.ForEach(r => r.Selected = true);
+                grid.RepairCurrentCell();
             }
             handler(s, e);
         };

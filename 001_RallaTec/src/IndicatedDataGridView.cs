@@ -1,4 +1,6 @@
+using System.Collections.Generic;
 using System.Drawing;
+using System.Linq;
 using System.Globalization;
 using System.Windows.Forms;
 
@@ -13,6 +15,81 @@ public class IndicatedDataGridView : DataGridView
     public IndicatedDataGridView(ElrWorkspace workspace)
     {
         Workspace = workspace;
+        Application.Idle += ApplicationIdle;
+    }
+
+    protected override void Dispose(bool disposing)
+    {
+        Application.Idle -= ApplicationIdle;
+        base.Dispose(disposing);
+    }
+
+    private void ApplicationIdle(object sender, System.EventArgs e)
+    {
+        RepairCurrentCell();
+    }
+
+    private bool addingRows;
+
+    /// <summary>
+    /// A new row's cells are replaced right after it is added, so no cell is entered, and so
+    /// edited, while rows are added or the current cell is repaired.
+    /// </summary>
+    protected override void OnRowsAdded(DataGridViewRowsAddedEventArgs e)
+    {
+        addingRows = true;
+        try
+        {
+            base.OnRowsAdded(e);
+        }
+        finally
+        {
+            addingRows = false;
+        }
+    }
+
+    protected override void OnCellEnter(DataGridViewCellEventArgs e)
+    {
+        if (!addingRows)
+        {
+            base.OnCellEnter(e);
+        }
+    }
+
+    protected override void OnGotFocus(System.EventArgs e)
+    {
+        RepairCurrentCell();
+        base.OnGotFocus(e);
+    }
+
+    protected override void OnLostFocus(System.EventArgs e)
+    {
+        RepairCurrentCell();
+        base.OnLostFocus(e);
+    }
+
+    /// <summary>
+    /// Mono keeps a replaced current cell as the current one, which makes focus changes and row
+    /// removal fail; the cell now in its place is made current, and the selected rows stay.
+    /// </summary>
+    public void RepairCurrentCell()
+    {
+        DataGridViewCell cell = CurrentCell;
+        if (cell != null && cell != base.CurrentCell)
+        {
+            List<DataGridViewRow> selected = SelectedRows.Cast<DataGridViewRow>().ToList();
+            addingRows = true;
+            try
+            {
+                base.CurrentCell = null;
+                base.CurrentCell = cell;
+            }
+            finally
+            {
+                addingRows = false;
+            }
+            selected.ForEach(r => r.Selected = true);
+        }
     }
 
     public ElrWorkspace Workspace { get; private set; }
@@ -24,8 +101,8 @@ public class IndicatedDataGridView : DataGridView
     }
 
     /// <summary>
-    /// The current cell. When the cell at the current place is replaced, Mono keeps handing out
-    /// the old cell, with a wrong place; the cell now at the place last made current is given.
+    /// The current cell: when Mono still holds a replaced cell, the cell now at the place last
+    /// made current.
     /// </summary>
     public new DataGridViewCell CurrentCell
     {
