@@ -215,4 +215,16 @@ public class ProjectTests
         Assert.Equal(new[] { "http://apex.example/role/CashFlow" }, loaded.ELRsUnclassifiedAssignedToPnL);
         Assert.True(loaded.IsElementCalculationTarget("Assets"));
     }
+
+    [Fact]
+    public void InstanceNeedsTheGeneralInformation()
+    {
+        var dm = Project.New();
+        string reason;
+        Assert.True(Project.Taxonomy.CanCreateInstance(dm, out reason));
+        string restricted = StringDecoder.ResolveString(-135884864);
+        dm.SetDataValueToAtomicDataItem(Project.Item(dm, restricted), Project.Node(restricted), StringDecoder.ResolveString(-135881218));
+        Assert.False(Project.Taxonomy.CanCreateInstance(dm, out reason));
+        Assert.Equal("Opinion relation Not Available", reason);
+    }
 }
