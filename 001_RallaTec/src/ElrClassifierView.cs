@@ -125,13 +125,15 @@ public sealed partial class ElrClassifierView : UserControl
             tsbMoveToBs.Enabled = false;
         }
 
+        // The lists are filled first, so that the first tab's first statement can be selected.
+        RefreshAll();
+
         // Setting SelectedIndex to the value it already has raises no Selected event. Switching to
         // 1 and then back to 0 forces tabBsPnl_Selected to run for the first remaining tab. At
         // least two tabs always remain, so index 1 exists.
         tabBsPnl.SelectedIndex = 1;
         tabBsPnl.SelectedIndex = 0;
 
-        RefreshAll();
         toggleMoveButtonsView();
     }
 
