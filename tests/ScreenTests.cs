@@ -84,7 +84,7 @@ public class ScreenTests : IDisposable
         Assert.Equal(8, grid.RowCount);
         Assert.Equal(4, grid.ColumnCount);
         Assert.Equal("Total assets", grid[1, 3].Value);
-        Assert.Equal(SystemColors(grid[2, 0]), System.Drawing.SystemColors.InactiveCaption);
+        Assert.Equal(grid[2, 0].Style.BackColor, System.Drawing.SystemColors.InactiveCaption);
 
         grid[2, 1].Value = (decimal?)12.345m;
         grid[2, 2].Value = (decimal?)3m;
@@ -100,11 +100,6 @@ public class ScreenTests : IDisposable
 
         workspace.SelectElementByText("receivables");
         Assert.Equal("Receivables", ((FactCollection)workspace.GetCurrentCell().OwningRow.Tag).GetNode().Name);
-    }
-
-    private static System.Drawing.Color SystemColors(DataGridViewCell cell)
-    {
-        return cell.Style.BackColor;
     }
 
     private static void Click(Control owner, string text)

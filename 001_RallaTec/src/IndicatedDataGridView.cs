@@ -11,6 +11,7 @@ using System.Windows.Forms;
 public class IndicatedDataGridView : DataGridView
 {
     private bool showRowNumbers;
+    private bool suppressCellEnter;
 
     public IndicatedDataGridView(ElrWorkspace workspace)
     {
@@ -29,28 +30,26 @@ public class IndicatedDataGridView : DataGridView
         RepairCurrentCell();
     }
 
-    private bool addingRows;
-
     /// <summary>
     /// A new row's cells are replaced right after it is added, so no cell is entered, and so
     /// edited, while rows are added or the current cell is repaired.
     /// </summary>
     protected override void OnRowsAdded(DataGridViewRowsAddedEventArgs e)
     {
-        addingRows = true;
+        suppressCellEnter = true;
         try
         {
             base.OnRowsAdded(e);
         }
         finally
         {
-            addingRows = false;
+            suppressCellEnter = false;
         }
     }
 
     protected override void OnCellEnter(DataGridViewCellEventArgs e)
     {
-        if (!addingRows)
+        if (!suppressCellEnter)
         {
             base.OnCellEnter(e);
         }
@@ -78,7 +77,7 @@ public class IndicatedDataGridView : DataGridView
         if (cell != null && cell != base.CurrentCell)
         {
             List<DataGridViewRow> selected = SelectedRows.Cast<DataGridViewRow>().ToList();
-            addingRows = true;
+            suppressCellEnter = true;
             try
             {
                 base.CurrentCell = null;
@@ -86,7 +85,7 @@ public class IndicatedDataGridView : DataGridView
             }
             finally
             {
-                addingRows = false;
+                suppressCellEnter = false;
             }
             selected.ForEach(r => r.Selected = true);
         }
