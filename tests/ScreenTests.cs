@@ -164,8 +164,8 @@ public class ScreenTests : IDisposable
         Assert.Same(tree.Nodes[0], tree.SelectedNode);
     }
 
-    [Fact]
-    public void InstanceHoldsContextsUnitsFactsTuplesAndFootnotes()
+    /// <summary>A project ready for its instance: currency, rounding, values, a tuple row and a footnote.</summary>
+    private static DataManager InstanceProject()
     {
         var dm = Project.New();
         Action<string, object> set = (name, value) => dm.SetDataValueToAtomicDataItem(Project.Item(dm, name), Project.Node(name), value);
@@ -182,9 +182,21 @@ public class ScreenTests : IDisposable
         var footnote = new ApexFootnote { Content = "Held in two banks" };
         footnote.LinkedFacts.Add(Project.Item(dm, "Cash"));
         dm.Footnotes.Add(footnote);
+        return dm;
+    }
 
+    [Fact]
+    public void InstanceHoldsContextsUnitsFactsTuplesAndFootnotes()
+    {
+        var dm = InstanceProject();
         var worker = new System.ComponentModel.BackgroundWorker();
-        var doc = new ReportBuilder(dm, Open(dm), dm.contexts, worker).Build();
+        string file = Path.GetTempFileName();
+        new ReportBuilder(dm, Open(dm), dm.contexts, worker).Build().Save(file);
+        var doc = new XmlDocument();
+        using (var reader = XmlReader.Create(file))
+        {
+            doc.Load(reader);
+        }
         var ns = new XmlNamespaceManager(doc.NameTable);
         ns.AddNamespace("x", "http://www.xbrl.org/2003/instance");
         ns.AddNamespace("a", "http://apex.example/2012");
@@ -202,5 +214,50 @@ public class ScreenTests : IDisposable
         Assert.Equal("EUR", ((XmlElement)doc.SelectSingleNode("//a:RelatedPartyTuple/a:RelatedPartyAmount", ns)).GetAttribute("unitRef"));
         Assert.Equal("#" + cash.GetAttribute("id"), ((XmlElement)doc.SelectSingleNode("//link:loc", ns)).GetAttribute("href", "http://www.w3.org/1999/xlink"));
         Assert.Equal("Held in two banks", doc.SelectSingleNode("//link:footnote", ns).InnerText);
+    }
+
+    [Fact]
+    public void ReportFormRunsProcessToADocumentAndOffersToSaveIt()
+    {
+        var dm = InstanceProject();
+        var workspace = Open(dm);
+        workspace.run.UpdateAllContexts();
+        var form = new XmlReportForm(workspace);
+        forms.Add(form);
+        form.Show();
+        Assert.True(form.Width > 500);
+        int dialogs = 0;
+        var timer = new Timer { Interval = 50 };
+        timer.Tick += (s, e) =>
+        {
+            foreach (Form dialog in Application.OpenForms.Cast<Form>().Where(f => f != form && !forms.Contains(f)).ToList())
+            {
+                dialogs++;
+                dialog.Close();
+            }
+        };
+        timer.Start();
+        Action process = () =>
+        {
+            Field<Button>(form, "btnProcess").PerformClick();
+            var watch = System.Diagnostics.Stopwatch.StartNew();
+            while (!Field<Button>(form, "btnSave").Enabled && watch.ElapsedMilliseconds < 30000)
+            {
+                Application.DoEvents();
+            }
+        };
+        process();
+        Assert.Equal(1, dialogs);
+        Assert.NotNull(Field<XmlDocument>(form, "_xmlDoc").SelectSingleNode("//*[local-name()='footnote']"));
+        Assert.Contains("The instance is complete", Field<TextBox>(form, "_textboxProcess").Text);
+
+        // Without a rounding the run fails: the message line shows it in red and there is no document.
+        dm.SetDataValueToAtomicDataItem(Project.Item(dm, "Rounding"), Project.Node("Rounding"), null);
+        process();
+        timer.Dispose();
+        Assert.Equal(2, dialogs);
+        Assert.Null(Field<XmlDocument>(form, "_xmlDoc"));
+        Assert.StartsWith(Res.L, Field<Label>(form, "_lbMessage").Text);
+        Assert.Equal(System.Drawing.Color.Red, Field<Label>(form, "_lbMessage").ForeColor);
     }
 }

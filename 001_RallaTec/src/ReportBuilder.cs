@@ -244,7 +244,9 @@ public class ReportBuilder
             footnote.SetAttribute("type", XLink, "resource");
             footnote.SetAttribute("label", XLink, label);
             footnote.SetAttribute("role", XLink, "http://www.xbrl.org/2003/role/footnote");
-            footnote.SetAttribute("lang", "http://www.w3.org/XML/1998/namespace", "en");
+            XmlAttribute lang = doc.CreateAttribute("xml", "lang", "http://www.w3.org/XML/1998/namespace");
+            lang.Value = "en";
+            footnote.Attributes.Append(lang);
             footnote.InnerText = footnotes[i].PlainTextTrimmedContent;
         }
     }

@@ -42,6 +42,8 @@ public sealed class XmlReportForm : Form
     public XmlReportForm(ElrWorkspace m)
     {
         InitializeComponent();
+        // Mono gives the top-docked panels no preferred width, so the form keeps its designed size.
+        this.AutoSize = false;
         this.ReportSeries = m;
         // The builder receives the form's worker so it can report progress and observe
         // cancellation through it.
