@@ -260,4 +260,22 @@ public class ScreenTests : IDisposable
         Assert.StartsWith(Res.L, Field<Label>(form, "_lbMessage").Text);
         Assert.Equal(System.Drawing.Color.Red, Field<Label>(form, "_lbMessage").ForeColor);
     }
+
+    [Fact]
+    public void ReportingCurrencyShowsItsLabelOpensOnItAndStoresTheChosenCode()
+    {
+        var dm = Project.New();
+        dm.SetDataValueToAtomicDataItem(Project.Item(dm, "DC_CA_Currency"), Project.Node("DC_CA_Currency"), "EUR");
+        var workspace = Open(dm);
+        workspace.SelectElr("http://apex.example/role/GeneralInformation");
+        var grid = Grid(workspace);
+        var row = grid.Rows.Cast<DataGridViewRow>().Single(r => ((FactCollection)r.Tag).GetNode().Name == "DC_CA_Currency");
+        Assert.Equal("EUR - Euro", row.Cells[2].FormattedValue);
+        grid.CurrentCell = row.Cells[2];
+        var combo = (ComboBox)grid.EditingControl;
+        Assert.Equal("EUR - Euro", combo.Text);
+        combo.SelectedIndex = combo.FindStringExact("GBP - Pound sterling");
+        grid.CurrentCell = grid[2, row.Index - 1];
+        Assert.Equal("GBP", Project.Item(dm, "DC_CA_Currency").Value.GetAsString());
+    }
 }

@@ -10,9 +10,48 @@ public class BaseCalendarCell : DataGridViewTextBoxCell
 {
 }
 
-/// <summary>A drop-down cell: the template for yes/no and token values.</summary>
+/// <summary>
+/// A drop-down cell: the template for yes/no and token values. Where its choices have a value and
+/// a label, the chosen label is stored as its value, a value is shown as its label, and the
+/// drop-down opens on the cell's choice, which Mono's cell does not do itself.
+/// </summary>
 public class ComboCell : DataGridViewComboBoxCell
 {
+    public override void InitializeEditingControl(int rowIndex, object initialFormattedValue, DataGridViewCellStyle dataGridViewCellStyle)
+    {
+        base.InitializeEditingControl(rowIndex, initialFormattedValue, dataGridViewCellStyle);
+        var comboBox = (ComboBox)DataGridView.EditingControl;
+        comboBox.SelectedIndex = comboBox.FindStringExact(initialFormattedValue as string);
+    }
+
+    public override object ParseFormattedValue(object formattedValue, DataGridViewCellStyle cellStyle,
+        System.ComponentModel.TypeConverter formattedValueTypeConverter, System.ComponentModel.TypeConverter valueTypeConverter)
+    {
+        object choice = FindChoice(DisplayMember, formattedValue);
+        return choice != null ? Member(choice, ValueMember) : base.ParseFormattedValue(formattedValue, cellStyle, formattedValueTypeConverter, valueTypeConverter);
+    }
+
+    protected override object GetFormattedValue(object value, int rowIndex, ref DataGridViewCellStyle cellStyle,
+        System.ComponentModel.TypeConverter valueTypeConverter, System.ComponentModel.TypeConverter formattedValueTypeConverter, DataGridViewDataErrorContexts context)
+    {
+        object choice = FindChoice(ValueMember, value);
+        return choice != null ? Member(choice, DisplayMember) : base.GetFormattedValue(value, rowIndex, ref cellStyle, valueTypeConverter, formattedValueTypeConverter, context);
+    }
+
+    private object FindChoice(string member, object value)
+    {
+        var choices = DataSource as System.Collections.IList;
+        if (choices == null || string.IsNullOrEmpty(DisplayMember) || string.IsNullOrEmpty(ValueMember))
+        {
+            return null;
+        }
+        return choices.Cast<object>().FirstOrDefault(c => Equals(Member(c, member), value));
+    }
+
+    private static object Member(object choice, string member)
+    {
+        return System.ComponentModel.TypeDescriptor.GetProperties(choice)[member].GetValue(choice);
+    }
 }
 
 /// <summary>A tuple's cell: a link that opens the tuple's rows and shows how many there are.</summary>
