@@ -55,6 +55,10 @@ public class ProjectTests
         dm.SetDataValueToAtomicDataItem(cash, Project.Node("Cash"), (decimal?)100.456m);
         dm.SetDataValueToAtomicDataItem(Project.Item(dm, "Receivables"), Project.Node("Receivables"), (decimal?)50m);
         Assert.Equal(100.46m, cash.Value.GetAsDecimal());
+        var copy = (RallaTec.BusinessRules.McaValue)cash.Value.Clone();
+        Assert.IsType<RallaTec.BusinessRules.McaMonetaryValue>(copy);
+        Assert.Equal(cash.Value, copy);
+        Assert.Equal(cash.Value.GetHashCode(), copy.GetHashCode());
         Assert.Equal(150.46m, Project.Item(dm, "Assets").Value.GetAsDecimal());
         Assert.True(Project.Item(dm, "Assets", true).Value.IsNull());
         Assert.True(dm.IsDirty);
@@ -212,6 +216,7 @@ public class ProjectTests
         Assert.Equal(new[] { "Alpha", "Beta" }, rows.Select(r => r.AtomicDataItems[0].Value.GetAsString()));
         Assert.Equal("See note", loaded.Footnotes.Single().PlainTextTrimmedContent);
         Assert.Same(Project.Item(loaded, "Cash"), loaded.Footnotes.Single().LinkedFacts.Single());
+        Assert.False(loaded.Footnotes.Single().LinkedFacts.Add(new DataItem("Cash", CodeTables.CONTEXTID_THISYEAR_POINTINTIME)));
         Assert.Equal(new[] { "http://apex.example/role/CashFlow" }, loaded.ELRsUnclassifiedAssignedToPnL);
         Assert.True(loaded.IsElementCalculationTarget("Assets"));
     }

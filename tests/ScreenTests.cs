@@ -98,8 +98,16 @@ public class ScreenTests : IDisposable
             .SelectMany(l => l.Items.Cast<ListViewItem>()).Select(i => i.SubItems.Cast<ListViewItem.ListViewSubItem>().Select(s => s.Text).ToArray()).ToList();
         Assert.Contains(lines, l => l.Contains("12.35") && l.Contains("Cash"));
 
+        // Entering a negative amount styles it as the grid's formatting does: not bold, as it is no total.
+        grid[2, 1].Value = (decimal?)-4m;
+        grid.CurrentCell = grid[2, 1];
+        Assert.False(grid[2, 1].Style.Font.Bold);
+
         workspace.SelectElementByText("receivables");
         Assert.Equal("Receivables", ((FactCollection)workspace.GetCurrentCell().OwningRow.Tag).GetNode().Name);
+
+        // A statement with no rows below its root opens as an empty grid.
+        Assert.Empty(new ReportView(workspace, Project.Node("Cash")).GetItems());
     }
 
     private static void Click(Control owner, string text)
@@ -254,11 +262,20 @@ public class ScreenTests : IDisposable
         // Without a rounding the run fails: the message line shows it in red and there is no document.
         dm.SetDataValueToAtomicDataItem(Project.Item(dm, "Rounding"), Project.Node("Rounding"), null);
         process();
-        timer.Dispose();
         Assert.Equal(2, dialogs);
         Assert.Null(Field<XmlDocument>(form, "_xmlDoc"));
         Assert.StartsWith(Res.L, Field<Label>(form, "_lbMessage").Text);
         Assert.Equal(System.Drawing.Color.Red, Field<Label>(form, "_lbMessage").ForeColor);
+
+        // Cancel leaves Process off until the worker has stopped.
+        Field<Button>(form, "btnProcess").PerformClick();
+        Field<Button>(form, "btnCancel").PerformClick();
+        Assert.False(Field<Button>(form, "btnProcess").Enabled);
+        while (!Field<Button>(form, "btnProcess").Enabled)
+        {
+            Application.DoEvents();
+        }
+        timer.Dispose();
     }
 
     [Fact]

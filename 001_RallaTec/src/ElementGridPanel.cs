@@ -180,8 +180,11 @@ internal sealed class ElementGridPanel
 		}
 		
 		// One grid row is added per host item before any cell is filled, so the fill loop below
-		// can index Rows[i] directly.
-		this.GetGrid().Rows.Add(this.GetHost().GetItems().Count);
+		// can index Rows[i] directly; a statement with no items leaves the grid with no rows.
+		if (this.GetHost().GetItems().Count > 0)
+		{
+			this.GetGrid().Rows.Add(this.GetHost().GetItems().Count);
+		}
 		
 		this.GetGrid().DefaultCellStyle.WrapMode = DataGridViewTriState.True;
 		this.GetGrid().DefaultCellStyle.BackColor = Color.White;
@@ -615,9 +618,9 @@ internal sealed class ElementGridPanel
 					NodeExtensions.GetDisplayDepth(bhLabel.GetNode(), GetTaxonomy()),
 					e.ColumnIndex == 3,
 					bhLabel.IsCalculated(),
-					NodeExtensions.IsSummationItem(bhLabel.GetNode(), GetTaxonomy()),
 					this.GetGrid()[e.ColumnIndex, e.RowIndex].IsInEditMode,
 					(decimal)x.Value < 0M,
+					NodeExtensions.IsSummationItem(bhLabel.GetNode(), GetTaxonomy()),
 					x.InheritedStyle);
 			}
 		}

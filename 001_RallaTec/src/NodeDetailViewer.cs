@@ -115,8 +115,8 @@ public sealed class NodeDetailViewer : UserControl
 			{
 				HashSet<DataItem> dataItems = dataManager.DataItems;
 
-				// Takes the first data item bound to this child. A child with no data item gets a
-				// gray placeholder row and adds nothing to the total.
+				// Takes this child's data item in the source item's context. A child with no data item
+				// gets a gray placeholder row and adds nothing to the total.
 				AtomicDataItem dataItem = dataItems.Where(item => item.ElementName == node2.Name && item.ContextId == folder.ContextId).Cast<AtomicDataItem>()
 					.FirstOrDefault();
 
@@ -130,8 +130,8 @@ public sealed class NodeDetailViewer : UserControl
 					{
 						// Parsing throws if the weight text is empty or not a number. The weight
 						// is read only when the value is present, so a missing value never needs a
-						// parsable weight.
-						decimal weight = decimal.Parse(node2.CalculationWeight);
+						// parsable weight. It is XML text, so it is read culture-invariant.
+						decimal weight = decimal.Parse(node2.CalculationWeight, System.Globalization.CultureInfo.InvariantCulture);
 
 						areAllDataItemsNull = false;
 						// Each contributor counts as value times weight, e.g. weights 1 and -1
@@ -311,6 +311,7 @@ public sealed class NodeDetailViewer : UserControl
 
 	private void LocateParent(object sender, EventArgs e)
 	{
+		// The button is disabled until a node is shown, so sourceNode is set here.
 		Navigate(sourceNode.Parent);
 	}
 
@@ -335,6 +336,11 @@ public sealed class NodeDetailViewer : UserControl
 
 	private void lblName_Click(object sender, EventArgs e)
 	{
+		// Before the first ShowNode there is no node to go to.
+		if (sourceNode == null)
+		{
+			return;
+		}
 		Navigate(sourceNode);
 	}
 
@@ -485,6 +491,7 @@ public sealed class NodeDetailViewer : UserControl
 		//
 		this.btnLocate.Alignment = System.Windows.Forms.ToolStripItemAlignment.Right;
 		this.btnLocate.DisplayStyle = System.Windows.Forms.ToolStripItemDisplayStyle.Image;
+		this.btnLocate.Enabled = false;
 		this.btnLocate.Image = ((System.Drawing.Image)(resources.GetObject("toolStripButton1.Image")));
 		this.btnLocate.ImageTransparentColor = System.Drawing.Color.Magenta;
 		this.btnLocate.Margin = new System.Windows.Forms.Padding(0, 1, 5, 2);

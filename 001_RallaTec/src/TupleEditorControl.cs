@@ -561,7 +561,7 @@ public sealed class TupleEditorControl : UserControl
             // negatives.
             if (htmlCell != null && htmlCell.Value != null)
             {
-                htmlCell.Style = CellFactory.BuildElementStyle(node, 3, row.LastYear, htmlCell.ReadOnly, false, _dataGridView[e.ColumnIndex, e.RowIndex].IsInEditMode, ((decimal)htmlCell.Value < 0), htmlCell.InheritedStyle);
+                htmlCell.Style = CellFactory.BuildElementStyle(node, 3, row.LastYear, htmlCell.ReadOnly, _dataGridView[e.ColumnIndex, e.RowIndex].IsInEditMode, ((decimal)htmlCell.Value < 0), false, htmlCell.InheritedStyle);
             }
         }
     }

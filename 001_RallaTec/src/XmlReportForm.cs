@@ -93,8 +93,9 @@ public sealed class XmlReportForm : Form
     private void btnCancel_Click(object sender, EventArgs e)
     {
         // CancelAsync only requests a stop; the worker must check for it, and RunWorkerCompleted
-        // still fires afterwards.
+        // still fires afterwards. Process stays off until then, when the worker has stopped.
         StopDoWork();
+        this.btnProcess.Enabled = false;
         _backgroundWorker.CancelAsync();
 
     }
@@ -185,9 +186,9 @@ public sealed class XmlReportForm : Form
 
     private void XmlReportForm_KeyDown(object sender, KeyEventArgs e)
     {
-        // Pressing A while the Cancel button has focus runs the completion path directly, which
-        // opens the save dialog.
-        if (e.KeyCode == Keys.A)
+        // Pressing A while the Cancel button has focus and no build is running runs the completion
+        // path directly, which opens the save dialog.
+        if (e.KeyCode == Keys.A && !_backgroundWorker.IsBusy)
         {
             XBRLDone();
         }
@@ -260,9 +261,12 @@ public sealed class XmlReportForm : Form
     private void _worker_RunWorkerCompleted(object sender, System.ComponentModel.RunWorkerCompletedEventArgs e)
     {
         // On error or cancellation the result is not read, because reading Result then would
-        // throw.
+        // throw. An error is shown in red on the message line and in the log.
         if (e.Error != null)
         {
+            _lbMessage.ForeColor = System.Drawing.Color.Red;
+            _lbMessage.Text = Res.L + e.Error.Message;
+            _textboxProcess.AppendText(_lbMessage.Text + System.Environment.NewLine);
             this.StopDoWork();
             return;
         }

@@ -447,11 +447,10 @@ namespace RallaTec
 			}
 			numFormType = contextCountFinder(StringDecoder.ResolveString(-135884916), "DU_DUR_FY");
 			numFormType += contextCountFinder(StringDecoder.ResolveString(-135884881), "DU_DUR_FY");
-			// This check sets a reason but does not return. A later failure overwrites the
-			// message, and if every later check passes the method still returns true.
 			if (numFormType != 2)
 			{
 				reasonIfCannotCreateInstance = StringDecoder.ResolveString(-135881862);
+				return false;
 			}
 			numFormType = dataItemCountFinder(StringDecoder.ResolveString(-135884864));
 			if (numFormType == 0)
@@ -832,9 +831,8 @@ namespace RallaTec
 			// row.
 			EnumerableExtensions.PeekEach(EnumerableExtensions.WhereMatching(children, l => !l.HasChildren || l.IsTuple && l != node).Where(l => l != node), l =>
 				{
-					// Abstract children go in as subset indicators. Both the plain and update
-					// variants go into tupleRow, while non-abstract update items go into
-					// tupleRowUpdate.
+					// Abstract children go in as subset indicators. As with the other children, the
+					// plain variant goes into tupleRow and the update variant into tupleRowUpdate.
 					if (l.IsAbstract)
 					{
 						childitem = ElementNameToElementValueAlgorithm(l, false);
@@ -844,7 +842,7 @@ namespace RallaTec
 						{
 							childitem = ElementNameToElementValueAlgorithm(l, true);
 							subsetItem = new TupleSubsetIndicatorDataItem(childitem);
-							tupleRow.AtomicDataItems.Add(subsetItem);
+							tupleRowUpdate.AtomicDataItems.Add(subsetItem);
 						}
 					}
 					else

@@ -79,7 +79,8 @@ namespace RallaTec.BusinessRules
 
         public override object Clone()
         {
-            var mvc = new McaDecimalValue(value);
+            // A memberwise copy keeps the concrete numeric type, e.g. a monetary value stays monetary.
+            var mvc = (McaDecimalValue)MemberwiseClone();
             return mvc;
         }
     }

@@ -111,11 +111,11 @@ namespace RallaTec.BusinessRules
         }
 
         /// <summary>
-        /// Subclasses without their own Clone come back as a plain McaStringValue.
+        /// A memberwise copy, so subclasses without their own Clone keep their type.
         /// </summary>
         public override object Clone()
         {
-            var mvc = new McaStringValue(value);
+            var mvc = (McaStringValue)MemberwiseClone();
             return mvc;
         }
     }

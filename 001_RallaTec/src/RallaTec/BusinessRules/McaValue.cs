@@ -102,7 +102,8 @@ namespace RallaTec.BusinessRules
 
         public override int GetHashCode()
         {
-            return base.GetHashCode();
+            // Built from the same type and text that equality compares, so equal values hash alike.
+            return GetType().GetHashCode() ^ GetAsString().GetHashCode();
         }
     }
 }

@@ -27,11 +27,13 @@ namespace RallaTec.Core.Data
             new HashSet<DataItem>(new DataItemComparer());
 
 
+        /// <remarks>A set handed in, as the serializer does on load, is copied into one with the
+        /// comparer.</remarks>
         [DataMember]
         public HashSet<DataItem> LinkedFacts
         {
             get { return linkedFacts; }
-            set { linkedFacts = value; }
+            set { linkedFacts = new HashSet<DataItem>(value, new DataItemComparer()); }
         }
 
         public ApexFootnote()
