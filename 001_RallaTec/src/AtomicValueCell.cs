@@ -68,6 +68,7 @@ public sealed class AtomicValueCell : DataGridViewButtonCell
             // Only an OK result writes back; a cancelled editor leaves the cell value unchanged.
             Value = s;
         }
+        form.Dispose();
     }
 
     /// <summary>
@@ -75,12 +76,13 @@ public sealed class AtomicValueCell : DataGridViewButtonCell
     /// </summary>
     protected override object GetFormattedValue(object value, int rowIndex, ref DataGridViewCellStyle cellStyle, System.ComponentModel.TypeConverter valueTypeConverter, System.ComponentModel.TypeConverter formattedValueTypeConverter, DataGridViewDataErrorContexts context)
     {
-        return GetDisplayString();
+        return GetDisplayString(rowIndex);
     }
 
-    string GetDisplayString()
+    string GetDisplayString(int rowIndex)
     {
-        AtomicDataItem item = DataGridView[ColumnIndex, RowIndex].Tag as AtomicDataItem;
+        // The row index is the one the grid passes in, since a shared row's own index is -1.
+        AtomicDataItem item = DataGridView[ColumnIndex, rowIndex].Tag as AtomicDataItem;
         // A cell without an AtomicDataItem tag cannot be formatted, so this fails loudly rather
         // than showing nothing.
         if (item == null)

@@ -499,14 +499,21 @@ internal sealed class ElementGridPanel
 			if (unitRefColumn != null)
 			{
 				this.GetGrid().Columns[StringDecoder.ResolveString(-135894277)].HeaderCell.Style.Alignment = System.Windows.Forms.DataGridViewContentAlignment.MiddleCenter;
-				this.GetGrid().Columns[StringDecoder.ResolveString(-135894277)].HeaderCell.Style.Font = new System.Drawing.Font(this.GetGrid().Font, System.Drawing.FontStyle.Bold);
+				// The bold header font is made once per column and kept, not made anew on every paint.
+				if (this.GetGrid().Columns[StringDecoder.ResolveString(-135894277)].HeaderCell.Style.Font == null)
+				{
+					this.GetGrid().Columns[StringDecoder.ResolveString(-135894277)].HeaderCell.Style.Font = new System.Drawing.Font(this.GetGrid().Font, System.Drawing.FontStyle.Bold);
+				}
 			}
 			
 			unitRefColumn = this.GetGrid().Columns[StringDecoder.ResolveString(-135894295)];
 			if (unitRefColumn != null)
 			{
 				this.GetGrid().Columns[StringDecoder.ResolveString(-135894295)].HeaderCell.Style.Alignment = System.Windows.Forms.DataGridViewContentAlignment.MiddleCenter;
-				this.GetGrid().Columns[StringDecoder.ResolveString(-135894295)].HeaderCell.Style.Font = new System.Drawing.Font(this.GetGrid().Font, System.Drawing.FontStyle.Bold);
+				if (this.GetGrid().Columns[StringDecoder.ResolveString(-135894295)].HeaderCell.Style.Font == null)
+				{
+					this.GetGrid().Columns[StringDecoder.ResolveString(-135894295)].HeaderCell.Style.Font = new System.Drawing.Font(this.GetGrid().Font, System.Drawing.FontStyle.Bold);
+				}
 			}
 		}
 	}
@@ -720,8 +727,8 @@ internal sealed class ElementGridPanel
 	private void taxonomyElementsGridView_CellToolTipTextNeeded(object sender, System.Windows.Forms.DataGridViewCellToolTipTextNeededEventArgs e)
 	{
 		System.Windows.Forms.DataGridViewRow row = this.GetGrid()[e.ColumnIndex, e.RowIndex].OwningRow;
-		Node node = row.Tag as Node;
-		// The tooltip is cleared unless the row Tag is a Node with a name.
+		Node node = row.Tag is FactCollection ? ((FactCollection)row.Tag).GetNode() : null;
+		// The tooltip is cleared unless the row's node has a name.
 		if (node == null || string.IsNullOrEmpty(node.Name))
 		{
 			e.ToolTipText = string.Empty;

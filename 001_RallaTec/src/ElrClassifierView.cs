@@ -22,11 +22,15 @@ public sealed partial class ElrClassifierView : UserControl
 
     protected override void Dispose(bool disposing)
     {
-        // Only the designer container is disposed here. resultsPanel and FootnoteEditor are
-        // created lazily and parented to the main form's tab pages, not to this control.
+        // resultsPanel and FootnoteEditor are created lazily and parented to the main form's tab
+        // pages, not to this control; the results panel is released with this view.
         if (disposing && components != null)
         {
             components.Dispose();
+        }
+        if (disposing && resultsPanel != null)
+        {
+            resultsPanel.Dispose();
         }
         base.Dispose(disposing);
     }
@@ -365,6 +369,8 @@ public sealed partial class ElrClassifierView : UserControl
         if (resultsPanel == null)
         {
             resultsPanel = new ResultsTabsPanel(this);
+            // A panel that an earlier view left on the tab page is released as it is removed.
+            GetEditorTabPage().Controls.Cast<Control>().ToList().ForEach(c => c.Dispose());
             GetEditorTabPage().Controls.Clear();
             GetEditorTabPage().Controls.Add(resultsPanel);
             resultsPanel.Dock = DockStyle.Fill;

@@ -85,7 +85,7 @@ public sealed partial class FootnoteControl : UserControl
 
 
         String strLabelContent = HtmlTextHelper.GetPlainText(newFootnote.Content).Trim();
-        TreeNode footnoteNode = new TreeNode("FN - " + strLabelContent.Substring(Math.Min(100, strLabelContent.Length)));
+        TreeNode footnoteNode = new TreeNode("FN - " + strLabelContent.Substring(0, Math.Min(100, strLabelContent.Length)));
         footnoteNode.Tag = newFootnote;
         footnoteNode.ImageIndex = 0;
         footnoteNode.SelectedImageIndex = 0;

@@ -64,8 +64,12 @@ public class NullableDateTimePicker : DateTimePicker
                 this._hasNoDate = false;
             }
             // Formatting is restored before the date is set so the new date shows in the saved
-            // format.
-            this.Value = value;
+            // format. A changed Value raises the event itself through OnValueChanged.
+            if (this.Value != value)
+            {
+                this.Value = value;
+                return;
+            }
         }
         // Raised even when Value did not change, so listeners also hear about clearing to blank.
         RaiseValueChanged(new EventArgs());

@@ -251,17 +251,17 @@ public sealed class TupleEditorControl : UserControl
     }
     private void AddTupleColumn(Node node)
     {
-        // Columns are keyed by label, so two child nodes with the same label resolve to the first
-        // column of that name when setting Tag, ReadOnly and SortMode.
-        _dataGridView.Columns.Add(node.Label, node.Label);
-        _dataGridView.Columns[node.Label].Tag = node;
+        // The new column is set through the index Add returns, so two child nodes with the same
+        // label each get their own column's Tag, ReadOnly and SortMode.
+        int column = _dataGridView.Columns.Add(node.Label, node.Label);
+        _dataGridView.Columns[column].Tag = node;
         if (node.IsAbstract)
         {
-            _dataGridView.Columns[node.Label].ReadOnly = true;
+            _dataGridView.Columns[column].ReadOnly = true;
         }
         // Sorting is disabled because the row order in the grid must match the row order the data
         // manager keeps for the tuple.
-        _dataGridView.Columns[node.Label].SortMode = DataGridViewColumnSortMode.NotSortable;
+        _dataGridView.Columns[column].SortMode = DataGridViewColumnSortMode.NotSortable;
     }
     private void InitializeDataGridView()
     {
@@ -424,6 +424,11 @@ public sealed class TupleEditorControl : UserControl
         // Both the main form and the data manager are told the tuple closed, in that order.
         _mainForm.ClosingTupleControl(Key);
         _dataManager.ClosingTupleControl(Key);
+        // The rows' data items stop updating this closed control.
+        foreach (var adi in _dataGridView.Rows.Cast<DataGridViewRow>().Select(r => r.Tag).OfType<TupleRow>().SelectMany(r => r.AtomicDataItems))
+        {
+            adi.ValueChanged -= OnAtomicDataItemValueChanged;
+        }
     }
 
     /// <summary>

@@ -66,8 +66,7 @@ namespace RallaTec.Core.Data
         #region 公共方法
 
         /// <summary>
-        /// Values are compared by reference, so two facts with equal but separate values do not
-        /// match.
+        /// Values are compared with McaValue's operator, by type and text.
         /// </summary>
         public bool Equals(AtomicDataItem x, AtomicDataItem y)
         {
@@ -84,11 +83,11 @@ namespace RallaTec.Core.Data
         }
 
         /// <summary>
-        /// Hashes this instance, not the argument, and throws when Value is null.
+        /// Hashes the argument from what Equals compares; a null value adds nothing.
         /// </summary>
         public int GetHashCode(AtomicDataItem obj)
         {
-            return this.ElementName.GetHashCode() ^ this.ContextId.GetHashCode() ^ this.Value.GetHashCode();
+            return obj.ElementName.GetHashCode() ^ obj.ContextId.GetHashCode() ^ (obj.Value == null ? 0 : obj.Value.GetHashCode());
         }
 
         public virtual object Clone()

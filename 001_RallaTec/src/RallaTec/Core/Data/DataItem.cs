@@ -72,12 +72,11 @@ namespace RallaTec.Core.Data
             }
         }
         /// <summary>
-        /// Hashes this instance instead of the argument; matching results rely on the comparer
-        /// instance being the item that is hashed.
+        /// Hashes the argument from the element name and context that Equals compares.
         /// </summary>
         public int GetHashCode(DataItem obj)
         {
-            return this.ElementName.GetHashCode() ^ this.ContextId.GetHashCode();
+            return obj.ElementName.GetHashCode() ^ obj.ContextId.GetHashCode();
         }
         #endregion
     }

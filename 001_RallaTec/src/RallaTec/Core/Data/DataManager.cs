@@ -491,6 +491,9 @@ namespace RallaTec.Core.Data
         /// </summary>
         private void BuildProjectSpecificCalulationTreeLookups()
         {
+            // Built anew each time, so statements that no longer apply leave no targets behind.
+            ProjectSpecificElementNameToCalculationNodes.Clear();
+            ProjectSpecificCalculationTargets.Clear();
             var allELRnames = t.GetAllELRsToShowInPresentation(this);
 
             foreach (string nm in allELRnames)
@@ -1375,8 +1378,9 @@ namespace RallaTec.Core.Data
         {
             var rows = tupleDataTable[DataTableUID];
 
-            // Each call adds another handler to every cell. ClosingTupleControl removes them again
-            // when the editor closes.
+            // Each cell gets the handler once, however often this is called. ClosingTupleControl
+            // removes it again when the editor closes.
+            rows.SelectMany(tr => tr.AtomicDataItems).PeekEach(a => a.ValueChanged -= new EventHandler<EventArgs>(TupleRow_AtomicDataItem_ValueChanged));
             rows.SelectMany(tr => tr.AtomicDataItems).PeekEach(a => a.ValueChanged += new EventHandler<EventArgs>(TupleRow_AtomicDataItem_ValueChanged));
 
             return rows;
