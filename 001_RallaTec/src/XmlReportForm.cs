@@ -261,12 +261,10 @@ public sealed class XmlReportForm : Form
     private void _worker_RunWorkerCompleted(object sender, System.ComponentModel.RunWorkerCompletedEventArgs e)
     {
         // On error or cancellation the result is not read, because reading Result then would
-        // throw. An error is shown in red on the message line and in the log.
+        // throw. An error is shown as an error message, in red on the message line and in the log.
         if (e.Error != null)
         {
-            _lbMessage.ForeColor = System.Drawing.Color.Red;
-            _lbMessage.Text = Res.L + e.Error.Message;
-            _textboxProcess.AppendText(_lbMessage.Text + System.Environment.NewLine);
+            _worker_ProgressChanged(this, new ProgressChangedEventArgs(_progressBar.Value, Res.L + e.Error.Message));
             this.StopDoWork();
             return;
         }

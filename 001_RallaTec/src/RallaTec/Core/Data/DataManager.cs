@@ -1380,8 +1380,11 @@ namespace RallaTec.Core.Data
 
             // Each cell gets the handler once, however often this is called. ClosingTupleControl
             // removes it again when the editor closes.
-            rows.SelectMany(tr => tr.AtomicDataItems).PeekEach(a => a.ValueChanged -= new EventHandler<EventArgs>(TupleRow_AtomicDataItem_ValueChanged));
-            rows.SelectMany(tr => tr.AtomicDataItems).PeekEach(a => a.ValueChanged += new EventHandler<EventArgs>(TupleRow_AtomicDataItem_ValueChanged));
+            rows.SelectMany(tr => tr.AtomicDataItems).PeekEach(a =>
+                {
+                    a.ValueChanged -= new EventHandler<EventArgs>(TupleRow_AtomicDataItem_ValueChanged);
+                    a.ValueChanged += new EventHandler<EventArgs>(TupleRow_AtomicDataItem_ValueChanged);
+                });
 
             return rows;
         }
