@@ -6,7 +6,7 @@ if ! command -v mono >/dev/null || ! command -v xvfb-run >/dev/null || ! ldconfi
   apt-get update && DEBIAN_FRONTEND=noninteractive apt-get install -y mono-devel xvfb libgdiplus
 fi
 dotnet build tests/Tests.csproj -c Release -nologo -v q
-dotnet build 002_JalvonoMAXAXEXBRLParser/example/Example.csproj -c Release -nologo -v q
+dotnet build Jalvono.MAX.AXE.XBRLParser/example/Example.csproj -c Release -nologo -v q
 runner="$HOME/.nuget/packages/xunit.runner.console/2.9.3/tools/net48/xunit.console.exe"
 out=tests/bin/Release/net48
 rm -f "$out/results.xml"
