@@ -185,11 +185,11 @@ public static class CellFactory
         itemType = string.Empty;
         // Rows with no values, or whose first value is not an atomic item, get no icon and an
         // empty itemType.
-        if (row.vu.Count == 0)
+        if (row.Facts.Count == 0)
         {
             return null;
         }
-        AtomicDataItem adi = row.vu.First() as AtomicDataItem;
+        AtomicDataItem adi = row.Facts.First() as AtomicDataItem;
         if (adi == null)
         {
             return null;
@@ -221,11 +221,11 @@ public static class CellFactory
             case CodeTables.McaValueTypeCode.Monetary:
                 // A monetary row whose balance type is neither debit nor credit leaves itemType
                 // empty but still asks for an icon.
-                if (row.bgh().BalanceType == "debit")
+                if (row.GetNode().BalanceType == "debit")
                 {
                     itemType = "debit";
                 }
-                else if (row.bgh().BalanceType == "credit")
+                else if (row.GetNode().BalanceType == "credit")
                 {
                     itemType = "credit";
                 }
@@ -247,9 +247,9 @@ public static class CellFactory
         String balType = String.Empty;
         if (itemTypeCode == CodeTables.McaValueTypeCode.Monetary)
         {
-            balType = row.bgh().BalanceType;
+            balType = row.GetNode().BalanceType;
         }
-        return IconConverter.ForItemType(itemTypeCode, balType, row.wb());
+        return IconConverter.ForItemType(itemTypeCode, balType, row.IsCalculated());
     }
 
     public static DataGridViewCell CreateCell(Node elt, ApexTaxonomy taxonomy, DataManager dm)
@@ -309,34 +309,34 @@ public static class CellFactory
     /// Templates are built once for each type code and cached. Every later call returns the same
     /// instance, which callers clone before use.
     /// </summary>
-    public static DataGridViewCell GetCellTemplate(CodeTables.McaValueTypeCode itemManufacturer)
+    public static DataGridViewCell GetCellTemplate(CodeTables.McaValueTypeCode typeCode)
     {
-        if (CellTemplates.ContainsKey(itemManufacturer))
+        if (CellTemplates.ContainsKey(typeCode))
         {
-            return CellTemplates[itemManufacturer];
+            return CellTemplates[typeCode];
         }
-        switch (itemManufacturer)
+        switch (typeCode)
         {
             case CodeTables.McaValueTypeCode.Boolean:
-                ComboCell ccc = new ComboCell();
-                var bci = CreateBoolItems();
-                ccc.DataSource = new BindingSource(bci, null);
-                ccc.DisplayMember = "Name";
-                ccc.ValueMember = "Value";
-                ccc.DisplayStyle = DataGridViewComboBoxDisplayStyle.ComboBox;
-                ccc.ValueType = typeof(bool?);
+                ComboCell comboCell = new ComboCell();
+                var boolItems = CreateBoolItems();
+                comboCell.DataSource = new BindingSource(boolItems, null);
+                comboCell.DisplayMember = "Name";
+                comboCell.ValueMember = "Value";
+                comboCell.DisplayStyle = DataGridViewComboBoxDisplayStyle.ComboBox;
+                comboCell.ValueType = typeof(bool?);
                 // A null data-source value lets the None entry store a real null instead of a
                 // default bool.
-                ccc.Style.DataSourceNullValue = null;
-                ccc.Style.Alignment = DataGridViewContentAlignment.MiddleCenter;
-                CellTemplates.Add(itemManufacturer, ccc);
+                comboCell.Style.DataSourceNullValue = null;
+                comboCell.Style.Alignment = DataGridViewContentAlignment.MiddleCenter;
+                CellTemplates.Add(typeCode, comboCell);
                 break;
             case CodeTables.McaValueTypeCode.Date:
                 CalendarDataGridViewCell datetimeCell = new CalendarDataGridViewCell();
                 datetimeCell.ValueType = typeof(DateTime?);
                 datetimeCell.Style.DataSourceNullValue = null;
                 datetimeCell.Style.Alignment = DataGridViewContentAlignment.MiddleLeft;
-                CellTemplates.Add(itemManufacturer, datetimeCell);
+                CellTemplates.Add(typeCode, datetimeCell);
                 break;
             case CodeTables.McaValueTypeCode.Decimal:
             case CodeTables.McaValueTypeCode.PerShare:
@@ -346,28 +346,28 @@ public static class CellFactory
                 decimalCell.ValueType = typeof(decimal?);
                 decimalCell.Style.DataSourceNullValue = null;
                 decimalCell.Style.Format = "#,0.####";
-                CellTemplates.Add(itemManufacturer, decimalCell);
+                CellTemplates.Add(typeCode, decimalCell);
                 break;
             case CodeTables.McaValueTypeCode.Monetary:
                 SummationCell monetaryCell = new SummationCell();
-                CellTemplates.Add(itemManufacturer, monetaryCell);
+                CellTemplates.Add(typeCode, monetaryCell);
                 break;
             case CodeTables.McaValueTypeCode.Percent:
                 BaseCalendarCell percentCell = new BaseCalendarCell();
                 percentCell.ValueType = typeof(decimal?);
                 percentCell.Style.DataSourceNullValue = null;
                 percentCell.Style.Format = "#,0.##.#  %";
-                CellTemplates.Add(itemManufacturer, percentCell);
+                CellTemplates.Add(typeCode, percentCell);
                 break;
             case CodeTables.McaValueTypeCode.TextBlock:
                 AtomicValueCell textboxCell = new AtomicValueCell();
-                CellTemplates.Add(itemManufacturer, textboxCell);
+                CellTemplates.Add(typeCode, textboxCell);
                 break;
             case CodeTables.McaValueTypeCode.String:
                 BaseCalendarCell stringCell = new BaseCalendarCell();
                 stringCell.ValueType = typeof(String);
                 stringCell.Style.DataSourceNullValue = String.Empty;
-                CellTemplates.Add(itemManufacturer, stringCell);
+                CellTemplates.Add(typeCode, stringCell);
                 break;
             case CodeTables.McaValueTypeCode.Tuple:
                 LinkCell linkCell = new LinkCell();
@@ -375,19 +375,19 @@ public static class CellFactory
                 linkCell.TrackVisitedState = false;
                 linkCell.Style.Alignment = DataGridViewContentAlignment.MiddleCenter;
                 linkCell.Value = null;
-                CellTemplates.Add(itemManufacturer, linkCell);
+                CellTemplates.Add(typeCode, linkCell);
                 break;
             case CodeTables.McaValueTypeCode.Token:
                 ComboCell tokenCell = new ComboCell();
                 tokenCell.DisplayStyle = DataGridViewComboBoxDisplayStyle.ComboBox;
                 tokenCell.ValueType = typeof(String);
-                CellTemplates.Add(itemManufacturer, tokenCell);
+                CellTemplates.Add(typeCode, tokenCell);
                 break;
             default:
                 // Type codes not listed here throw instead of falling back to a plain text cell.
                 throw new InvalidOperationException("Bad ItemManufactrer");
         }
-        return CellTemplates[itemManufacturer];
+        return CellTemplates[typeCode];
     }
 
     public static List<BoolComboItem> CreateBoolItems()

@@ -148,7 +148,7 @@ public class ElrWorkspace
     /// <summary>Shows the statement of that name in the editor panel.</summary>
     public void SelectElr(string elr)
     {
-        TreeNode2<Node> tree = taxonomy.GetPresentationExtendedLinkTreeByName(elr);
+        Tree<Node> tree = taxonomy.GetPresentationExtendedLinkTreeByName(elr);
         if (tree == null)
         {
             return;
@@ -173,7 +173,7 @@ public class ElrWorkspace
     {
         foreach (string elr in taxonomy.GetAllELRsToShowInPresentation(run))
         {
-            TreeNode2<Node> tree = taxonomy.GetPresentationExtendedLinkTreeByName(elr);
+            Tree<Node> tree = taxonomy.GetPresentationExtendedLinkTreeByName(elr);
             Node node = tree == null ? null : tree.AsSequence().FirstOrDefault(n => string.Equals(n.Name, text, StringComparison.OrdinalIgnoreCase));
             if (node != null)
             {

@@ -4,18 +4,18 @@ using System.IO;
 using System.Linq;
 
 /// <summary>
-/// Walks over the trees of a TreeNode2, and small sequence helpers.
+/// Walks over the trees of a Tree, and small sequence helpers.
 /// </summary>
 public static class EnumerableExtensions
 {
     /// <summary>Every node, each parent before its children, the tops in order.</summary>
-    public static IEnumerable<T> AsSequence<T>(this TreeNode2<T> tree)
+    public static IEnumerable<T> AsSequence<T>(this Tree<T> tree)
     {
         return tree.GetTops().SelectMany(top => Walk(tree, top, item => false));
     }
 
     /// <summary>Every node, each child before its parent; the tops come last.</summary>
-    public static IEnumerable<T> AsReverseSequence<T>(this TreeNode2<T> tree)
+    public static IEnumerable<T> AsReverseSequence<T>(this Tree<T> tree)
     {
         return tree.AsSequence().Reverse();
     }
@@ -23,7 +23,7 @@ public static class EnumerableExtensions
     /// <summary>
     /// The nodes that match, in walk order; the walk does not go below a node that matches.
     /// </summary>
-    public static IEnumerable<T> WhereMatching<T>(this TreeNode2<T> tree, Func<T, bool> predicate)
+    public static IEnumerable<T> WhereMatching<T>(this Tree<T> tree, Func<T, bool> predicate)
     {
         return tree.GetTops().SelectMany(top => Walk(tree, top, predicate)).Where(predicate);
     }
@@ -32,12 +32,12 @@ public static class EnumerableExtensions
     /// The nodes that match, found by going down while a node does not match; the children of a
     /// match are not visited.
     /// </summary>
-    public static IEnumerable<T> WhileMatching<T>(this TreeNode2<T> tree, Func<T, bool> predicate)
+    public static IEnumerable<T> WhileMatching<T>(this Tree<T> tree, Func<T, bool> predicate)
     {
         return tree.WhereMatching(predicate);
     }
 
-    private static IEnumerable<T> Walk<T>(TreeNode2<T> tree, T item, Func<T, bool> stopBelow)
+    private static IEnumerable<T> Walk<T>(Tree<T> tree, T item, Func<T, bool> stopBelow)
     {
         yield return item;
         if (stopBelow(item))

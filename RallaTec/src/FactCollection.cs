@@ -21,12 +21,12 @@ public class FactCollection
         CurrentItem = dm.GetDataItemForPresentationNode(node, false);
         PriorItem = dm.GetDataItemForPresentationNode(node, true);
         Order = node.ElementIsNull ? 0 : view.GetReport().GetReportService().CountApplicableVariants(node, dm);
-        vu = new List<DataItem>(new[] { CurrentItem, PriorItem }.Where(i => i != null));
-        vu.ForEach(i => i.ValueChanged += ItemValueChanged);
+        Facts = new List<DataItem>(new[] { CurrentItem, PriorItem }.Where(i => i != null));
+        Facts.ForEach(i => i.ValueChanged += ItemValueChanged);
     }
 
     /// <summary>The row's facts, this year's first.</summary>
-    public List<DataItem> vu { get; private set; }
+    public List<DataItem> Facts { get; private set; }
     public AtomicDataItem CurrentItem { get; private set; }
     public AtomicDataItem PriorItem { get; private set; }
     /// <summary>How many of the year columns the row fills: 2 when it has a prior value.</summary>
@@ -35,18 +35,6 @@ public class FactCollection
     public Node GetNode()
     {
         return node;
-    }
-
-    /// <summary>The node, for its balance type.</summary>
-    public Node bgh()
-    {
-        return node;
-    }
-
-    /// <summary>Whether the row is a calculated total.</summary>
-    public object wb()
-    {
-        return IsCalculated();
     }
 
     public AtomicDataItem GetValueItem()
@@ -66,7 +54,7 @@ public class FactCollection
 
     public void Release()
     {
-        vu.ForEach(i => i.ValueChanged -= ItemValueChanged);
+        Facts.ForEach(i => i.ValueChanged -= ItemValueChanged);
     }
 
     private void ItemValueChanged(object sender, EventArgs e)

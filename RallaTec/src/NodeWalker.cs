@@ -5,7 +5,7 @@ using Jalvono.MAX.AXE.XBRLParser;
 /// <summary>
 /// The trees of taxonomy nodes below one node, or below each node of a list.
 /// </summary>
-public class NodeWalker : TreeNode2<Node>
+public class NodeWalker : Tree<Node>
 {
     private readonly List<Node> tops;
 
@@ -19,9 +19,9 @@ public class NodeWalker : TreeNode2<Node>
         tops = nodes;
     }
 
-    public override IEnumerable<TreeNode2<Node>> IterateTrees()
+    public override IEnumerable<Tree<Node>> IterateTrees()
     {
-        return tops.Select(top => (TreeNode2<Node>)new NodeWalker(top));
+        return tops.Select(top => (Tree<Node>)new NodeWalker(top));
     }
 
     public override Node GroupPeekTypeSafe()

@@ -130,7 +130,7 @@ public class ReportView
     /// <summary>The tuple's link cells show its row count again.</summary>
     public void ClosingTupleControl(string key)
     {
-        TupleIndicatorDataItem indicator = items.Cast<FactCollection>().SelectMany(f => f.vu)
+        TupleIndicatorDataItem indicator = items.Cast<FactCollection>().SelectMany(f => f.Facts)
             .Concat(workspace.run.tupleDataTable.Values.SelectMany(rows => rows).SelectMany(r => r.AtomicDataItems))
             .OfType<TupleIndicatorDataItem>().FirstOrDefault(i => i.Value.GetAsString() == key);
         if (indicator != null)

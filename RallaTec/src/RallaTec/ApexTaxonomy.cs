@@ -167,23 +167,23 @@ namespace RallaTec
 			get { return allElements; }
 			set { allElements = value; }
 		}
-		private TreeNode2<Node> presentationTree;
-		public TreeNode2<Node> PresentationTree 
+		private Tree<Node> presentationTree;
+		public Tree<Node> PresentationTree 
 		{ 
 			get { return presentationTree; }
 			set { presentationTree = value; }
 		}
-		private TreeNode2<Node> calculationTree;
-		public TreeNode2<Node> CalculationTree 
+		private Tree<Node> calculationTree;
+		public Tree<Node> CalculationTree 
 		{ 
 			get { return calculationTree; }
 			set { calculationTree = value; }
 		}
 		
-		public TreeNode2<Node> PresentationRoot {
+		public Tree<Node> PresentationRoot {
 			get { return PresentationTree; }
 		}
-		public TreeNode2<Node> CalculationRoot {
+		public Tree<Node> CalculationRoot {
 			get { return CalculationTree; }
 		}
 		#endregion
@@ -279,12 +279,12 @@ namespace RallaTec
 		/// Matches the label exactly, including case. Returns null when no extended link has that
 		/// label.
 		/// </summary>
-		public TreeNode2<Node> GetPresentationExtendedLinkTreeByName(string eLinkName)
+		public Tree<Node> GetPresentationExtendedLinkTreeByName(string eLinkName)
 		{
 			return PresentationTree.IterateTrees().Where(e => e.GroupPeekTypeSafe().Label == eLinkName).FirstOrDefault();
 		}
 
-		public TreeNode2<Node> GetCalculationExtendedLinkTreeByName(string eLinkName)
+		public Tree<Node> GetCalculationExtendedLinkTreeByName(string eLinkName)
 		{
 			return CalculationTree.IterateTrees().Where(e => e.GroupPeekTypeSafe().Label == eLinkName).FirstOrDefault();
 		}
@@ -619,7 +619,7 @@ namespace RallaTec
 				// The loop variable is copied to a local, which makes each lambda capture a stable
 				// value.
 				string currentLabel = fe;
-				TreeNode2<Node> singletree = PresentationRoot.IterateTrees().Where(l => l.GroupPeekTypeSafe().Label == currentLabel).FirstOrDefault();
+				Tree<Node> singletree = PresentationRoot.IterateTrees().Where(l => l.GroupPeekTypeSafe().Label == currentLabel).FirstOrDefault();
 				if (singletree != null)
 				{
 					// Only named nodes are compared. Label matching is exact, so one match is
@@ -641,7 +641,7 @@ namespace RallaTec
 			foreach (string fe in presRoles)
 			{
 				string currentLabel = fe;
-				TreeNode2<Node> singletree = PresentationRoot.IterateTrees().Where(l => l.GroupPeekTypeSafe().Label == currentLabel).FirstOrDefault();
+				Tree<Node> singletree = PresentationRoot.IterateTrees().Where(l => l.GroupPeekTypeSafe().Label == currentLabel).FirstOrDefault();
 				if (singletree != null)
 				{
 					// Concrete nodes contribute their element name, and element-less nodes their

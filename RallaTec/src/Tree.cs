@@ -4,15 +4,15 @@ using System.Collections.Generic;
 /// A forest of trees, one tree for each extended link; the walks over it are in
 /// EnumerableExtensions.
 /// </summary>
-public abstract class TreeNode2<T0>
+public abstract class Tree<T>
 {
     /// <summary>One sub-tree for each top node, each its own extended link.</summary>
-    public abstract IEnumerable<TreeNode2<T0>> IterateTrees();
+    public abstract IEnumerable<Tree<T>> IterateTrees();
 
     /// <summary>The top node of the tree: for an extended link, its group node.</summary>
-    public abstract T0 GroupPeekTypeSafe();
+    public abstract T GroupPeekTypeSafe();
 
-    internal abstract IEnumerable<T0> GetTops();
+    internal abstract IEnumerable<T> GetTops();
 
-    internal abstract IEnumerable<T0> GetChildren(T0 item);
+    internal abstract IEnumerable<T> GetChildren(T item);
 }
