@@ -29,7 +29,7 @@ namespace Jalvono.MAX.AXE.XBRLParser
 
         #region MEMBER VARIABLES
 
-        private XmlNamespaceManager theManager;
+        private XmlNamespaceManager namespaceManager;
         internal XmlDocument contextSchemaDoc;
         private XmlElement root;
         #endregion
@@ -86,8 +86,8 @@ namespace Jalvono.MAX.AXE.XBRLParser
             root.SetAttribute(string.Format("{0}:{1}", "xmlns", nameSpace), webLocation);
             root.SetAttribute("targetNamespace", webLocation);
 
-            theManager = new XmlNamespaceManager(this.contextSchemaDoc.NameTable);
-            theManager.AddNamespace("link2", "http://www.w3.org/2001/XMLSchema");
+            namespaceManager = new XmlNamespaceManager(this.contextSchemaDoc.NameTable);
+            namespaceManager.AddNamespace("link2", "http://www.w3.org/2001/XMLSchema");
         }
 
         /// <summary>

@@ -20,9 +20,9 @@ internal sealed class ElementGridPanel
 	
 	private ReportView host;
 	
-	public ElementGridPanel(ReportView taskingManager)
+	public ElementGridPanel(ReportView host)
 	{
-		this.SetHost(taskingManager);
+		this.SetHost(host);
 		dataManager = this.GetHost().GetReport().run;
 	}
 	

@@ -108,9 +108,9 @@ public sealed partial class ElrClassifierView : UserControl
         return toolTip;
     }
 
-    public void SetToolTip(ToolTip weakToCaller_toolTip)
+    public void SetToolTip(ToolTip value)
     {
-        toolTip = weakToCaller_toolTip;
+        toolTip = value;
     }
 
     private void ElrClassifierView_Load(object sender, EventArgs args)

@@ -25,7 +25,7 @@ public sealed class NodeDetailViewer : UserControl
 	private Node sourceNode;
 	private DataManager manager;
 	private RallaTec.ApexTaxonomy taxonomy;
-	private ElrWorkspace labels;
+	private ElrWorkspace workspace;
 	private System.ComponentModel.IContainer components;
 	private ListView lvwCalculation;
 	private ColumnHeader colEquation;
@@ -56,8 +56,8 @@ public sealed class NodeDetailViewer : UserControl
 	/// <summary>
 	/// Sets the data item whose calculation is to be shown.
 	/// </summary>
-	/// <param name="folder">The data item up for inspection.</param>
-	public void ShowNode(AtomicDataItem folder, Node node, DataManager dataManager, RallaTec.ApexTaxonomy taxonomy, ElrWorkspace labels)
+	/// <param name="sourceItem">The data item up for inspection.</param>
+	public void ShowNode(AtomicDataItem sourceItem, Node node, DataManager dataManager, RallaTec.ApexTaxonomy taxonomy, ElrWorkspace workspace)
 	{
 		// The button is disabled by default and enabled only when the parent's section is one of
 		// the negatively tagged presentation anchors.
@@ -80,11 +80,11 @@ public sealed class NodeDetailViewer : UserControl
 		// mix with the new ones.
 		lvwCalculation.Items.Clear();
 
-		this.sum = folder;
+		this.sum = sourceItem;
 		this.sourceNode = node;
 		this.manager = dataManager;
 		this.taxonomy = taxonomy;
-		this.labels = labels;
+		this.workspace = workspace;
 
 		// Stays true unless at least one contributing value is present, so the total shows as
 		// missing rather than 0.00 when nothing was reported.
@@ -99,30 +99,30 @@ public sealed class NodeDetailViewer : UserControl
 
 		if (!node.HasChildren)
 		{
-			if (!folder.Value.IsNull())
+			if (!sourceItem.Value.IsNull())
 			{
 				areAllDataItemsNull = false;
-				calculatedTotal += folder.Value.GetAsDecimal();
+				calculatedTotal += sourceItem.Value.GetAsDecimal();
 			}
 
 			// A node without children is shown as its own single contributor.
-			rows.Add(CreateCalculationItem(folder, node));
+			rows.Add(CreateCalculationItem(sourceItem, node));
 		}
 		else
 		{
 			// Calc lead-in
-			foreach (Node node2 in node.Children)
+			foreach (Node child in node.Children)
 			{
 				HashSet<DataItem> dataItems = dataManager.DataItems;
 
 				// Takes this child's data item in the source item's context. A child with no data item
 				// gets a gray placeholder row and adds nothing to the total.
-				AtomicDataItem dataItem = dataItems.Where(item => item.ElementName == node2.Name && item.ContextId == folder.ContextId).Cast<AtomicDataItem>()
+				AtomicDataItem dataItem = dataItems.Where(item => item.ElementName == child.Name && item.ContextId == sourceItem.ContextId).Cast<AtomicDataItem>()
 					.FirstOrDefault();
 
 				if (dataItem == null)
 				{
-					rows.Add(CreateCalculationItem(node2, node2.Name, folder.ContextId));
+					rows.Add(CreateCalculationItem(child, child.Name, sourceItem.ContextId));
 				}
 				else
 				{
@@ -131,7 +131,7 @@ public sealed class NodeDetailViewer : UserControl
 						// Parsing throws if the weight text is empty or not a number. The weight
 						// is read only when the value is present, so a missing value never needs a
 						// parsable weight. It is XML text, so it is read culture-invariant.
-						decimal weight = decimal.Parse(node2.CalculationWeight, System.Globalization.CultureInfo.InvariantCulture);
+						decimal weight = decimal.Parse(child.CalculationWeight, System.Globalization.CultureInfo.InvariantCulture);
 
 						areAllDataItemsNull = false;
 						// Each contributor counts as value times weight, e.g. weights 1 and -1
@@ -139,13 +139,13 @@ public sealed class NodeDetailViewer : UserControl
 						calculatedTotal += dataItem.Value.GetAsDecimal() * weight;
 					}
 
-					rows.Add(CreateCalculationItem(dataItem, node2));
+					rows.Add(CreateCalculationItem(dataItem, child));
 				}
 			}
 		}
 
-		lblName.Text = folder.ElementName;
-		lblName.ToolTipText = folder.ContextId + " -- " + node.GetSectionNode().Label;
+		lblName.Text = sourceItem.ElementName;
+		lblName.ToolTipText = sourceItem.ContextId + " -- " + node.GetSectionNode().Label;
 
 		if (areAllDataItemsNull)
 		{
@@ -325,7 +325,7 @@ public sealed class NodeDetailViewer : UserControl
 			return;
 		}
 
-		labels.LoadElement(parameter, node);
+		workspace.LoadElement(parameter, node);
 	}
 
 	private string GetLabel(Node node)

@@ -6,7 +6,7 @@ using System.Linq;
 using System.Windows.Forms;
 
 /// <summary>
-/// set setting
+/// The report settings dialog: report type, currency and automatic calculation.
 /// </summary>
 public sealed class SelectionForm : Form
 {
@@ -17,9 +17,9 @@ public sealed class SelectionForm : Form
     {
         // Required for Windows Form Designer support
         InitializeComponent();
-        treeView1.ExpandAll();
-        listBox5.SelectedIndex = 0;
-        listBox6.SelectedIndex = 0;
+        reportTypeTreeView.ExpandAll();
+        currencyListBox.SelectedIndex = 0;
+        autoCalculateListBox.SelectedIndex = 0;
     }
 
     /// <summary>
@@ -29,9 +29,9 @@ public sealed class SelectionForm : Form
     {
         // Required for Windows Form Designer support
         InitializeComponent();
-        treeView1.ExpandAll();
-        listBox5.SelectedIndex = 0;
-        listBox6.SelectedIndex = 0;
+        reportTypeTreeView.ExpandAll();
+        currencyListBox.SelectedIndex = 0;
+        autoCalculateListBox.SelectedIndex = 0;
         Text = title;
         this.editable = editable;
     }
@@ -39,77 +39,77 @@ public sealed class SelectionForm : Form
     /// <summary>
     /// windows form constructor
     /// </summary>
-    public SelectionForm(ReportSettings mySetting5, string screenTitle, bool flag)
+    public SelectionForm(ReportSettings reportSettings, string screenTitle, bool editable)
     {
         // Required for Windows Form Designer support
         InitializeComponent();
-        treeView1.ExpandAll();
-        listBox5.SelectedIndex = 0;
-        listBox6.SelectedIndex = 0;
+        reportTypeTreeView.ExpandAll();
+        currencyListBox.SelectedIndex = 0;
+        autoCalculateListBox.SelectedIndex = 0;
         Text = screenTitle;
-        editable = true;
-        if (mySetting5.Validate())
+        this.editable = true;
+        if (reportSettings.Validate())
         {
-            ApplySettings(mySetting5);
+            ApplySettings(reportSettings);
         }
 
-        editable = flag;
+        this.editable = editable;
     }
 
     #region set treeview checkbox to true
 
-    private void ApplySettings(ReportSettings a)
+    private void ApplySettings(ReportSettings reportSettings)
     {
-        listBox5.SelectedItem = a.Currency();
-        listBox6.SelectedItem = a.AutoCalculate();
-        var uTreeNodeList = new List<TreeNode>();
-        foreach (TreeNode tempNode1 in treeView1.Nodes)
+        currencyListBox.SelectedItem = reportSettings.Currency();
+        autoCalculateListBox.SelectedItem = reportSettings.AutoCalculate();
+        var allNodes = new List<TreeNode>();
+        foreach (TreeNode rootNode in reportTypeTreeView.Nodes)
         {
-            CollectNodes(tempNode1, uTreeNodeList);
+            CollectNodes(rootNode, allNodes);
         }
 
-        if (a.IsTypeOne())
+        if (reportSettings.IsTypeOne())
         {
-            TreeNode tempNode2;
-            tempNode2 = uTreeNodeList.Where(treeNode => (string)treeNode.Tag == a.ReportSubtype()).FirstOrDefault();
-            if (tempNode2 != null)
+            TreeNode checkedNode;
+            checkedNode = allNodes.Where(treeNode => (string)treeNode.Tag == reportSettings.ReportSubtype()).FirstOrDefault();
+            if (checkedNode != null)
             {
-                tempNode2.Checked = true;
+                checkedNode.Checked = true;
             }
-            tempNode2 = uTreeNodeList.Where(
-                treeNode => (string)treeNode.Tag == a.ReportScope()
+            checkedNode = allNodes.Where(
+                treeNode => (string)treeNode.Tag == reportSettings.ReportScope()
             ).FirstOrDefault();
-            if (tempNode2 != null)
+            if (checkedNode != null)
             {
-                tempNode2.Checked = true;
+                checkedNode.Checked = true;
             }
         }
-        else if (a.IsTypeTwo())
+        else if (reportSettings.IsTypeTwo())
         {
-            var tempNode3 = uTreeNodeList.Where(
-                treeNode => (string)treeNode.Tag == a.ReportPeriod()
+            var periodNode = allNodes.Where(
+                treeNode => (string)treeNode.Tag == reportSettings.ReportPeriod()
             ).FirstOrDefault();
-            if (tempNode3 != null)
+            if (periodNode != null)
             {
-                tempNode3.Checked = true;
+                periodNode.Checked = true;
             }
         }
     }
 
-    private void OnTreeAfterSelect(object kj, TreeViewEventArgs vh)
+    private void OnTreeAfterSelect(object sender, TreeViewEventArgs e)
     {
     }
 
-    private void OnFormLoad(object kj, EventArgs vh)
+    private void OnFormLoad(object sender, EventArgs e)
     {
     }
 
-    private void OnTreeBeforeCollapse(object kj, TreeViewCancelEventArgs vh)
+    private void OnTreeBeforeCollapse(object sender, TreeViewCancelEventArgs e)
     {
-        vh.Cancel = true;
+        e.Cancel = true;
     }
 
-    private void OnOkClick(object kj, EventArgs vh)
+    private void OnOkClick(object sender, EventArgs e)
     {
         Close();
     }
@@ -118,29 +118,29 @@ public sealed class SelectionForm : Form
 
     #region AfterCheck
 
-    private void OnTreeAfterCheck(object kj, TreeViewEventArgs vh)
+    private void OnTreeAfterCheck(object sender, TreeViewEventArgs e)
     {
-        treeView1.AfterCheck -= OnTreeAfterCheck;
-        treeView1.BeforeCheck -= OnTreeBeforeCheck;
-        if (vh.Node.Level == 2 && vh.Node.Checked)
+        reportTypeTreeView.AfterCheck -= OnTreeAfterCheck;
+        reportTypeTreeView.BeforeCheck -= OnTreeBeforeCheck;
+        if (e.Node.Level == 2 && e.Node.Checked)
         {
-            var sibling = vh.Node.Parent.Nodes.Cast<TreeNode>().Where(item =>
-                !object.ReferenceEquals(item, vh.Node)
+            var sibling = e.Node.Parent.Nodes.Cast<TreeNode>().Where(item =>
+                !object.ReferenceEquals(item, e.Node)
             ).First();
             sibling.Checked = false;
-            vh.Node.Parent.Checked = true;
-            vh.Node.Parent.Parent.Checked = true;
-            TreeNode rootNode = treeView1.Nodes.Cast<TreeNode>().Where(
-                item => !object.ReferenceEquals(item, vh.Node.Parent.Parent)
+            e.Node.Parent.Checked = true;
+            e.Node.Parent.Parent.Checked = true;
+            TreeNode rootNode = reportTypeTreeView.Nodes.Cast<TreeNode>().Where(
+                item => !object.ReferenceEquals(item, e.Node.Parent.Parent)
             ).First();
             var treeNodeList = new List<TreeNode>();
             CollectNodes(rootNode, treeNodeList);
             rootNode.Checked = false;
             treeNodeList.ForEach(node => node.Checked = false);
         }
-        else if (vh.Node.Level == 2 && !vh.Node.Checked)
+        else if (e.Node.Level == 2 && !e.Node.Checked)
         {
-            var firstgen = vh.Node.Parent;
+            var firstgen = e.Node.Parent;
             var treeNodeList = new List<TreeNode>();
             CollectNodes(firstgen, treeNodeList);
             if (!treeNodeList.Except(new[] {firstgen}).Any(item => item.Checked == true))
@@ -148,7 +148,7 @@ public sealed class SelectionForm : Form
                 firstgen.Checked = false;
             }
 
-            var secondgen = vh.Node.Parent.Parent;
+            var secondgen = e.Node.Parent.Parent;
             treeNodeList.Clear();
             CollectNodes(secondgen, treeNodeList);
             if (!treeNodeList.Except(new[] {secondgen})
@@ -158,26 +158,26 @@ public sealed class SelectionForm : Form
             }
         }
 
-        treeView1.AfterCheck += OnTreeAfterCheck;
-        treeView1.BeforeCheck += OnTreeBeforeCheck;
+        reportTypeTreeView.AfterCheck += OnTreeAfterCheck;
+        reportTypeTreeView.BeforeCheck += OnTreeBeforeCheck;
     }
 
     #endregion
 
     #region collect child nodes
 
-    private void CollectNodes(TreeNode a, List<TreeNode> b)
+    private void CollectNodes(TreeNode parent, List<TreeNode> nodes)
     {
-        foreach (TreeNode tempNode in a.Nodes)
+        foreach (TreeNode child in parent.Nodes)
         {
-            if (tempNode.Nodes.Count == 0)
+            if (child.Nodes.Count == 0)
             {
-                b.Add(tempNode);
+                nodes.Add(child);
             }
             else
             {
-                b.Add(tempNode);
-                CollectNodes(tempNode, b);
+                nodes.Add(child);
+                CollectNodes(child, nodes);
             }
         }
     }
@@ -186,57 +186,57 @@ public sealed class SelectionForm : Form
 
     #region BeforeCheck
 
-    private void OnTreeBeforeCheck(object kj, TreeViewCancelEventArgs vh)
+    private void OnTreeBeforeCheck(object sender, TreeViewCancelEventArgs e)
     {
         if (!editable)
         {
             MessageBox.Show(StringDecoder.ResolveString(-135915451), ProductName);
-            vh.Cancel = true;
+            e.Cancel = true;
             return;
         }
 
-        if (vh.Node.Level != 2)
+        if (e.Node.Level != 2)
         {
             MessageBox.Show(StringDecoder.ResolveString(-135913537), ProductName);
-            vh.Cancel = true;
+            e.Cancel = true;
         }
     }
 
     #endregion
 
-    #region Decimalplace
+    #region Currency
 
-    private void OnDecimalPlacesChanged(object csv, EventArgs fvs)
+    private void OnCurrencyChanged(object sender, EventArgs e)
     {
         if (!editable)
         {
-            listBox5.SelectedIndexChanged -= OnDecimalPlacesChanged;
+            currencyListBox.SelectedIndexChanged -= OnCurrencyChanged;
             MessageBox.Show(StringDecoder.ResolveString(-135915451), ProductName);
-            listBox5.SelectedIndex = lastDecimalIndex;
-            listBox5.SelectedIndexChanged += OnDecimalPlacesChanged;
+            currencyListBox.SelectedIndex = lastCurrencyIndex;
+            currencyListBox.SelectedIndexChanged += OnCurrencyChanged;
         }
         else
         {
-            lastDecimalIndex = listBox5.SelectedIndex;
+            lastCurrencyIndex = currencyListBox.SelectedIndex;
         }
     }
 
     #endregion
 
-    #region Precision
+    #region AutoCalculate
 
-    private void OnPrecisionChanged(object csv, EventArgs fvs)
+    private void OnAutoCalculateChanged(object sender, EventArgs e)
     {
         if (!editable)
         {
-            listBox6.SelectedIndexChanged -= OnPrecisionChanged;
+            autoCalculateListBox.SelectedIndexChanged -= OnAutoCalculateChanged;
             MessageBox.Show(StringDecoder.ResolveString(-135915451), ProductName);
-            listBox6.SelectedIndex = lastPrecisionIndex;
-            listBox6.SelectedIndexChanged += OnPrecisionChanged;
+            autoCalculateListBox.SelectedIndex = lastAutoCalculateIndex;
+            autoCalculateListBox.SelectedIndexChanged += OnAutoCalculateChanged;
         }
         else
         {
-            lastPrecisionIndex = listBox6.SelectedIndex;
+            lastAutoCalculateIndex = autoCalculateListBox.SelectedIndex;
         }
 
         return;
@@ -246,15 +246,15 @@ public sealed class SelectionForm : Form
 
     #region BeforeSelect
 
-    private void OnTreeBeforeSelect(object kj, TreeViewCancelEventArgs vh)
+    private void OnTreeBeforeSelect(object sender, TreeViewCancelEventArgs e)
     {
-        if (vh.Node.Level == 2)
+        if (e.Node.Level == 2)
         {
-            vh.Node.Checked = true;
+            e.Node.Checked = true;
             return;
         }
 
-        vh.Cancel = true;
+        e.Cancel = true;
     }
 
     #endregion
@@ -263,53 +263,53 @@ public sealed class SelectionForm : Form
     public ReportSettings BuildSelection()
     {
         settings.ResetDefaults();
-        settings.Currency((string)listBox5.SelectedItem);
-        settings.AutoCalculate((string)listBox6.SelectedItem);
-        var tempNode1 = treeView1.Nodes.Cast<TreeNode>().Where(
-            tempNode => tempNode.Checked == true).FirstOrDefault();
-        if (tempNode1 != null)
+        settings.Currency((string)currencyListBox.SelectedItem);
+        settings.AutoCalculate((string)autoCalculateListBox.SelectedItem);
+        var reportTypeNode = reportTypeTreeView.Nodes.Cast<TreeNode>().Where(
+            node => node.Checked == true).FirstOrDefault();
+        if (reportTypeNode != null)
         {
-            settings.ReportType((string)tempNode1.Tag);
-            if (tempNode1.Text == StringDecoder.ResolveString(-135880948))
+            settings.ReportType((string)reportTypeNode.Tag);
+            if (reportTypeNode.Text == StringDecoder.ResolveString(-135880948))
             {
-                foreach (TreeNode eachChild in tempNode1.Nodes)
+                foreach (TreeNode eachChild in reportTypeNode.Nodes)
                 {
                     if (eachChild.Checked == true)
                     {
                         if ((string)eachChild.Tag == StringDecoder.ResolveString(-135886608))
                         {
-                            foreach (TreeNode tempNode3 in eachChild.Nodes)
+                            foreach (TreeNode subtypeNode in eachChild.Nodes)
                             {
-                                if (tempNode3.Checked == true)
+                                if (subtypeNode.Checked == true)
                                 {
-                                    settings.ReportSubtype((string)tempNode3.Tag);
+                                    settings.ReportSubtype((string)subtypeNode.Tag);
                                 }
                             }
                         }
                         else if ((string)eachChild.Tag == StringDecoder.ResolveString(-135886843))
                         {
-                            foreach (TreeNode tempNode4 in eachChild.Nodes)
+                            foreach (TreeNode scopeNode in eachChild.Nodes)
                             {
-                                if (tempNode4.Checked == true)
+                                if (scopeNode.Checked == true)
                                 {
-                                    settings.ReportScope((string)tempNode4.Tag);
+                                    settings.ReportScope((string)scopeNode.Tag);
                                 }
                             }
                         }
                     }
                 }
             }
-            else if (tempNode1.Text == StringDecoder.ResolveString(-135880832))
+            else if (reportTypeNode.Text == StringDecoder.ResolveString(-135880832))
             {
-                foreach (TreeNode eachChild in tempNode1.Nodes)
+                foreach (TreeNode eachChild in reportTypeNode.Nodes)
                 {
                     if (eachChild.Checked == true && (string)eachChild.Tag == StringDecoder.ResolveString(-135886823))
                     {
-                        foreach (TreeNode tempNode2 in eachChild.Nodes)
+                        foreach (TreeNode periodNode in eachChild.Nodes)
                         {
-                            if (tempNode2.Checked == true)
+                            if (periodNode.Checked == true)
                             {
-                                settings.ReportPeriod((string)tempNode2.Tag);
+                                settings.ReportPeriod((string)periodNode.Tag);
                             }
                         }
                     }
@@ -321,7 +321,7 @@ public sealed class SelectionForm : Form
 
     #endregion
 
-    private void OnFormClosing(object kj, FormClosingEventArgs vh)
+    private void OnFormClosing(object sender, FormClosingEventArgs e)
     {
         if (editable)
         {
@@ -329,7 +329,7 @@ public sealed class SelectionForm : Form
             if (!settings.Validate())
             {
                 MessageBox.Show(settings.ValidationMessage(), ProductName);
-                vh.Cancel = true;
+                e.Cancel = true;
             }
         }
     }
@@ -367,49 +367,49 @@ public sealed class SelectionForm : Form
         TreeNode treeNode15 = new TreeNode(text: StringDecoder.ResolveString(-135913606), children: new[] {treeNode13, treeNode14});
         TreeNode treeNode16 = new TreeNode(text: StringDecoder.ResolveString(-135880832), children: new[] {treeNode15});
         var resources = new System.ComponentModel.ComponentResourceManager(typeof(SelectionForm));
-        label2 = new ListBox();
-        treeView1 = new TreeView();
-        label3 = new ListBox();
-        listBox5 = new ListBox();
-        listBox6 = new ListBox();
-        label5 = new ListBox();
-        button2 = new Button();
-        listBox7 = new ListBox();
-        imageList2 = new ImageList(container: components);
+        reportTypeHeader = new ListBox();
+        reportTypeTreeView = new TreeView();
+        currencyHeader = new ListBox();
+        currencyListBox = new ListBox();
+        autoCalculateListBox = new ListBox();
+        autoCalculateHeader = new ListBox();
+        okButton = new Button();
+        noteListBox = new ListBox();
+        imageList = new ImageList(container: components);
         SuspendLayout();
         // 
-        // label2
+        // reportTypeHeader
         // 
-        label2.BackColor = Color.FromArgb(red: 224, green: 224, blue: 224);
-        label2.Enabled = false;
-        label2.Font = new Font(
+        reportTypeHeader.BackColor = Color.FromArgb(red: 224, green: 224, blue: 224);
+        reportTypeHeader.Enabled = false;
+        reportTypeHeader.Font = new Font(
                 familyName: StringDecoder.ResolveString(-135888170),
 emSize: 10F,
                 style: FontStyle.Bold,
                 unit: GraphicsUnit.Point,
 gdiCharSet: 0);
-        label2.ForeColor = Color.DarkSlateGray;
-        label2.FormattingEnabled = true;
-        label2.ItemHeight = 16;
-        label2.Items.AddRange(new object[] {StringDecoder.ResolveString(-135913838)});
-        label2.Location = new Point(x: 12, y: 59);
-        label2.Name = StringDecoder.ResolveString(-135913849);
-        label2.Size = new Size(width: 316, height: 20);
-        label2.TabIndex = 0;
+        reportTypeHeader.ForeColor = Color.DarkSlateGray;
+        reportTypeHeader.FormattingEnabled = true;
+        reportTypeHeader.ItemHeight = 16;
+        reportTypeHeader.Items.AddRange(new object[] {StringDecoder.ResolveString(-135913838)});
+        reportTypeHeader.Location = new Point(x: 12, y: 59);
+        reportTypeHeader.Name = StringDecoder.ResolveString(-135913849);
+        reportTypeHeader.Size = new Size(width: 316, height: 20);
+        reportTypeHeader.TabIndex = 0;
         // 
-        // treeView1
+        // reportTypeTreeView
         // 
-        treeView1.BorderStyle = BorderStyle.FixedSingle;
-        treeView1.CheckBoxes = true;
-        treeView1.Font = new Font(
+        reportTypeTreeView.BorderStyle = BorderStyle.FixedSingle;
+        reportTypeTreeView.CheckBoxes = true;
+        reportTypeTreeView.Font = new Font(
                 familyName: StringDecoder.ResolveString(-135888170),
 emSize: 10F,
                 style: FontStyle.Regular,
                 unit: GraphicsUnit.Point,
 gdiCharSet: 0);
-        treeView1.Indent = 20;
-        treeView1.Location = new Point(x: 30, y: 83);
-        treeView1.Name = StringDecoder.ResolveString(-135913802);
+        reportTypeTreeView.Indent = 20;
+        reportTypeTreeView.Location = new Point(x: 30, y: 83);
+        reportTypeTreeView.Name = StringDecoder.ResolveString(-135913802);
         treeNode6.ForeColor = Color.FromArgb(red: 0, green: 0, blue: 192);
         treeNode6.Name = StringDecoder.ResolveString(-135913762);
         treeNode6.NodeFont = new Font(
@@ -518,46 +518,46 @@ emSize: 9.75F,
 gdiCharSet: 0);
         treeNode16.Tag = StringDecoder.ResolveString(-135880832);
         treeNode16.Text = StringDecoder.ResolveString(-135880832);
-        treeView1.Nodes.AddRange(new[] {treeNode12, treeNode16});
-        treeView1.ShowLines = false;
-        treeView1.Size = new Size(width: 298, height: 206);
-        treeView1.TabIndex = 1;
-        treeView1.BeforeCheck += OnTreeBeforeCheck;
-        treeView1.AfterCheck += OnTreeAfterCheck;
-        treeView1.BeforeCollapse += OnTreeBeforeCollapse;
-        treeView1.BeforeSelect += OnTreeBeforeSelect;
-        treeView1.AfterSelect += OnTreeAfterSelect;
+        reportTypeTreeView.Nodes.AddRange(new[] {treeNode12, treeNode16});
+        reportTypeTreeView.ShowLines = false;
+        reportTypeTreeView.Size = new Size(width: 298, height: 206);
+        reportTypeTreeView.TabIndex = 1;
+        reportTypeTreeView.BeforeCheck += OnTreeBeforeCheck;
+        reportTypeTreeView.AfterCheck += OnTreeAfterCheck;
+        reportTypeTreeView.BeforeCollapse += OnTreeBeforeCollapse;
+        reportTypeTreeView.BeforeSelect += OnTreeBeforeSelect;
+        reportTypeTreeView.AfterSelect += OnTreeAfterSelect;
         // 
-        // label3
+        // currencyHeader
         // 
-        label3.BackColor = Color.FromArgb(red: 224, green: 224, blue: 224);
-        label3.Enabled = false;
-        label3.Font = new Font(
+        currencyHeader.BackColor = Color.FromArgb(red: 224, green: 224, blue: 224);
+        currencyHeader.Enabled = false;
+        currencyHeader.Font = new Font(
                 familyName: StringDecoder.ResolveString(-135888170),
 emSize: 10F,
                 style: FontStyle.Bold,
                 unit: GraphicsUnit.Point,
 gdiCharSet: 0);
-        label3.ForeColor = Color.DarkSlateGray;
-        label3.FormattingEnabled = true;
-        label3.ItemHeight = 16;
-        label3.Items.AddRange(new object[] {StringDecoder.ResolveString(-135913892)});
-        label3.Location = new Point(x: 342, y: 59);
-        label3.Name = StringDecoder.ResolveString(-135913873);
-        label3.Size = new Size(width: 316, height: 20);
-        label3.TabIndex = 2;
+        currencyHeader.ForeColor = Color.DarkSlateGray;
+        currencyHeader.FormattingEnabled = true;
+        currencyHeader.ItemHeight = 16;
+        currencyHeader.Items.AddRange(new object[] {StringDecoder.ResolveString(-135913892)});
+        currencyHeader.Location = new Point(x: 342, y: 59);
+        currencyHeader.Name = StringDecoder.ResolveString(-135913873);
+        currencyHeader.Size = new Size(width: 316, height: 20);
+        currencyHeader.TabIndex = 2;
         // 
-        // listBox5
+        // currencyListBox
         // 
-        listBox5.Font = new Font(
+        currencyListBox.Font = new Font(
                 familyName: StringDecoder.ResolveString(-135888170),
 emSize: 12F,
                 style: FontStyle.Regular,
                 unit: GraphicsUnit.Point,
 gdiCharSet: 0);
-        listBox5.FormattingEnabled = true;
-        listBox5.ItemHeight = 19;
-        listBox5.Items.AddRange(new object[] {
+        currencyListBox.FormattingEnabled = true;
+        currencyListBox.ItemHeight = 19;
+        currencyListBox.Items.AddRange(new object[] {
             StringDecoder.ResolveString(-135888588),
             StringDecoder.ResolveString(-135888607),
             StringDecoder.ResolveString(-135888572),
@@ -565,90 +565,90 @@ gdiCharSet: 0);
             StringDecoder.ResolveString(-135888768),
             StringDecoder.ResolveString(-135888723)
         });
-        listBox5.Location = new Point(x: 368, y: 84);
-        listBox5.Name = StringDecoder.ResolveString(-135914082);
-        listBox5.Size = new Size(width: 290, height: 118);
-        listBox5.TabIndex = 3;
-        listBox5.SelectedIndexChanged += OnDecimalPlacesChanged;
+        currencyListBox.Location = new Point(x: 368, y: 84);
+        currencyListBox.Name = StringDecoder.ResolveString(-135914082);
+        currencyListBox.Size = new Size(width: 290, height: 118);
+        currencyListBox.TabIndex = 3;
+        currencyListBox.SelectedIndexChanged += OnCurrencyChanged;
         // 
-        // listBox6
+        // autoCalculateListBox
         // 
-        listBox6.Font = new Font(
+        autoCalculateListBox.Font = new Font(
                 familyName: StringDecoder.ResolveString(-135888170),
 emSize: 12F,
                 style: FontStyle.Regular,
                 unit: GraphicsUnit.Point,
 gdiCharSet: 0);
-        listBox6.FormattingEnabled = true;
-        listBox6.ItemHeight = 19;
-        listBox6.Items.AddRange(new object[] {StringDecoder.ResolveString(-135886725), StringDecoder.ResolveString(-135914056)});
-        listBox6.Location = new Point(x: 368, y: 241);
-        listBox6.Name = StringDecoder.ResolveString(-135914059);
-        listBox6.Size = new Size(width: 290, height: 42);
-        listBox6.TabIndex = 5;
-        listBox6.SelectedIndexChanged += OnPrecisionChanged;
+        autoCalculateListBox.FormattingEnabled = true;
+        autoCalculateListBox.ItemHeight = 19;
+        autoCalculateListBox.Items.AddRange(new object[] {StringDecoder.ResolveString(-135886725), StringDecoder.ResolveString(-135914056)});
+        autoCalculateListBox.Location = new Point(x: 368, y: 241);
+        autoCalculateListBox.Name = StringDecoder.ResolveString(-135914059);
+        autoCalculateListBox.Size = new Size(width: 290, height: 42);
+        autoCalculateListBox.TabIndex = 5;
+        autoCalculateListBox.SelectedIndexChanged += OnAutoCalculateChanged;
         // 
-        // label5
+        // autoCalculateHeader
         // 
-        label5.BackColor = Color.FromArgb(red: 224, green: 224, blue: 224);
-        label5.Enabled = false;
-        label5.Font = new Font(
+        autoCalculateHeader.BackColor = Color.FromArgb(red: 224, green: 224, blue: 224);
+        autoCalculateHeader.Enabled = false;
+        autoCalculateHeader.Font = new Font(
                 familyName: StringDecoder.ResolveString(-135888170),
 emSize: 10F,
                 style: FontStyle.Bold,
                 unit: GraphicsUnit.Point,
 gdiCharSet: 0);
-        label5.ForeColor = Color.DarkSlateGray;
-        label5.FormattingEnabled = true;
-        label5.ItemHeight = 16;
-        label5.Items.AddRange(new object[] {StringDecoder.ResolveString(-135914017)});
-        label5.Location = new Point(x: 342, y: 213);
-        label5.Name = StringDecoder.ResolveString(-135914042);
-        label5.Size = new Size(width: 316, height: 20);
-        label5.TabIndex = 4;
+        autoCalculateHeader.ForeColor = Color.DarkSlateGray;
+        autoCalculateHeader.FormattingEnabled = true;
+        autoCalculateHeader.ItemHeight = 16;
+        autoCalculateHeader.Items.AddRange(new object[] {StringDecoder.ResolveString(-135914017)});
+        autoCalculateHeader.Location = new Point(x: 342, y: 213);
+        autoCalculateHeader.Name = StringDecoder.ResolveString(-135914042);
+        autoCalculateHeader.Size = new Size(width: 316, height: 20);
+        autoCalculateHeader.TabIndex = 4;
         // 
-        // button2
+        // okButton
         // 
-        button2.Location = new Point(x: 583, y: 300);
-        button2.Name = StringDecoder.ResolveString(-135913995);
-        button2.Size = new Size(width: 75, height: 23);
-        button2.TabIndex = 6;
-        button2.Text = StringDecoder.ResolveString(-135914013);
-        button2.UseVisualStyleBackColor = true;
-        button2.Click += OnOkClick;
+        okButton.Location = new Point(x: 583, y: 300);
+        okButton.Name = StringDecoder.ResolveString(-135913995);
+        okButton.Size = new Size(width: 75, height: 23);
+        okButton.TabIndex = 6;
+        okButton.Text = StringDecoder.ResolveString(-135914013);
+        okButton.UseVisualStyleBackColor = true;
+        okButton.Click += OnOkClick;
         // 
-        // listBox7
+        // noteListBox
         // 
-        listBox7.BorderStyle = BorderStyle.None;
-        listBox7.Enabled = false;
-        listBox7.FormattingEnabled = true;
-        listBox7.Items.AddRange(new object[] {StringDecoder.ResolveString(-135914210), StringDecoder.ResolveString(-135914162)});
-        listBox7.Location = new Point(x: 60, y: 297);
-        listBox7.Name = StringDecoder.ResolveString(-135914312);
-        listBox7.Size = new Size(width: 497, height: 26);
-        listBox7.TabIndex = 7;
+        noteListBox.BorderStyle = BorderStyle.None;
+        noteListBox.Enabled = false;
+        noteListBox.FormattingEnabled = true;
+        noteListBox.Items.AddRange(new object[] {StringDecoder.ResolveString(-135914210), StringDecoder.ResolveString(-135914162)});
+        noteListBox.Location = new Point(x: 60, y: 297);
+        noteListBox.Name = StringDecoder.ResolveString(-135914312);
+        noteListBox.Size = new Size(width: 497, height: 26);
+        noteListBox.TabIndex = 7;
         // 
-        // imageList2
+        // imageList
         // 
-        imageList2.Images.Add(new Bitmap(16, 16));
-        imageList2.TransparentColor = Color.Transparent;
-        imageList2.Images.SetKeyName(index: 0, name: StringDecoder.ResolveString(-135914284));
+        imageList.Images.Add(new Bitmap(16, 16));
+        imageList.TransparentColor = Color.Transparent;
+        imageList.Images.SetKeyName(index: 0, name: StringDecoder.ResolveString(-135914284));
         // 
         // SelectionForm
         // 
-        AcceptButton = button2;
+        AcceptButton = okButton;
         AutoScaleDimensions = new SizeF(width: 6F, height: 13F);
         AutoScaleMode = AutoScaleMode.Font;
         BackgroundImage = ImageResources.settingsscreennew;
         ClientSize = new Size(width: 675, height: 335);
-        Controls.Add(listBox7);
-        Controls.Add(button2);
-        Controls.Add(listBox6);
-        Controls.Add(label5);
-        Controls.Add(listBox5);
-        Controls.Add(label3);
-        Controls.Add(treeView1);
-        Controls.Add(label2);
+        Controls.Add(noteListBox);
+        Controls.Add(okButton);
+        Controls.Add(autoCalculateListBox);
+        Controls.Add(autoCalculateHeader);
+        Controls.Add(currencyListBox);
+        Controls.Add(currencyHeader);
+        Controls.Add(reportTypeTreeView);
+        Controls.Add(reportTypeHeader);
         FormBorderStyle = FormBorderStyle.FixedToolWindow;
         Icon = (Icon)resources.GetObject(StringDecoder.ResolveString(-135874679));
         Name = StringDecoder.ResolveString(-135914300);
@@ -662,18 +662,18 @@ gdiCharSet: 0);
 
     #endregion
 
-    private int lastDecimalIndex;
-    private int lastPrecisionIndex;
+    private int lastCurrencyIndex;
+    private int lastAutoCalculateIndex;
     private IContainer components;
-    private ListBox label2;
-    private TreeView treeView1;
-    private ListBox label3;
-    private ListBox listBox5;
-    private ListBox listBox6;
-    private ListBox label5;
-    private Button button2;
-    private ListBox listBox7;
-    private ImageList imageList2;
+    private ListBox reportTypeHeader;
+    private TreeView reportTypeTreeView;
+    private ListBox currencyHeader;
+    private ListBox currencyListBox;
+    private ListBox autoCalculateListBox;
+    private ListBox autoCalculateHeader;
+    private Button okButton;
+    private ListBox noteListBox;
+    private ImageList imageList;
     private bool editable = true;
     private ReportSettings settings = new ReportSettings();
 }

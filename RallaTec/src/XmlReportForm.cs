@@ -39,15 +39,15 @@ public sealed class XmlReportForm : Form
         InitializeComponent();
     }
 
-    public XmlReportForm(ElrWorkspace m)
+    public XmlReportForm(ElrWorkspace workspace)
     {
         InitializeComponent();
         // Mono gives the top-docked panels no preferred width, so the form keeps its designed size.
         this.AutoSize = false;
-        this.ReportSeries = m;
+        this.ReportSeries = workspace;
         // The builder receives the form's worker so it can report progress and observe
         // cancellation through it.
-        _reportBuilder = new ReportBuilder(m.EntityData, m, m.ReportingPeriodManager, _backgroundWorker);
+        _reportBuilder = new ReportBuilder(workspace.EntityData, workspace, workspace.ReportingPeriodManager, _backgroundWorker);
         InitialXBRL();
     }
 
@@ -212,7 +212,7 @@ public sealed class XmlReportForm : Form
         MessageBox.Show(Res.J, this.ProductName + Res.K, MessageBoxButtons.OK, MessageBoxIcon.Information);
     }
 
-    void ShowTest()
+    void ToggleDetail()
     {
         if (_gbDetail.Visible == false)
         {
@@ -233,7 +233,7 @@ public sealed class XmlReportForm : Form
 
     private void _buttonHide_Click(object sender, EventArgs e)
     {
-        ShowTest();
+        ToggleDetail();
     }
 
     private void _worker_ProgressChanged(object sender, ProgressChangedEventArgs e)
@@ -281,7 +281,7 @@ public sealed class XmlReportForm : Form
 
     private void _panel1_DoubleClick(object sender, EventArgs e)
     {
-        ShowTest();
+        ToggleDetail();
     }
 
     protected override void Dispose(bool disposing)

@@ -592,16 +592,16 @@ namespace RallaTec
 		{
 			List<string> ELRsToShow = new List<string>();
 			// Throws if the complexity data item is missing, because First() is used.
-			string cmplexity = dm.GetDataItemsByElementName(StringDecoder.ResolveString(-135886646)).First().Value.GetAsString();
+			string complexity = dm.GetDataItemsByElementName(StringDecoder.ResolveString(-135886646)).First().Value.GetAsString();
 
 			ELRsToShow.Add(GetGeneralInfoExtendedLink());
 
-			if (cmplexity == "Standard")
+			if (complexity == "Standard")
 			{
 				ELRsToShow.AddRange(dm.ELRsForBS);
 				ELRsToShow.AddRange(dm.ELRsUnclassifiedAssignedToBS);
 			}
-			else if (cmplexity == StringDecoder.ResolveString(-135880832))
+			else if (complexity == StringDecoder.ResolveString(-135880832))
 			{
 				ELRsToShow.AddRange(dm.ELRsForPNL);
 				ELRsToShow.AddRange(dm.ELRsUnclassifiedAssignedToPnL);

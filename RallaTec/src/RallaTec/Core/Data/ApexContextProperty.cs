@@ -37,18 +37,18 @@ namespace RallaTec.Core.Data
         #region 公共方法
         public object Clone()
         {
-            ApexContextProperty mec = new ApexContextProperty(this.ContextID);
+            ApexContextProperty clone = new ApexContextProperty(this.ContextID);
 
             // The constructor already sets ContextID; setting it again changes nothing.
-            mec.ContextID = this.ContextID;
-            mec.PeriodType = this.PeriodType;
-            mec.PeriodDisplayName = this.PeriodDisplayName;
-            mec.PeriodStartDate = this.PeriodStartDate;
-            mec.PeriodEndDate = this.PeriodEndDate;
-            mec.EntityValue = this.EntityValue;
-            mec.EntitySchema = this.EntitySchema;
+            clone.ContextID = this.ContextID;
+            clone.PeriodType = this.PeriodType;
+            clone.PeriodDisplayName = this.PeriodDisplayName;
+            clone.PeriodStartDate = this.PeriodStartDate;
+            clone.PeriodEndDate = this.PeriodEndDate;
+            clone.EntityValue = this.EntityValue;
+            clone.EntitySchema = this.EntitySchema;
 
-            return mec;
+            return clone;
 
         }
 
@@ -57,16 +57,16 @@ namespace RallaTec.Core.Data
         /// </summary>
         public Jalvono.MAX.AXE.XBRLParser.ContextProperty GetAsContextProperty()
         {
-            Jalvono.MAX.AXE.XBRLParser.ContextProperty mec = new Jalvono.MAX.AXE.XBRLParser.ContextProperty(this.ContextID);
+            Jalvono.MAX.AXE.XBRLParser.ContextProperty clone = new Jalvono.MAX.AXE.XBRLParser.ContextProperty(this.ContextID);
 
-            mec.EntitySchema = this.EntitySchema;
-            mec.EntityValue = this.EntityValue;
-            mec.PeriodType = this.PeriodType;
-            mec.PeriodStartDate = PeriodStartDate;
-            mec.PeriodEndDate = this.PeriodEndDate;
-            mec.PeriodDisplayName = this.PeriodDisplayName;
+            clone.EntitySchema = this.EntitySchema;
+            clone.EntityValue = this.EntityValue;
+            clone.PeriodType = this.PeriodType;
+            clone.PeriodStartDate = PeriodStartDate;
+            clone.PeriodEndDate = this.PeriodEndDate;
+            clone.PeriodDisplayName = this.PeriodDisplayName;
 
-            return mec;
+            return clone;
         }
         #endregion
     }

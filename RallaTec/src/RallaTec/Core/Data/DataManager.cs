@@ -213,7 +213,7 @@ namespace RallaTec.Core.Data
                 // delta. Any other element is simply stored.
                 if (ProjectSpecificElementNameToCalculationNodes.ContainsKey(di.ElementName))
                 {
-                    ProcessCalculations2(di, diff, !oldValue.HasValue);
+                    ProcessCalculations(di, diff, !oldValue.HasValue);
                 }
                 else
                 {
@@ -286,7 +286,7 @@ namespace RallaTec.Core.Data
         /// </summary>
         /// <param name="di"></param>
         /// <param name="change"></param>
-        private void ProcessCalculations2(AtomicDataItem di, decimal change, bool newValueIsNull)
+        private void ProcessCalculations(AtomicDataItem di, decimal change, bool newValueIsNull)
         {
             var adiChangeTuple = new ChangeRecord<AtomicDataItem, decimal>(di, change);
             // The edited item is seeded as already processed, so the walk never adds the same
@@ -558,12 +558,12 @@ namespace RallaTec.Core.Data
         {
             var walker = new NodeWalker(n);
             bool tupleHasLastYearColumn = t.ShouldCreateDuplicate(n);
-            var ltd = BuildDataItemForNodeForYear(n, false);
-            dataItems.Add(ltd);
+            var dataItem = BuildDataItemForNodeForYear(n, false);
+            dataItems.Add(dataItem);
             if (tupleHasLastYearColumn)
             {
-                ltd = BuildDataItemForNodeForYear(n, true);
-                dataItems.Add(ltd);
+                dataItem = BuildDataItemForNodeForYear(n, true);
+                dataItems.Add(dataItem);
             }
 
             // go through all the tuples and build up tuple rows
@@ -590,14 +590,14 @@ namespace RallaTec.Core.Data
                     // plain value.
                     if (tn.IsAbstract)
                     {
-                        var ltd = BuildDataItemForNodeForYear(tn, false);
-                        var tsidi = new TupleSubsetIndicatorDataItem(ltd);
+                        var dataItem = BuildDataItemForNodeForYear(tn, false);
+                        var tsidi = new TupleSubsetIndicatorDataItem(dataItem);
                         tupleRowTemplateThisYear.AtomicDataItems.Add(tsidi);
 
                         if (eachRowHasLastYearColumn)
                         {
-                            ltd = BuildDataItemForNodeForYear(tn, true);
-                            tsidi = new TupleSubsetIndicatorDataItem(ltd);
+                            dataItem = BuildDataItemForNodeForYear(tn, true);
+                            tsidi = new TupleSubsetIndicatorDataItem(dataItem);
                             // This last-year indicator is added to the this-year template, unlike
                             // ordinary last-year cells, which go to the last-year template.
                             tupleRowTemplateThisYear.AtomicDataItems.Add(tsidi);
@@ -605,13 +605,13 @@ namespace RallaTec.Core.Data
                     }
                     else
                     {
-                        var ltd = BuildDataItemForNodeForYear(tn, false);
-                        tupleRowTemplateThisYear.AtomicDataItems.Add(ltd);
+                        var dataItem = BuildDataItemForNodeForYear(tn, false);
+                        tupleRowTemplateThisYear.AtomicDataItems.Add(dataItem);
 
                         if (eachRowHasLastYearColumn)
                         {
-                            ltd = BuildDataItemForNodeForYear(tn, true);
-                            tupleRowTemplateLastYear.AtomicDataItems.Add(ltd);
+                            dataItem = BuildDataItemForNodeForYear(tn, true);
+                            tupleRowTemplateLastYear.AtomicDataItems.Add(dataItem);
                         }
                     }
                 }
@@ -895,7 +895,7 @@ namespace RallaTec.Core.Data
         public List<ApexFootnote> GetAllFootnotesForADI(AtomicDataItem adi)
         {
             // A footnote matches when any of its linked facts has the same UID as adi.
-            return Footnotes.Where(b => b.LinkedFacts.Any(bev => bev.UID == adi.UID)).ToList();
+            return Footnotes.Where(b => b.LinkedFacts.Any(fact => fact.UID == adi.UID)).ToList();
         }
         #endregion
 
@@ -928,7 +928,7 @@ namespace RallaTec.Core.Data
             }
         }
 
-        public List<string> ucTest
+        public List<string> AllUnclassifiedELRsAssignedToBS
         {
             get
             {
@@ -1211,38 +1211,38 @@ namespace RallaTec.Core.Data
         /// Statement assignments go through the normal assign methods, so names that are no longer
         /// valid are dropped.
         /// </summary>
-        public void SetData(DataManager otherDM)
+        public void SetData(DataManager other)
         {
             IsBuilding = true;
 
             LoadDefaultData();
 
-            autoCalculate = otherDM.autoCalculate;
-            importedProject = otherDM.importedProject;
+            autoCalculate = other.autoCalculate;
+            importedProject = other.importedProject;
 
-            if ( otherDM.tupleDataTable != null )
-                tupleDataTable = otherDM.tupleDataTable;
+            if ( other.tupleDataTable != null )
+                tupleDataTable = other.tupleDataTable;
 
-            if ( otherDM.unclassifiedELRsAssignedToPnL != null )
-                otherDM.unclassifiedELRsAssignedToPnL.ForEach(s => ELRAssignUnclassifiedELRToPnL(s) );
+            if ( other.unclassifiedELRsAssignedToPnL != null )
+                other.unclassifiedELRsAssignedToPnL.ForEach(s => ELRAssignUnclassifiedELRToPnL(s) );
 
-            if ( otherDM.unclassifiedELRsAssignedToBS != null )
-                otherDM.unclassifiedELRsAssignedToBS.ForEach(s => ELRAssignUnclassifiedELRToBS(s));
+            if ( other.unclassifiedELRsAssignedToBS != null )
+                other.unclassifiedELRsAssignedToBS.ForEach(s => ELRAssignUnclassifiedELRToBS(s));
 
-            if (otherDM.units != null)
-                units = otherDM.units;
+            if (other.units != null)
+                units = other.units;
 
-            if (otherDM.contexts != null)
-                contexts = otherDM.contexts;
+            if (other.contexts != null)
+                contexts = other.contexts;
 
-            if (otherDM.Footnotes != null)
-                Footnotes = otherDM.Footnotes;
+            if (other.Footnotes != null)
+                Footnotes = other.Footnotes;
 
-            if (otherDM.availedExemptions != null)
-                availedExemptions = new HashSet<string>(otherDM.availedExemptions, StringComparer.OrdinalIgnoreCase);
+            if (other.availedExemptions != null)
+                availedExemptions = new HashSet<string>(other.availedExemptions, StringComparer.OrdinalIgnoreCase);
 
-            if (otherDM.dataItemsLoadedFromFile != null)
-                otherDM.dataItemsLoadedFromFile.Cast<AtomicDataItem>().PeekEach( loaded => 
+            if (other.dataItemsLoadedFromFile != null)
+                other.dataItemsLoadedFromFile.Cast<AtomicDataItem>().PeekEach( loaded => 
                     {
                         // First() throws if a saved fact no longer has a matching element and
                         // context in the rebuilt set.
@@ -1266,9 +1266,9 @@ namespace RallaTec.Core.Data
 
                 footnote.LinkedFacts.Clear();
 
-                foreach (var laf1 in linkedFactsFromLoad)
+                foreach (var loadedFact in linkedFactsFromLoad)
                 {
-                    var precreatedDataItem = FindDataItemByUID(laf1.UID, true);
+                    var precreatedDataItem = FindDataItemByUID(loadedFact.UID, true);
 
                     if (precreatedDataItem != null)
                         footnote.LinkedFacts.Add(precreatedDataItem);
