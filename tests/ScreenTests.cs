@@ -159,7 +159,7 @@ public class ScreenTests : IDisposable
         Field<ToolStripButton>(footnotes, "btnAddFootnote").PerformClick();
         var tree = Field<TreeView>(footnotes, "tvFootnotes");
         Assert.Equal("FN - ", tree.Nodes[0].Text);
-        Field<HtmlViewerControl>(footnotes, "minHTMLeditor1").HTML = "<b>Cash</b> is held in two banks";
+        Field<HtmlViewerControl>(footnotes, "htmlEditor").HTML = "<b>Cash</b> is held in two banks";
         Grid(workspace).CurrentCell = Grid(workspace)[2, 1];
         Field<ToolStripButton>(footnotes, "btnAddDataItem").PerformClick();
         Assert.Equal("Cash is held in two banks", dm.Footnotes.Single().PlainTextTrimmedContent);

@@ -234,27 +234,27 @@ public sealed partial class ElrClassifierView : UserControl
 
     private void tbPnl_SelectedIndexChanged(object sender, EventArgs e)
     {
-        moveBsAndPnlElrBSelectionToA(tbPnl, tpPnl);
+        selectElrFromList(tbPnl, tpPnl);
     }
 
     private void tbBs_SelectedIndexChanged(object sender, System.EventArgs e)
     {
-        moveBsAndPnlElrBSelectionToA(tbBs, tpBs);
+        selectElrFromList(tbBs, tpBs);
     }
 
     private void tbUc_SelectedIndexChanged(object sender, EventArgs e)
     {
-        moveBsAndPnlElrBSelectionToA(tbUc, tpUnclassified);
+        selectElrFromList(tbUc, tpUnclassified);
     }
 
     private void tbUcBs_SelectedIndexChanged(object sender, EventArgs e)
     {
-        moveBsAndPnlElrBSelectionToA(tbUcBs, tpBs);
+        selectElrFromList(tbUcBs, tpBs);
     }
 
     private void tbUcPnl_SelectedIndexChanged(object sender, EventArgs e)
     {
-        moveBsAndPnlElrBSelectionToA(tbUcPnl, tpPnl);
+        selectElrFromList(tbUcPnl, tpPnl);
     }
 
     private void tsbMoveToBs_Click(object sender, EventArgs e)
@@ -468,7 +468,7 @@ public sealed partial class ElrClassifierView : UserControl
         string elr;
         if (e.Action == TabControlAction.Selected)
         {
-            // Tag holds the last selection recorded by moveBsAndPnlElrBSelectionToA for this tab.
+            // Tag holds the last selection recorded by selectElrFromList for this tab.
             // That may come from the tab's bottom list as well as its main list.
             var select = e.TabPage.Tag as ListViewHolder;
             if ((object)e.TabPage == (object)tpBs)
@@ -588,10 +588,10 @@ public sealed partial class ElrClassifierView : UserControl
 
     private void tbUcBs_Enter(object sender, EventArgs e)
     {
-        moveBsAndPnlElrBSelectionToA(tbUcBs, tpBs);
+        selectElrFromList(tbUcBs, tpBs);
     }
 
-    private void moveBsAndPnlElrBSelectionToA(ListView listView, Control tabPage)
+    private void selectElrFromList(ListView listView, Control tabPage)
     {
         // An event with no selection, such as the deselect half of a selection change, leaves both
         // the workspace selection and the tab's Tag unchanged.
@@ -610,22 +610,22 @@ public sealed partial class ElrClassifierView : UserControl
 
     private void tbBs_Enter(object sender, EventArgs e)
     {
-        moveBsAndPnlElrBSelectionToA(tbBs, tpBs);
+        selectElrFromList(tbBs, tpBs);
     }
 
     private void tbPnl_Enter(object sender, EventArgs e)
     {
-        moveBsAndPnlElrBSelectionToA(tbPnl, tpPnl);
+        selectElrFromList(tbPnl, tpPnl);
     }
 
     private void tbUcPnl_Enter(object sender, EventArgs e)
     {
-        moveBsAndPnlElrBSelectionToA(tbUcPnl, tpPnl);
+        selectElrFromList(tbUcPnl, tpPnl);
     }
 
     private void tbUc_Enter(object sender, EventArgs e)
     {
-        moveBsAndPnlElrBSelectionToA(tbUc, tpUnclassified);
+        selectElrFromList(tbUc, tpUnclassified);
     }
 
     internal void ShowFootnote(ApexFootnote footnote)

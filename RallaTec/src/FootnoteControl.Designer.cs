@@ -69,7 +69,7 @@ public partial class FootnoteControl : UserControl
 		this.toolStripSeparator6 = new System.Windows.Forms.ToolStripSeparator();
 		this.toolStripLabel6 = new System.Windows.Forms.ToolStripLabel();
 		this.tscIndexListWrapper = new System.Windows.Forms.ToolStripContainer();
-		this.minHTMLeditor1 = new HtmlViewerControl();
+		this.htmlEditor = new HtmlViewerControl();
 		this.toolStrip1 = new System.Windows.Forms.ToolStrip();
 		this.toolStripButton2 = new System.Windows.Forms.ToolStripButton();
 		this.toolStripLabel4 = new System.Windows.Forms.ToolStripLabel();
@@ -230,7 +230,7 @@ public partial class FootnoteControl : UserControl
 		// 
 		// tscIndexListWrapper.ContentPanel
 		// 
-		this.tscIndexListWrapper.ContentPanel.Controls.Add(this.minHTMLeditor1);
+		this.tscIndexListWrapper.ContentPanel.Controls.Add(this.htmlEditor);
 		this.tscIndexListWrapper.ContentPanel.Size = new System.Drawing.Size(351, 285);
 		this.tscIndexListWrapper.Dock = System.Windows.Forms.DockStyle.Fill;
 		this.tscIndexListWrapper.LeftToolStripPanelVisible = false;
@@ -245,15 +245,15 @@ public partial class FootnoteControl : UserControl
 		// 
 		this.tscIndexListWrapper.TopToolStripPanel.Controls.Add(this.toolStrip1);
 		// 
-		// minHTMLeditor1
+		// htmlEditor
 		// 
-		this.minHTMLeditor1.Dock = System.Windows.Forms.DockStyle.Fill;
-		this.minHTMLeditor1.HTML = "";
-		this.minHTMLeditor1.Location = new System.Drawing.Point(0, 0);
-		this.minHTMLeditor1.Margin = new System.Windows.Forms.Padding(0);
-		this.minHTMLeditor1.Name = "minHTMLeditor1";
-		this.minHTMLeditor1.Size = new System.Drawing.Size(351, 285);
-		this.minHTMLeditor1.TabIndex = 2;
+		this.htmlEditor.Dock = System.Windows.Forms.DockStyle.Fill;
+		this.htmlEditor.HTML = "";
+		this.htmlEditor.Location = new System.Drawing.Point(0, 0);
+		this.htmlEditor.Margin = new System.Windows.Forms.Padding(0);
+		this.htmlEditor.Name = "htmlEditor";
+		this.htmlEditor.Size = new System.Drawing.Size(351, 285);
+		this.htmlEditor.TabIndex = 2;
 		// 
 		// toolStrip1
 		// 
@@ -309,7 +309,7 @@ public partial class FootnoteControl : UserControl
 		this.Controls.Add(this.tscLabels);
 		this.Name = "FootnotesView";
 		this.Size = new System.Drawing.Size(851, 310);
-		this.Load += new System.EventHandler(this.MainForm_Load);
+		this.Load += new System.EventHandler(this.FootnoteControl_Load);
 		this.tscLabels.ContentPanel.ResumeLayout(false);
 		this.tscLabels.TopToolStripPanel.ResumeLayout(false);
 		this.tscLabels.TopToolStripPanel.PerformLayout();

@@ -54,10 +54,10 @@ public sealed partial class FootnoteControl : UserControl
 
 
 	//======
-	HtmlViewerControl minHTMLeditor1;
+	HtmlViewerControl htmlEditor;
 	
 
-	private void MainForm_Load(object sender, EventArgs e)
+	private void FootnoteControl_Load(object sender, EventArgs e)
 	{
 		RenderTreeView();
 		// This also covers an empty tree, where no AfterSelect is raised.
@@ -119,9 +119,9 @@ public sealed partial class FootnoteControl : UserControl
 					if(footnote != null) //IF THE CHANGED NODE IS A FOOTNOTE...(NOT A FACT)
             {
                 // Assumes Content is never null.
-                if (!footnote.Content.Equals(minHTMLeditor1.HTML))
+                if (!footnote.Content.Equals(htmlEditor.HTML))
                 {
-                    footnote.Content = minHTMLeditor1.HTML;
+                    footnote.Content = htmlEditor.HTML;
                     DataManager.IsDirty = true;
                 }
 
@@ -140,7 +140,7 @@ public sealed partial class FootnoteControl : UserControl
 
         // For a fact node the editor keeps its text here. AfterSelect then loads the parent
         // footnote's content and disables the editor.
-        if (newfootnote != null) minHTMLeditor1.HTML = newfootnote.Content;     //IF THE NEW NODE IS A FOOTNOTE, UPDATE THE HTML TEXT IN THE EDITOR
+        if (newfootnote != null) htmlEditor.HTML = newfootnote.Content;     //IF THE NEW NODE IS A FOOTNOTE, UPDATE THE HTML TEXT IN THE EDITOR
       
     }
 
@@ -214,8 +214,8 @@ public sealed partial class FootnoteControl : UserControl
             btnAddDataItem.Enabled = false;
             btnRemoveDataItem.Enabled = false;
             
-           minHTMLeditor1.HTML = string.Empty;
-           minHTMLeditor1.Enabled = false;
+           htmlEditor.HTML = string.Empty;
+           htmlEditor.Enabled = false;
             
         }
        
@@ -227,8 +227,8 @@ public sealed partial class FootnoteControl : UserControl
             btnAddDataItem.Enabled = true;
             btnRemoveDataItem.Enabled = false;
 
-            minHTMLeditor1.Enabled = true;
-            minHTMLeditor1.HTML = (selectedNode.Tag as ApexFootnote).Content; 
+            htmlEditor.Enabled = true;
+            htmlEditor.HTML = (selectedNode.Tag as ApexFootnote).Content; 
         }
         else if (selectedNode.Tag is DataItem)
         {
@@ -243,16 +243,16 @@ public sealed partial class FootnoteControl : UserControl
 
             if(ffnt == null)
             {
-               minHTMLeditor1.HTML = string.Empty; 
+               htmlEditor.HTML = string.Empty; 
             } 
             else
             {
-               minHTMLeditor1.HTML = ffnt.Content; 
+               htmlEditor.HTML = ffnt.Content; 
             }
 
             // The editor stays read-only on fact nodes. BeforeSelect only writes text back when
             // the old node is a footnote.
-            minHTMLeditor1.Enabled = false;
+            htmlEditor.Enabled = false;
         }
         else
         {
@@ -261,8 +261,8 @@ public sealed partial class FootnoteControl : UserControl
             btnAddDataItem.Enabled = false;
             btnRemoveDataItem.Enabled = false;
             
-           minHTMLeditor1.HTML = string.Empty;
-           minHTMLeditor1.Enabled = false;
+           htmlEditor.HTML = string.Empty;
+           htmlEditor.Enabled = false;
            
         }
     }

@@ -27,9 +27,9 @@ public sealed class TupleEditorControl : UserControl
     private DataManager _dataManager;
     private EventHandler<EventArgs> _tupleDeleted;
     private bool _editable;
-    private ElrWorkspace _info;
-    private ReportView _mainForm;
-    private string _taxonomyId;
+    private ElrWorkspace _workspace;
+    private ReportView _view;
+    private string _title;
     private TupleEditorControl _parent;
     private TupleEditorControl _child;
 
@@ -42,23 +42,23 @@ public sealed class TupleEditorControl : UserControl
     /// <summary>
     /// Constructor
     /// </summary>
-    public TupleEditorControl(ReportView resetXbrlForm, string accession, TabControl tabControl, bool isEditable)
+    public TupleEditorControl(ReportView view, string title, TabControl tabControl, bool isEditable)
     {
-        _mainForm = resetXbrlForm;
-        _info = resetXbrlForm.GetReport();
-        SetDataManager(resetXbrlForm.GetReport().run);
+        _view = view;
+        _workspace = view.GetReport();
+        SetDataManager(view.GetReport().run);
         _editable = isEditable;
-        _taxonomyId = accession;
+        _title = title;
 
         this.Controls.Add(_toolStrip);
 
-        _toolStrip.ActiveReport = _info;
+        _toolStrip.ActiveReport = _workspace;
         _toolStrip.Dock = DockStyle.Fill;
         _toolStrip.IsModified = isEditable;
 
         _tabControl = tabControl;
         Tab = new EmptyTabPage();
-        Tab.Text = accession;
+        Tab.Text = title;
         _tabControl.TabPages.Add(Tab);
         _tabControl.SelectedTab = Tab;
 
@@ -102,7 +102,7 @@ public sealed class TupleEditorControl : UserControl
         _tupleRow = tupleRow;
         Key = tupleRenderLink;
         _node = node;
-        _dataGridView  = new IndicatedDataGridView(_info);
+        _dataGridView  = new IndicatedDataGridView(_workspace);
         FormPopulateFinancialGrid();
         InitializeDataGridView();
         InitializeEventHandlers();
@@ -422,7 +422,7 @@ public sealed class TupleEditorControl : UserControl
         // before the tab closes.
         this.Validate(false);
         // Both the main form and the data manager are told the tuple closed, in that order.
-        _mainForm.ClosingTupleControl(Key);
+        _view.ClosingTupleControl(Key);
         _dataManager.ClosingTupleControl(Key);
         // The rows' data items stop updating this closed control.
         foreach (var adi in _dataGridView.Rows.Cast<DataGridViewRow>().Select(r => r.Tag).OfType<TupleRow>().SelectMany(r => r.AtomicDataItems))
@@ -454,7 +454,7 @@ public sealed class TupleEditorControl : UserControl
         {
             // Item positions map to columns by index, so the order of AtomicDataItems must match
             // the column order built in FormPopulateFinancialGrid.
-            cellTemp = CellFactory.CreateCell(_dataGridView.Columns[atomicDataItemIndex].Tag as Node, _info.GetReportService(), _info.run);
+            cellTemp = CellFactory.CreateCell(_dataGridView.Columns[atomicDataItemIndex].Tag as Node, _workspace.GetReportService(), _workspace.run);
             cellTemp.Tag = adi;
             cellTemp.Value = adi.Value.GetCoreValue();
             _dataGridView[atomicDataItemIndex, grid_row_index] = cellTemp;
@@ -632,7 +632,7 @@ public sealed class TupleEditorControl : UserControl
             return;
         }
         // The dialog opens read-only when this control is not editable.
-        _mainForm.EditTuple(cell, n, _editable);
+        _view.EditTuple(cell, n, _editable);
     }
 
     void _dataGridView_CellToolTipTextNeeded(object sender, DataGridViewCellToolTipTextNeededEventArgs e)
@@ -646,7 +646,7 @@ public sealed class TupleEditorControl : UserControl
         }
 
         // The tooltip shows the business rules that the DTS returns for the element name.
-        e.ToolTipText = _info.GetReportService().GetSpecificBusinessRulesForElement(n.Name);
+        e.ToolTipText = _workspace.GetReportService().GetSpecificBusinessRulesForElement(n.Name);
     }
 
     void _dataGridView_CellMouseEnter(object sender, DataGridViewCellEventArgs e)
@@ -669,7 +669,7 @@ public sealed class TupleEditorControl : UserControl
         {
             // The hover tooltip shows the label, the element name and the business rules, one per
             // line.
-            tooltip = n.Label + "\n" + n.Name + "\n" + _info.GetReportService().GetSpecificBusinessRulesForElement(n.Name);
+            tooltip = n.Label + "\n" + n.Name + "\n" + _workspace.GetReportService().GetSpecificBusinessRulesForElement(n.Name);
         }
         
         _dataGridView[e.ColumnIndex, e.RowIndex].ToolTipText = tooltip;
