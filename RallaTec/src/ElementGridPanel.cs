@@ -288,7 +288,7 @@ internal sealed class ElementGridPanel
 		this.GetGrid().CellFormatting += this.GridCellFormatting;
 		this.GetGrid().CellStyleChanged += this.GridCellStyleChanged;
 		this.GetGrid().CellClick += this.GridCellClick;
-		this.GetGrid().CellBeginEdit += this.AfterCellEnter;
+		this.GetGrid().CellBeginEdit += this.GridCellBeginEdit;
 		this.GetGrid().CellValueChanged += this.GridCellValueChanged;
 		this.GetGrid().CellEnter += this.AfterCellEnter;
 		this.GetGrid().CellPainting += this.PaintInfoColumn;
@@ -307,7 +307,7 @@ internal sealed class ElementGridPanel
 		this.GetGrid().CellFormatting -= this.GridCellFormatting;
 		this.GetGrid().CellStyleChanged -= this.GridCellStyleChanged;
 		this.GetGrid().CellClick -= this.GridCellClick;
-		this.GetGrid().CellBeginEdit -= this.AfterCellEnter;
+		this.GetGrid().CellBeginEdit -= this.GridCellBeginEdit;
 		this.GetGrid().CellValueChanged -= this.GridCellValueChanged;
 		this.GetGrid().CellEnter -= this.AfterCellEnter;
 		this.GetGrid().CellPainting -= this.PaintInfoColumn;
@@ -527,7 +527,7 @@ internal sealed class ElementGridPanel
 	private void GridCellValueChanged(object sender, System.Windows.Forms.DataGridViewCellEventArgs e)
 	{
 		//set data value of atomic data item, set cache and mark as dirty
-		FactCollection bhLabel = this.GetGrid().Rows[e.RowIndex].Tag as FactCollection;
+		FactCollection factRow = this.GetGrid().Rows[e.RowIndex].Tag as FactCollection;
 		
 		// Column 0 holds the exemption state; its value is cast to ExemptionState, so anything
 		// else placed in that cell's Value would fail the cast.
@@ -535,7 +535,7 @@ internal sealed class ElementGridPanel
 		{
 			this.RaiseValueEditing(e);
 			
-			Node taxonomyElement = bhLabel.GetNode();
+			Node taxonomyElement = factRow.GetNode();
 			Exemptions.ExemptionState type = (Exemptions.ExemptionState)this.GetGrid()[e.ColumnIndex, e.RowIndex].Value;
 			
 			if (type == Exemptions.ExemptionState.DissentedChanged)
@@ -576,11 +576,11 @@ internal sealed class ElementGridPanel
 			decimal? cachedValue = (decimal?)atomicItem.Value.GetCoreValue();
 			decimal? cellValue = (decimal?)this.GetGrid()[e.ColumnIndex, e.RowIndex].Value;
 			
-			this.dataManager.SetDataValueToAtomicDataItem(atomicItem, bhLabel.GetNode(), cellValue);
+			this.dataManager.SetDataValueToAtomicDataItem(atomicItem, factRow.GetNode(), cellValue);
 		}
 		else
 		{
-			this.dataManager.SetDataValueToAtomicDataItem(atomicItem, bhLabel.GetNode(), value);
+			this.dataManager.SetDataValueToAtomicDataItem(atomicItem, factRow.GetNode(), value);
 		}
 			
 		this.RaiseValueEdited(e);
@@ -590,7 +590,7 @@ internal sealed class ElementGridPanel
 	/// Label cells are never editable and the info column is always allowed. A value cell is
 	/// cancelled when it has no data item or the element is not editable.
 	/// </summary>
-	private void AfterCellEnter(object sender, System.Windows.Forms.DataGridViewCellCancelEventArgs e)
+	private void GridCellBeginEdit(object sender, System.Windows.Forms.DataGridViewCellCancelEventArgs e)
 	{
 		//the label column is never edited
 		if (e.ColumnIndex == 1)
@@ -620,14 +620,14 @@ internal sealed class ElementGridPanel
 			var x = cell as SummationCell;
 			if (x != null && x.Value != null)
 			{
-				FactCollection bhLabel = this.GetGrid().Rows[e.RowIndex].Tag as FactCollection;
-				x.Style = CellFactory.BuildElementStyle(bhLabel.GetNode(),
-					NodeExtensions.GetDisplayDepth(bhLabel.GetNode(), GetTaxonomy()),
+				FactCollection factRow = this.GetGrid().Rows[e.RowIndex].Tag as FactCollection;
+				x.Style = CellFactory.BuildElementStyle(factRow.GetNode(),
+					NodeExtensions.GetDisplayDepth(factRow.GetNode(), GetTaxonomy()),
 					e.ColumnIndex == 3,
-					bhLabel.IsCalculated(),
+					factRow.IsCalculated(),
 					this.GetGrid()[e.ColumnIndex, e.RowIndex].IsInEditMode,
 					(decimal)x.Value < 0M,
-					NodeExtensions.IsSummationItem(bhLabel.GetNode(), GetTaxonomy()),
+					NodeExtensions.IsSummationItem(factRow.GetNode(), GetTaxonomy()),
 					x.InheritedStyle);
 			}
 		}
@@ -669,12 +669,12 @@ internal sealed class ElementGridPanel
 	/// <param name="e"></param>
 	private void GridCellFormatting(object sender, System.Windows.Forms.DataGridViewCellFormattingEventArgs e)
 	{
-		FactCollection bhLabel = this.GetGrid().Rows[e.RowIndex].Tag as FactCollection;
-		Node taxonomyElement = bhLabel.GetNode();
+		FactCollection factRow = this.GetGrid().Rows[e.RowIndex].Tag as FactCollection;
+		Node taxonomyElement = factRow.GetNode();
 		DataGridViewCell curCell = this.GetGrid()[e.ColumnIndex, e.RowIndex];
 		
 		// Cells with no value keep the grid's default style.
-		if (bhLabel == null || curCell.Value == null)
+		if (factRow == null || curCell.Value == null)
 		{
 			return;
 		}
@@ -706,7 +706,7 @@ internal sealed class ElementGridPanel
 						taxonomyElement,
 						NodeExtensions.GetDisplayDepth(taxonomyElement, GetTaxonomy()),
 						e.ColumnIndex == 3,
-						bhLabel.IsCalculated(),
+						factRow.IsCalculated(),
 						curCell.IsInEditMode,
 						(decimal)curCell.Value < 0M,
 						NodeExtensions.IsSummationItem(taxonomyElement, GetTaxonomy()),
@@ -745,10 +745,10 @@ internal sealed class ElementGridPanel
 			System.Windows.Forms.DataGridViewLinkCell cell = ((System.Windows.Forms.DataGridViewLinkCell) this.GetGrid()[e.ColumnIndex, e.RowIndex]);
 			cell.LinkColor = Color.Black;
 
-			FactCollection bhLabel = cell.OwningRow.Tag as FactCollection;
+			FactCollection factRow = cell.OwningRow.Tag as FactCollection;
 			// Un-highlights every row in this row's calculation link group, the same group that
 			// mouse enter turns blue.
-			Node labelElementNode = bhLabel.GetNode();
+			Node labelElementNode = factRow.GetNode();
 
 			//get the list of indexes that should also revert
 			List<int> linkedElementIndexes = this.GetLinkedRowIndexes(labelElementNode);
@@ -768,10 +768,10 @@ internal sealed class ElementGridPanel
 			System.Windows.Forms.DataGridViewLinkCell cell = ((System.Windows.Forms.DataGridViewLinkCell) this.GetGrid()[e.ColumnIndex, e.RowIndex]);
 			cell.LinkColor = Color.Blue;
 
-			FactCollection bhLabel = cell.OwningRow.Tag as FactCollection;
-			Node labelElementNode = bhLabel.GetNode();
+			FactCollection factRow = cell.OwningRow.Tag as FactCollection;
+			Node labelElementNode = factRow.GetNode();
 
-			if (bhLabel != null)
+			if (factRow != null)
 			{
 				string toolTipOutput = string.Empty;
 				List<int> linkedElementIndexes = this.GetLinkedRowIndexes(labelElementNode);

@@ -1,16 +1,16 @@
 namespace RallaTec.Core.Utility
 {
     /// <summary>A processed item with the change it received.</summary>
-    public class ChangeRecord<T1, T2>
+    public class ChangeRecord<TItem, TChange>
     {
-        public ChangeRecord(T1 item, T2 change)
+        public ChangeRecord(TItem item, TChange change)
         {
             ProcessedDataItem = item;
             Change = change;
         }
 
-        public T1 ProcessedDataItem { get; private set; }
-        public T2 Change { get; private set; }
+        public TItem ProcessedDataItem { get; private set; }
+        public TChange Change { get; private set; }
     }
 
     /// <summary>The check states of a tree with three-state check boxes.</summary>
