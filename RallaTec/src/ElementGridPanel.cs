@@ -330,7 +330,7 @@ internal sealed class ElementGridPanel
 	{
 		Node taxonomyElement = this.rows[rowIndex].GetNode();
 		
-		if (!((Node)taxonomyElement).ElementIsNull)
+		if (!taxonomyElement.ElementIsNull)
 		{
 			//Always show the info icon if element is in the ElementSettingItems list
 			//ElementSettingItems = those that must show Exemption options

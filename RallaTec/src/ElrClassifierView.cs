@@ -471,7 +471,7 @@ public sealed partial class ElrClassifierView : UserControl
             // Tag holds the last selection recorded by selectElrFromList for this tab.
             // That may come from the tab's bottom list as well as its main list.
             var select = e.TabPage.Tag as ListViewHolder;
-            if ((object)e.TabPage == (object)tpBs)
+            if (e.TabPage == tpBs)
             {
                 if (select == null || select.ListViewControl == null)
                 {
@@ -488,7 +488,7 @@ public sealed partial class ElrClassifierView : UserControl
                     ws.SelectElr(elr);
                 }
             }
-            else if ((object)e.TabPage == (object)tpPnl)
+            else if (e.TabPage == tpPnl)
             {
                 if (select == null || select.ListViewControl == null)
                 {
@@ -502,7 +502,7 @@ public sealed partial class ElrClassifierView : UserControl
                     ws.SelectElr(elr);
                 }
             }
-            else if ((object)e.TabPage == (object)tpUnclassified)
+            else if (e.TabPage == tpUnclassified)
             {
                 if (select == null || select.ListViewControl == null)
                 {

@@ -78,8 +78,7 @@ namespace RallaTec.BusinessRules
 
         public override object Clone()
         {
-            var mvc = new McaBoolValue(value);
-            return mvc;
+            return new McaBoolValue(value);
         }
     }
 }

@@ -87,8 +87,7 @@ namespace RallaTec.BusinessRules
 
         public override object Clone()
         {
-            var mvc = new McaDateTimeValue(value);
-            return mvc;
+            return new McaDateTimeValue(value);
         }
     }
 }

@@ -80,8 +80,7 @@ namespace RallaTec.BusinessRules
         public override object Clone()
         {
             // A memberwise copy keeps the concrete numeric type, e.g. a monetary value stays monetary.
-            var mvc = (McaDecimalValue)MemberwiseClone();
-            return mvc;
+            return MemberwiseClone();
         }
     }
 }

@@ -115,8 +115,7 @@ namespace RallaTec.BusinessRules
         /// </summary>
         public override object Clone()
         {
-            var mvc = (McaStringValue)MemberwiseClone();
-            return mvc;
+            return MemberwiseClone();
         }
     }
 }

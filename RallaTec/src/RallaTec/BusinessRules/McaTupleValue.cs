@@ -25,8 +25,7 @@ namespace RallaTec.BusinessRules
         /// </summary>
         public override object Clone()
         {
-            var mvc = new McaTupleValue(value);
-            return mvc;
+            return new McaTupleValue(value);
         }
     }
 }

@@ -31,8 +31,7 @@ namespace RallaTec.Core.Data
     /// </summary>
     public override object Clone()
     {
-      TupleIndicatorDataItem ret = new TupleIndicatorDataItem(this);
-      return ret;
+      return new TupleIndicatorDataItem(this);
     }
 
   }
