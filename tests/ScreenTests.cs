@@ -57,7 +57,7 @@ public class ScreenTests : IDisposable
         var dm = Project.New();
         var workspace = Open(dm);
         var view = workspace.GetWorkspace();
-        workspace.run.ELRAssignUnclassifiedELRToBS("http://apex.example/role/Notes");
+        workspace.DataManager.ELRAssignUnclassifiedELRToBS("http://apex.example/role/Notes");
         Assert.Equal(new[] { "http://apex.example/role/Notes" }, Field<ListView>(view, "tbUcBs").Items.Cast<ListViewItem>().Select(i => i.Text));
         Assert.Equal(new[] { "http://apex.example/role/CashFlow" }, Field<ListView>(view, "tbUc").Items.Cast<ListViewItem>().Select(i => i.Text));
         Assert.Contains("Cash", workspace.GetReportService().GetAllPresentationNames(dm));
@@ -229,7 +229,7 @@ public class ScreenTests : IDisposable
     {
         var dm = InstanceProject();
         var workspace = Open(dm);
-        workspace.run.UpdateAllContexts();
+        workspace.DataManager.UpdateAllContexts();
         var form = new XmlReportForm(workspace);
         forms.Add(form);
         form.Show();

@@ -10,6 +10,6 @@ public static class CellInspector
     {
         IndicatedDataGridView grid = cell.DataGridView as IndicatedDataGridView;
         AtomicDataItem item = cell.Tag as AtomicDataItem;
-        return grid != null && item != null && grid.Workspace.run.GetAllFootnotesForADI(item).Any();
+        return grid != null && item != null && grid.Workspace.DataManager.GetAllFootnotesForADI(item).Any();
     }
 }

@@ -23,7 +23,7 @@ internal sealed class ElementGridPanel
 	public ElementGridPanel(ReportView host)
 	{
 		this.SetHost(host);
-		dataManager = this.GetHost().GetReport().run;
+		dataManager = this.GetHost().GetReport().DataManager;
 	}
 	
 	public ReportView GetHost()

@@ -115,7 +115,7 @@ public sealed partial class ElrClassifierView : UserControl
 
     private void ElrClassifierView_Load(object sender, EventArgs args)
     {
-        var reportSettings = new ReportSettings(GetViewModel().run);
+        var reportSettings = new ReportSettings(GetViewModel().DataManager);
         // A type-one report has no PnL tab and a type-two report has no BS tab. Any other report
         // type keeps all three tabs.
         if (reportSettings.IsTypeOne())
@@ -142,7 +142,7 @@ public sealed partial class ElrClassifierView : UserControl
     }
 
     /// <summary>
-    /// Every list is cleared and rebuilt from ws.run, so any checks and selections in the lists are
+    /// Every list is cleared and rebuilt from ws.DataManager, so any checks and selections in the lists are
     /// lost.
     /// </summary>
     public void RefreshAll()
@@ -157,13 +157,13 @@ public sealed partial class ElrClassifierView : UserControl
     private void populateBottomPnlElrList()
     {
         tbUcPnl.Items.Clear();
-        tbUcPnl.Items.AddRange(ws.run.ELRsUnclassifiedAssignedToPnL.Select(b => new ListViewItem(b)).ToArray());
+        tbUcPnl.Items.AddRange(ws.DataManager.ELRsUnclassifiedAssignedToPnL.Select(b => new ListViewItem(b)).ToArray());
     }
 
     private void populateBottomBsElrList()
     {
         tbUcBs.Items.Clear();
-        tbUcBs.Items.AddRange(ws.run.ELRsUnclassifiedAssignedToBS.Select(b => new ListViewItem(b)).ToArray());
+        tbUcBs.Items.AddRange(ws.DataManager.ELRsUnclassifiedAssignedToBS.Select(b => new ListViewItem(b)).ToArray());
     }
 
     private void populatePnlElrLists()
@@ -171,7 +171,7 @@ public sealed partial class ElrClassifierView : UserControl
         tbUc.Items.Clear();
         // Shows only the unclassified ELRs that have not been assigned to BS or PnL. Assigned ones
         // appear in the bottom lists instead.
-        tbUc.Items.AddRange(ws.run.ELRGetRemainingUnclassifiedELRs().Select(b => new ListViewItem(b, tbUc.Groups["unclassifiedListViewUnclassifiedElrGroup"])).ToArray());
+        tbUc.Items.AddRange(ws.DataManager.ELRGetRemainingUnclassifiedELRs().Select(b => new ListViewItem(b, tbUc.Groups["unclassifiedListViewUnclassifiedElrGroup"])).ToArray());
     }
 
     private void populateBsElrs()
@@ -179,17 +179,17 @@ public sealed partial class ElrClassifierView : UserControl
         tbBs.Items.Clear();
         // The general-information ELR is always the first item, in its own group.
         // tsbCreateInstance_Click and tabBsPnl_Selected rely on it being there.
-        tbBs.Items.Add(new ListViewItem(ws.run.ELRGetGeneralInformationExtendedLink(), tbBs.Groups["bsListViewGeneralInfoElrGroup"]));
+        tbBs.Items.Add(new ListViewItem(ws.DataManager.ELRGetGeneralInformationExtendedLink(), tbBs.Groups["bsListViewGeneralInfoElrGroup"]));
 
-        tbBs.Items.AddRange(ws.run.ELRsForBS.Select(b => new ListViewItem(b, tbBs.Groups["bsListViewBsElrGroup"])).ToArray());
+        tbBs.Items.AddRange(ws.DataManager.ELRsForBS.Select(b => new ListViewItem(b, tbBs.Groups["bsListViewBsElrGroup"])).ToArray());
     }
 
     private void populatePnlElrs()
     {
         tbPnl.Items.Clear();
-        tbPnl.Items.Add(new ListViewItem(ws.run.ELRGetGeneralInformationExtendedLink(), tbPnl.Groups["pnlListViewGeneralInfoElrGroup"]));
+        tbPnl.Items.Add(new ListViewItem(ws.DataManager.ELRGetGeneralInformationExtendedLink(), tbPnl.Groups["pnlListViewGeneralInfoElrGroup"]));
 
-        tbPnl.Items.AddRange(ws.run.ELRsForPNL.Select(b => new ListViewItem(b, tbPnl.Groups["pnlListViewPnlElrGroup"])).ToArray());
+        tbPnl.Items.AddRange(ws.DataManager.ELRsForPNL.Select(b => new ListViewItem(b, tbPnl.Groups["pnlListViewPnlElrGroup"])).ToArray());
     }
 
     private void toggleMoveButtonsView()
@@ -265,7 +265,7 @@ public sealed partial class ElrClassifierView : UserControl
         {
             foreach (ListViewItem item in tbUc.CheckedItems)
             {
-                ws.run.ELRAssignUnclassifiedELRToBS(item.Text);
+                ws.DataManager.ELRAssignUnclassifiedELRToBS(item.Text);
             }
             RefreshSearchItems();
         }
@@ -277,7 +277,7 @@ public sealed partial class ElrClassifierView : UserControl
         {
             foreach (ListViewItem item in tbUc.CheckedItems)
             {
-                ws.run.ELRAssignUnclassifiedELRToPnL(item.Text);
+                ws.DataManager.ELRAssignUnclassifiedELRToPnL(item.Text);
             }
             RefreshSearchItems();
         }
@@ -289,7 +289,7 @@ public sealed partial class ElrClassifierView : UserControl
         {
             foreach (ListViewItem item in tbUcPnl.CheckedItems)
             {
-                ws.run.ELRRemoveUnclassifiedELRFromPnL(item.Text);
+                ws.DataManager.ELRRemoveUnclassifiedELRFromPnL(item.Text);
             }
             RefreshSearchItems();
         }
@@ -301,7 +301,7 @@ public sealed partial class ElrClassifierView : UserControl
         {
             foreach (ListViewItem item in tbUcBs.CheckedItems)
             {
-                ws.run.ELRRemoveUnclassifiedELRFromBS(item.Text);
+                ws.DataManager.ELRRemoveUnclassifiedELRFromBS(item.Text);
             }
         }
         // Unlike the other move handlers, this rebuilds the search items even when nothing is
@@ -430,7 +430,7 @@ public sealed partial class ElrClassifierView : UserControl
     private void tsbCreateInstance_Click(object sender, EventArgs e)
     {
         string message;
-        bool canCreate = GetViewModel().GetReportService().CanCreateInstance(GetViewModel().run, out message);
+        bool canCreate = GetViewModel().GetReportService().CanCreateInstance(GetViewModel().DataManager, out message);
         // A message that comes back with success is a warning. Instance creation still goes ahead
         // after it is shown.
         if (canCreate && !string.IsNullOrEmpty(message))
@@ -440,7 +440,7 @@ public sealed partial class ElrClassifierView : UserControl
         if (!canCreate)
         {
             MessageBox.Show(message, this.ProductName, MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
-            AtomicDataItem reportTypeItem = GetViewModel().run.GetDataItemsByElementName("ReportType").FirstOrDefault();
+            AtomicDataItem reportTypeItem = GetViewModel().DataManager.GetDataItemsByElementName("ReportType").FirstOrDefault();
             showListView();
             // If ReportType is missing, null or "BS", the user is sent to the BS tab. Any other
             // value goes to the PnL tab. In both cases the general-information ELR is selected, so
@@ -457,8 +457,8 @@ public sealed partial class ElrClassifierView : UserControl
             GetViewModel().SelectElr(GetViewModel().GetReportService().GetGeneralInfoExtendedLink());
             return;
         }
-        // Contexts are brought up to date before the report form builds the instance from run.
-        GetViewModel().run.UpdateAllContexts();
+        // Contexts are brought up to date before the report form builds the instance from DataManager.
+        GetViewModel().DataManager.UpdateAllContexts();
         var reportForm = new XmlReportForm(GetViewModel());
         reportForm.ShowDialog();
     }
@@ -581,7 +581,7 @@ public sealed partial class ElrClassifierView : UserControl
 
     private void tsbSelection_Click(object sender, EventArgs e)
     {
-        var reportSettings = new ReportSettings(ws.run);
+        var reportSettings = new ReportSettings(ws.DataManager);
         var selectionForm = new SelectionForm(reportSettings, ws.GetDocumentName(), false);
         selectionForm.ShowDialog();
     }
@@ -647,7 +647,7 @@ public sealed partial class ElrClassifierView : UserControl
         }
 
         // The combo box is rebuilt from the report service each time an ELR is moved.
-        tcbReferenceSearch.Items.AddRange(ws.GetReportService().GetAllPresentationNames(ws.run).ToArray());
+        tcbReferenceSearch.Items.AddRange(ws.GetReportService().GetAllPresentationNames(ws.DataManager).ToArray());
     }
 
     private void reference_SelectedIndexChanged(object sender, EventArgs e)

@@ -23,7 +23,7 @@ public class ElrWorkspace
     private string currentElr;
     private bool footnoteEditing;
 
-    public readonly DataManager run;
+    public readonly DataManager DataManager;
 
     public readonly Stopwatch InfoColumnTimer = new Stopwatch();
     public readonly Stopwatch LabelColumnTimer = new Stopwatch();
@@ -34,10 +34,10 @@ public class ElrWorkspace
     {
         this.mainForm = mainForm;
         this.taxonomy = taxonomy;
-        this.run = dataManager;
+        this.DataManager = dataManager;
         this.fileName = fileName;
-        run.UpdateExtendedLinks += DataManagerUpdateExtendedLinks;
-        run.DataSaveStateChanged += DataManagerSaveStateChanged;
+        DataManager.UpdateExtendedLinks += DataManagerUpdateExtendedLinks;
+        DataManager.DataSaveStateChanged += DataManagerSaveStateChanged;
     }
 
     /// <summary>The classifier that shows this project; its lists follow the data from now on.</summary>
@@ -64,12 +64,12 @@ public class ElrWorkspace
 
     public DataManager EntityData
     {
-        get { return run; }
+        get { return DataManager; }
     }
 
     public HashSet<ApexContextProperty> ReportingPeriodManager
     {
-        get { return run.contexts; }
+        get { return DataManager.contexts; }
     }
 
     public string GetDocumentName()
@@ -79,7 +79,7 @@ public class ElrWorkspace
 
     public bool HasUnsavedChanges()
     {
-        return run.IsDirty;
+        return DataManager.IsDirty;
     }
 
     private void DataManagerUpdateExtendedLinks(object sender, ExtendedLinkUpdateEventArgs e)
@@ -95,8 +95,8 @@ public class ElrWorkspace
     {
         if (classifier != null)
         {
-            classifier.SetRefreshEnabled(run.IsDirty);
-            classifier.SetStatusText(GetDocumentName() + (run.IsDirty ? " *" : string.Empty));
+            classifier.SetRefreshEnabled(DataManager.IsDirty);
+            classifier.SetStatusText(GetDocumentName() + (DataManager.IsDirty ? " *" : string.Empty));
         }
     }
 
@@ -115,7 +115,7 @@ public class ElrWorkspace
                 fileName = dialog.FileName;
             }
         }
-        run.SaveData(fileName);
+        DataManager.SaveData(fileName);
         DataManagerSaveStateChanged(this, EventArgs.Empty);
     }
 
@@ -127,7 +127,7 @@ public class ElrWorkspace
             return;
         }
         ReleaseView();
-        run.LoadData(fileName);
+        DataManager.LoadData(fileName);
         classifier.RefreshAll();
         classifier.RefreshSearchItems();
         if (currentElr != null)
@@ -171,7 +171,7 @@ public class ElrWorkspace
     /// <summary>Finds the shown statement holding the element of that name, and selects its row.</summary>
     public void SelectElementByText(string text)
     {
-        foreach (string elr in taxonomy.GetAllELRsToShowInPresentation(run))
+        foreach (string elr in taxonomy.GetAllELRsToShowInPresentation(DataManager))
         {
             Tree<Node> tree = taxonomy.GetPresentationExtendedLinkTreeByName(elr);
             Node node = tree == null ? null : tree.AsSequence().FirstOrDefault(n => string.Equals(n.Name, text, StringComparison.OrdinalIgnoreCase));
@@ -199,7 +199,7 @@ public class ElrWorkspace
         AtomicDataItem item = cell == null ? null : cell.Tag as AtomicDataItem;
         if (footnoteEditing && item != null && classifier != null)
         {
-            classifier.ShowFootnote(run.GetAllFootnotesForADI(item).FirstOrDefault());
+            classifier.ShowFootnote(DataManager.GetAllFootnotesForADI(item).FirstOrDefault());
         }
     }
 }

@@ -17,7 +17,7 @@ public class FactCollection
     {
         this.view = view;
         this.node = node;
-        DataManager dm = view.GetReport().run;
+        DataManager dm = view.GetReport().DataManager;
         CurrentItem = dm.GetDataItemForPresentationNode(node, false);
         PriorItem = dm.GetDataItemForPresentationNode(node, true);
         Order = node.ElementIsNull ? 0 : view.GetReport().GetReportService().CountApplicableVariants(node, dm);
@@ -44,7 +44,7 @@ public class FactCollection
 
     public bool IsCalculated()
     {
-        return view.GetReport().run.IsElementCalculationTarget(node.Name);
+        return view.GetReport().DataManager.IsElementCalculationTarget(node.Name);
     }
 
     public bool IsMandatory()

@@ -34,7 +34,7 @@ public sealed partial class FootnoteControl : UserControl
 	/// </summary>
 	private DataManager DataManager
 	{
-		get { return Host.GetViewModel().run; }
+		get { return Host.GetViewModel().DataManager; }
 	}
 
 

@@ -65,7 +65,7 @@ public class LinkCell : DataGridViewLinkCell
         {
             return base.GetFormattedValue(value, rowIndex, ref cellStyle, valueTypeConverter, formattedValueTypeConverter, context);
         }
-        int rows = grid.Workspace.run.GetNumTupleRows(value as string ?? string.Empty);
+        int rows = grid.Workspace.DataManager.GetNumTupleRows(value as string ?? string.Empty);
         return rows + (rows == 1 ? " row" : " rows");
     }
 }

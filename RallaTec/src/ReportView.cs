@@ -57,7 +57,7 @@ public class ReportView
     /// <summary>2 when the statement has a prior-year column.</summary>
     public int GetMode()
     {
-        return workspace.GetReportService().GetNodeInstanceKind(roleNode, workspace.run);
+        return workspace.GetReportService().GetNodeInstanceKind(roleNode, workspace.DataManager);
     }
 
     public ElrWorkspace GetContextInfo()
@@ -117,7 +117,7 @@ public class ReportView
     /// <summary>Opens a tab with the tuple's rows; a tuple without rows gets a new row table.</summary>
     public void EditTuple(TupleIndicatorDataItem indicator, Node node, bool isRequiredItem)
     {
-        DataManager dm = workspace.run;
+        DataManager dm = workspace.DataManager;
         string table = indicator.Value.GetAsString();
         if (!dm.tupleDataTable.ContainsKey(table))
         {
@@ -131,7 +131,7 @@ public class ReportView
     public void ClosingTupleControl(string key)
     {
         TupleIndicatorDataItem indicator = items.Cast<FactCollection>().SelectMany(f => f.Facts)
-            .Concat(workspace.run.tupleDataTable.Values.SelectMany(rows => rows).SelectMany(r => r.AtomicDataItems))
+            .Concat(workspace.DataManager.tupleDataTable.Values.SelectMany(rows => rows).SelectMany(r => r.AtomicDataItems))
             .OfType<TupleIndicatorDataItem>().FirstOrDefault(i => i.Value.GetAsString() == key);
         if (indicator != null)
         {

@@ -46,7 +46,7 @@ public sealed class TupleEditorControl : UserControl
     {
         _view = view;
         _workspace = view.GetReport();
-        SetDataManager(view.GetReport().run);
+        SetDataManager(view.GetReport().DataManager);
         _editable = isEditable;
         _title = title;
 
@@ -454,7 +454,7 @@ public sealed class TupleEditorControl : UserControl
         {
             // Item positions map to columns by index, so the order of AtomicDataItems must match
             // the column order built in FormPopulateFinancialGrid.
-            cellTemp = CellFactory.CreateCell(_dataGridView.Columns[atomicDataItemIndex].Tag as Node, _workspace.GetReportService(), _workspace.run);
+            cellTemp = CellFactory.CreateCell(_dataGridView.Columns[atomicDataItemIndex].Tag as Node, _workspace.GetReportService(), _workspace.DataManager);
             cellTemp.Tag = adi;
             cellTemp.Value = adi.Value.GetCoreValue();
             _dataGridView[atomicDataItemIndex, grid_row_index] = cellTemp;
