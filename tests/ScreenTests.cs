@@ -33,7 +33,7 @@ public class ScreenTests : IDisposable
         forms.Add(form);
         var workspace = new ElrWorkspace(form, Project.Taxonomy, dm, file);
         var view = new ElrClassifierView(workspace);
-        workspace.SetWorkspace(view);
+        workspace.SetClassifier(view);
         form.GetViewerPanel().Controls.Add(view);
         form.Show();
         Application.DoEvents();
@@ -47,7 +47,7 @@ public class ScreenTests : IDisposable
 
     private static IndicatedDataGridView Grid(ElrWorkspace workspace)
     {
-        return (IndicatedDataGridView)workspace.GetWorkspace().GetEditorLeftPanel().Controls.OfType<TabControl>().Single()
+        return (IndicatedDataGridView)workspace.GetClassifier().GetEditorLeftPanel().Controls.OfType<TabControl>().Single()
             .TabPages[0].Controls.OfType<EditorToolbarControl>().Single().Controls.OfType<IndicatedDataGridView>().Single();
     }
 
@@ -56,7 +56,7 @@ public class ScreenTests : IDisposable
     {
         var dm = Project.New();
         var workspace = Open(dm);
-        var view = workspace.GetWorkspace();
+        var view = workspace.GetClassifier();
         workspace.DataManager.ELRAssignUnclassifiedELRToBS("http://apex.example/role/Notes");
         Assert.Equal(new[] { "http://apex.example/role/Notes" }, Field<ListView>(view, "tbUcBs").Items.Cast<ListViewItem>().Select(i => i.Text));
         Assert.Equal(new[] { "http://apex.example/role/CashFlow" }, Field<ListView>(view, "tbUc").Items.Cast<ListViewItem>().Select(i => i.Text));
@@ -92,7 +92,7 @@ public class ScreenTests : IDisposable
         Assert.Equal(15.35m, grid[2, 3].Value);
         Assert.True(((SummationCell)grid[2, 3]).ReadOnly);
 
-        workspace.GetWorkspace().GetEditorPanel().ShowDetails(Project.Item(dm, "Assets"), Project.Node("Assets"), workspace, dm, Project.Taxonomy);
+        workspace.GetClassifier().GetEditorPanel().ShowDetails(Project.Item(dm, "Assets"), Project.Node("Assets"), workspace, dm, Project.Taxonomy);
         var lines = workspace.GetMainForm().GetEditorTabPage().Controls.OfType<ResultsTabsPanel>().Single().Controls.OfType<NodeDetailViewer>().Single()
             .Controls.OfType<Control>().SelectMany(c => c.Controls.OfType<Control>()).SelectMany(c => c.Controls.OfType<ListView>())
             .SelectMany(l => l.Items.Cast<ListViewItem>()).Select(i => i.SubItems.Cast<ListViewItem.ListViewSubItem>().Select(s => s.Text).ToArray()).ToList();
@@ -153,7 +153,7 @@ public class ScreenTests : IDisposable
         var dm = Project.New();
         var workspace = Open(dm);
         workspace.SelectElr("http://apex.example/role/BalanceSheet");
-        var view = workspace.GetWorkspace();
+        var view = workspace.GetClassifier();
         typeof(ElrClassifierView).GetMethod("tsbSearchAll_Click", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(view, new object[] { null, EventArgs.Empty });
         var footnotes = view.FootnoteEditor;
         Field<ToolStripButton>(footnotes, "btnAddFootnote").PerformClick();

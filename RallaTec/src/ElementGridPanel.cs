@@ -937,7 +937,7 @@ internal sealed class ElementGridPanel
 
 		if (label.GetNode() != null)
 		{
-			this.GetHost().GetReport().GetWorkspace().GetEditorPanel().ShowDetails(atomicDataItem, label.GetNode(), this.GetHost().GetContextInfo(), this.dataManager, this.GetTaxonomy());
+			this.GetHost().GetReport().GetClassifier().GetEditorPanel().ShowDetails(atomicDataItem, label.GetNode(), this.GetHost().GetReport(), this.dataManager, this.GetTaxonomy());
 		}
 	}
 

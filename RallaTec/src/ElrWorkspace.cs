@@ -41,13 +41,13 @@ public class ElrWorkspace
     }
 
     /// <summary>The classifier that shows this project; its lists follow the data from now on.</summary>
-    public void SetWorkspace(ElrClassifierView view)
+    public void SetClassifier(ElrClassifierView view)
     {
         classifier = view;
         DataManagerSaveStateChanged(this, EventArgs.Empty);
     }
 
-    public ElrClassifierView GetWorkspace()
+    public ElrClassifierView GetClassifier()
     {
         return classifier;
     }
@@ -60,16 +60,6 @@ public class ElrWorkspace
     public ApexTaxonomy GetReportService()
     {
         return taxonomy;
-    }
-
-    public DataManager EntityData
-    {
-        get { return DataManager; }
-    }
-
-    public HashSet<ApexContextProperty> ReportingPeriodManager
-    {
-        get { return DataManager.contexts; }
     }
 
     public string GetDocumentName()

@@ -67,7 +67,7 @@ public class MainForm : Form
         }
         ElrWorkspace workspace = new ElrWorkspace(this, taxonomy, dm, projectFile);
         ElrClassifierView view = new ElrClassifierView(workspace);
-        workspace.SetWorkspace(view);
+        workspace.SetClassifier(view);
         editorSplit.Panel1.Controls.Clear();
         editorSplit.Panel1.Controls.Add(view);
     }

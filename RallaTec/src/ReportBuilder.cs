@@ -30,11 +30,11 @@ public class ReportBuilder
     private int decimals;
     private int multiplier;
 
-    public ReportBuilder(DataManager entityData, ElrWorkspace workspace, HashSet<ApexContextProperty> reportingPeriods, BackgroundWorker worker)
+    public ReportBuilder(DataManager dataManager, ElrWorkspace workspace, HashSet<ApexContextProperty> contexts, BackgroundWorker worker)
     {
-        this.dm = entityData;
+        this.dm = dataManager;
         this.workspace = workspace;
-        this.contexts = reportingPeriods;
+        this.contexts = contexts;
         this.worker = worker;
         worker.DoWork += DoWork;
     }

@@ -60,15 +60,10 @@ public class ReportView
         return workspace.GetReportService().GetNodeInstanceKind(roleNode, workspace.DataManager);
     }
 
-    public ElrWorkspace GetContextInfo()
-    {
-        return workspace;
-    }
-
     /// <summary>Shows the statement's tabs in the editor panel, in place of the ones shown before.</summary>
     public void SetRoleTabControl(TabControl tabControl)
     {
-        Control host = workspace.GetWorkspace().GetEditorLeftPanel();
+        Control host = workspace.GetClassifier().GetEditorLeftPanel();
         if (roleTabControl != null)
         {
             host.Controls.Remove(roleTabControl);

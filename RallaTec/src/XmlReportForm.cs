@@ -47,7 +47,7 @@ public sealed class XmlReportForm : Form
         this.ReportSeries = workspace;
         // The builder receives the form's worker so it can report progress and observe
         // cancellation through it.
-        _reportBuilder = new ReportBuilder(workspace.EntityData, workspace, workspace.ReportingPeriodManager, _backgroundWorker);
+        _reportBuilder = new ReportBuilder(workspace.DataManager, workspace, workspace.DataManager.contexts, _backgroundWorker);
         InitialXBRL();
     }
 

@@ -89,10 +89,10 @@ namespace RallaTec.Core.Data
         {
         }
 
-        public DataManager(ApexTaxonomy t) 
+        public DataManager(ApexTaxonomy taxonomy)
             : this()
         {
-            this.t = t;
+            this.Taxonomy = taxonomy;
         }
 
         public AtomicDataItem GetDataItemForPresentationNode(Node n, bool lastYear)
@@ -101,11 +101,11 @@ namespace RallaTec.Core.Data
 
             if (lastYear)
             {
-                if (!t.ShouldCreateDuplicate(n)) return null;
+                if (!Taxonomy.ShouldCreateDuplicate(n)) return null;
             }
             else
             {
-                if (!t.IsNodeApplicable(n, this)) return null;
+                if (!Taxonomy.IsNodeApplicable(n, this)) return null;
             }
 
             var cp = GetContextPropertyForNode(n, lastYear);
@@ -136,8 +136,8 @@ namespace RallaTec.Core.Data
             if (!autoCalculate) return true;
 
             if (AvailedExemptions.Contains(elementName)
-                || t.IsElementMultiCalculated(elementName)
-                || t.IsExemptedChild(elementName)
+                || Taxonomy.IsElementMultiCalculated(elementName)
+                || Taxonomy.IsExemptedChild(elementName)
                 || !IsElementCalculationTarget(elementName))
                 return true;
 
@@ -331,8 +331,8 @@ namespace RallaTec.Core.Data
                         // exempted child. Those totals stay editable by hand, so they are not
                         // overwritten.
                         if (AvailedExemptions.Contains(split.Node.Parent.MyElement.Name) == false &&
-                            t.IsElementMultiCalculated(split.Node.Parent.MyElement.Name) == false &&
-                            t.IsExemptedChild(split.Node.Parent.MyElement.Name) == false)
+                            Taxonomy.IsElementMultiCalculated(split.Node.Parent.MyElement.Name) == false &&
+                            Taxonomy.IsExemptedChild(split.Node.Parent.MyElement.Name) == false)
                         {
                             ProjectSpecificElementNameToCalculationNodes[split.Node.Parent.Name].ForEach(cn =>
                                 {
@@ -425,7 +425,7 @@ namespace RallaTec.Core.Data
             IsDirty = true;
 
             // these only need be handled in the event the taxonomy changes to allow for other exemptions
-            if (!t.AllowedExemptions.Contains(n.Name)) return;
+            if (!Taxonomy.AllowedExemptions.Contains(n.Name)) return;
 
             if (newValue == TriStateTreeView.CheckedState.Checked)
             {
@@ -458,7 +458,7 @@ namespace RallaTec.Core.Data
             if (string.IsNullOrEmpty(eLinkName)) return dataItemList;
 
             // Statement labels are matched without regard to case.
-            var elr = t.PresentationRoot.IterateTrees()
+            var elr = Taxonomy.PresentationRoot.IterateTrees()
                 .Select(nt => nt.GroupPeekTypeSafe())
                 .Where(b => b.Label.ToUpper() == eLinkName.ToUpper())
                 .FirstOrDefault();
@@ -494,11 +494,11 @@ namespace RallaTec.Core.Data
             // Built anew each time, so statements that no longer apply leave no targets behind.
             ProjectSpecificElementNameToCalculationNodes.Clear();
             ProjectSpecificCalculationTargets.Clear();
-            var allELRnames = t.GetAllELRsToShowInPresentation(this);
+            var allELRnames = Taxonomy.GetAllELRsToShowInPresentation(this);
 
             foreach (string nm in allELRnames)
             {
-                var calcELR = t.CalculationRoot.IterateTrees().Where(nt => nt.GroupPeekTypeSafe().Label == nm).FirstOrDefault();
+                var calcELR = Taxonomy.CalculationRoot.IterateTrees().Where(nt => nt.GroupPeekTypeSafe().Label == nm).FirstOrDefault();
 
                 if( calcELR != null)
                 {
@@ -535,7 +535,7 @@ namespace RallaTec.Core.Data
 
             // The walk goes down only while a node is a leaf or a tuple, so tuple children are not
             // visited here. ProcessTuple builds them into row templates instead.
-            t.PresentationTree.WhileMatching(n => !n.HasChildren || n.IsTuple).PeekEach(n =>
+            Taxonomy.PresentationTree.WhileMatching(n => !n.HasChildren || n.IsTuple).PeekEach(n =>
             {
                 if (n.IsTuple)
                 {
@@ -557,7 +557,7 @@ namespace RallaTec.Core.Data
         private void ProcessTuple(Node n)
         {
             var walker = new NodeWalker(n);
-            bool tupleHasLastYearColumn = t.ShouldCreateDuplicate(n);
+            bool tupleHasLastYearColumn = Taxonomy.ShouldCreateDuplicate(n);
             var dataItem = BuildDataItemForNodeForYear(n, false);
             dataItems.Add(dataItem);
             if (tupleHasLastYearColumn)
@@ -579,7 +579,7 @@ namespace RallaTec.Core.Data
             var walker = new NodeWalker(n);
             var tupleRowTemplateThisYear = new TupleRow(n.MyElement.Name, false);
             var tupleRowTemplateLastYear = new TupleRow(n.MyElement.Name, true);
-            bool eachRowHasLastYearColumn = t.ShouldCreateDuplicate(n);
+            bool eachRowHasLastYearColumn = Taxonomy.ShouldCreateDuplicate(n);
 
             walker
                 .WhereMatching(tn => !tn.HasChildren || (tn.IsTuple && tn != n))
@@ -640,7 +640,7 @@ namespace RallaTec.Core.Data
         {
             if (n.IsAbstract) return;
 
-            bool nodeHasLastYearColumn = t.ShouldCreateDuplicate(n);
+            bool nodeHasLastYearColumn = Taxonomy.ShouldCreateDuplicate(n);
             dataItems.Add(BuildDataItemForNodeForYear(n, false));
 
             if (nodeHasLastYearColumn)
@@ -908,7 +908,7 @@ namespace RallaTec.Core.Data
             {
                 // Each list keeps the taxonomy's order of extended links. A name missing from
                 // allExtendedLinks has index -1 and sorts first.
-                return t.RemoveUnapplicableExtendedLinks(t.GetApplicablePnLExtendedLinks(this), this).OrderBy(s => allExtendedLinks.IndexOf(s)).ToList();
+                return Taxonomy.RemoveUnapplicableExtendedLinks(Taxonomy.GetApplicablePnLExtendedLinks(this), this).OrderBy(s => allExtendedLinks.IndexOf(s)).ToList();
             }
         }
 
@@ -916,7 +916,7 @@ namespace RallaTec.Core.Data
         {
             get
             {
-                return t.RemoveUnapplicableExtendedLinks(t.GetApplicableBalanceSheetExtendedLinks(this), this).OrderBy(s => allExtendedLinks.IndexOf(s)).ToList();
+                return Taxonomy.RemoveUnapplicableExtendedLinks(Taxonomy.GetApplicableBalanceSheetExtendedLinks(this), this).OrderBy(s => allExtendedLinks.IndexOf(s)).ToList();
             }
         }
 
@@ -924,7 +924,7 @@ namespace RallaTec.Core.Data
         {
             get
             {
-                return t.RemoveUnapplicableExtendedLinks(defaultUnclassifiedLinks, this).OrderBy(s => allExtendedLinks.IndexOf(s)).ToList();
+                return Taxonomy.RemoveUnapplicableExtendedLinks(defaultUnclassifiedLinks, this).OrderBy(s => allExtendedLinks.IndexOf(s)).ToList();
             }
         }
 
@@ -940,7 +940,7 @@ namespace RallaTec.Core.Data
         {
             get
             {
-                return t.RemoveUnapplicableExtendedLinks(unclassifiedELRsAssignedToPnL, this).OrderBy(s => allExtendedLinks.IndexOf(s)).ToList();
+                return Taxonomy.RemoveUnapplicableExtendedLinks(unclassifiedELRsAssignedToPnL, this).OrderBy(s => allExtendedLinks.IndexOf(s)).ToList();
             }
         }
 
@@ -948,7 +948,7 @@ namespace RallaTec.Core.Data
         {
             get
             {
-                return t.RemoveUnapplicableExtendedLinks(unclassifiedELRsAssignedToBS, this).OrderBy(s => allExtendedLinks.IndexOf(s)).ToList();
+                return Taxonomy.RemoveUnapplicableExtendedLinks(unclassifiedELRsAssignedToBS, this).OrderBy(s => allExtendedLinks.IndexOf(s)).ToList();
             }
         }
 
@@ -962,16 +962,16 @@ namespace RallaTec.Core.Data
 
         private void FetchDefaultsFromApexTaxonomy()
         {
-            allExtendedLinks = t.GetAllExtendedLinks();
-            defaultPnlLinks = t.GetDefaultPnlExtendedLinks();
-            defaultBsLinks = t.GetDefaultBalanceSheetExtendedLinks();
-            defaultUnclassifiedLinks = t.GetDefaultUnclassifiedExtendedLinks();
+            allExtendedLinks = Taxonomy.GetAllExtendedLinks();
+            defaultPnlLinks = Taxonomy.GetDefaultPnlExtendedLinks();
+            defaultBsLinks = Taxonomy.GetDefaultBalanceSheetExtendedLinks();
+            defaultUnclassifiedLinks = Taxonomy.GetDefaultUnclassifiedExtendedLinks();
         }
         #endregion
 
         public string ELRGetGeneralInformationExtendedLink()
         {
-            return t.GetGeneralInfoExtendedLink();
+            return Taxonomy.GetGeneralInfoExtendedLink();
         }
 
         public void ELRAssignUnclassifiedELRToPnL(string eLinkName)
@@ -981,7 +981,7 @@ namespace RallaTec.Core.Data
             // A statement can be assigned only when it is one of the taxonomy's default
             // unclassified statements, is still applicable and is not assigned already. The dirty
             // flag is set even when nothing is added.
-            if (t.GetDefaultUnclassifiedExtendedLinks().Contains(eLinkName) &&
+            if (Taxonomy.GetDefaultUnclassifiedExtendedLinks().Contains(eLinkName) &&
                 ELRsUnclassified.Contains(eLinkName) &&
                 !unclassifiedELRsAssignedToPnL.Contains(eLinkName))
             {
@@ -994,7 +994,7 @@ namespace RallaTec.Core.Data
         {
             IsDirty = true;
 
-            if (t.GetDefaultUnclassifiedExtendedLinks().Contains(eLinkName) &&
+            if (Taxonomy.GetDefaultUnclassifiedExtendedLinks().Contains(eLinkName) &&
                 ELRsUnclassified.Contains(eLinkName) &&
                 !unclassifiedELRsAssignedToBS.Contains(eLinkName))
             {
@@ -1007,7 +1007,7 @@ namespace RallaTec.Core.Data
         {
             IsDirty = true;
 
-            if (t.GetDefaultUnclassifiedExtendedLinks().Contains(eLinkName) &&
+            if (Taxonomy.GetDefaultUnclassifiedExtendedLinks().Contains(eLinkName) &&
                 unclassifiedELRsAssignedToPnL.Contains(eLinkName))
             {
                 unclassifiedELRsAssignedToPnL.Remove(eLinkName);
@@ -1019,7 +1019,7 @@ namespace RallaTec.Core.Data
         {
             IsDirty = true;
 
-            if (t.GetDefaultUnclassifiedExtendedLinks().Contains(eLinkName) &&
+            if (Taxonomy.GetDefaultUnclassifiedExtendedLinks().Contains(eLinkName) &&
                 unclassifiedELRsAssignedToBS.Contains(eLinkName))
             {
                 unclassifiedELRsAssignedToBS.Remove(eLinkName);
@@ -1048,7 +1048,7 @@ namespace RallaTec.Core.Data
         #endregion
 
         #region Public methods
-        public ApexTaxonomy t 
+        public ApexTaxonomy Taxonomy
         { 
             get { return taxonomy; } 
             set { taxonomy = value; }
@@ -1695,7 +1695,7 @@ namespace RallaTec.Core.Data
             {
                 case CodeTables.DEIElementName_DocType:
                     // update all applicable extended links
-                    e = new ExtendedLinkUpdateEventArgs(ExtendedLinkUpdateType.SetAsSettingsNode, t.GetGeneralInfoExtendedLink());
+                    e = new ExtendedLinkUpdateEventArgs(ExtendedLinkUpdateType.SetAsSettingsNode, Taxonomy.GetGeneralInfoExtendedLink());
                     OnUpdateExtendedLinks(e);
 
                     e = new ExtendedLinkUpdateEventArgs(ExtendedLinkUpdateType.RecalculateExtendedLinks, new List<string>());
@@ -1774,7 +1774,7 @@ namespace RallaTec.Core.Data
         internal string GetDocumentationLabelForElement(string elementName)
         {
             // use the first that is found as they should all be the same for the label
-            Jalvono.MAX.AXE.XBRLParser.Element e = t.AllElements.Where(b => b.Name == elementName).First();
+            Jalvono.MAX.AXE.XBRLParser.Element e = Taxonomy.AllElements.Where(b => b.Name == elementName).First();
 
             string s = string.Empty;
 
