@@ -1,20 +1,22 @@
+using System;
 using System.Collections.Generic;
 using System.Drawing;
 using System.Linq;
 using System.Windows.Forms;
 using Jalvono.MAX.AXE.XBRLParser;
+using RallaTec.Core.Data;
 
 internal sealed class ElementGridPanel
 {
 	private const int CompareMode = 2;
 	
-	private System.Collections.Generic.List<FactCollection> rows;
+	private List<FactCollection> rows;
 	
-	private RallaTec.Core.Data.DataManager dataManager;
+	private DataManager dataManager;
 	
-	private System.EventHandler<System.EventArgs> valueEditing;
+	private EventHandler<EventArgs> valueEditing;
 	
-	private System.EventHandler<System.EventArgs> valueEdited;
+	private EventHandler<EventArgs> valueEdited;
 	
 	private EditorToolbarControl toolbar;
 	
@@ -41,67 +43,67 @@ internal sealed class ElementGridPanel
 		return this.GetHost().GetReport().GetReportService();
 	}
 	
-	public void AddValueEditingHandler(System.EventHandler<System.EventArgs> value)
+	public void AddValueEditingHandler(EventHandler<EventArgs> value)
 	{
-		System.EventHandler<System.EventArgs> handler2;
-		System.EventHandler<System.EventArgs> handler = this.valueEditing;
+		EventHandler<EventArgs> handler2;
+		EventHandler<EventArgs> handler = this.valueEditing;
 		do
 		{
 			handler2 = handler;
-			System.EventHandler<System.EventArgs> value2 = (System.EventHandler<System.EventArgs>)System.Delegate.Combine(handler2, value);
-			handler = System.Threading.Interlocked.CompareExchange<System.EventHandler<System.EventArgs>>(ref this.valueEditing, value2, handler2);
+			EventHandler<EventArgs> value2 = (EventHandler<EventArgs>)Delegate.Combine(handler2, value);
+			handler = System.Threading.Interlocked.CompareExchange<EventHandler<EventArgs>>(ref this.valueEditing, value2, handler2);
 		}
 		while ((object)handler != (object)handler2);
 	}
 	
-	public void RemoveValueEditingHandler(System.EventHandler<System.EventArgs> value)
+	public void RemoveValueEditingHandler(EventHandler<EventArgs> value)
 	{
-		System.EventHandler<System.EventArgs> handler2;
-		System.EventHandler<System.EventArgs> handler = this.valueEditing;
+		EventHandler<EventArgs> handler2;
+		EventHandler<EventArgs> handler = this.valueEditing;
 		do
 		{
 			handler2 = handler;
-			System.EventHandler<System.EventArgs> value2 = (System.EventHandler<System.EventArgs>)System.Delegate.Remove(handler2, value);
-			handler = System.Threading.Interlocked.CompareExchange<System.EventHandler<System.EventArgs>>(ref this.valueEditing, value2, handler2);
+			EventHandler<EventArgs> value2 = (EventHandler<EventArgs>)Delegate.Remove(handler2, value);
+			handler = System.Threading.Interlocked.CompareExchange<EventHandler<EventArgs>>(ref this.valueEditing, value2, handler2);
 		}
 		while ((object)handler != (object)handler2);
 	}
 
-	public void AddValueEditedHandler(System.EventHandler<System.EventArgs> value)
+	public void AddValueEditedHandler(EventHandler<EventArgs> value)
 	{
-		System.EventHandler<System.EventArgs> handler2;
-		System.EventHandler<System.EventArgs> handler = this.valueEdited;
+		EventHandler<EventArgs> handler2;
+		EventHandler<EventArgs> handler = this.valueEdited;
 		do
 		{
 			handler2 = handler;
-			System.EventHandler<System.EventArgs> value2 = (System.EventHandler<System.EventArgs>)System.Delegate.Combine(handler2, value);
-			handler = System.Threading.Interlocked.CompareExchange<System.EventHandler<System.EventArgs>>(ref this.valueEdited, value2, handler2);
+			EventHandler<EventArgs> value2 = (EventHandler<EventArgs>)Delegate.Combine(handler2, value);
+			handler = System.Threading.Interlocked.CompareExchange<EventHandler<EventArgs>>(ref this.valueEdited, value2, handler2);
 		}
 		while ((object)handler != (object)handler2);
 	}
 	
-	public void RemoveValueEditedHandler(System.EventHandler<System.EventArgs> value)
+	public void RemoveValueEditedHandler(EventHandler<EventArgs> value)
 	{
-		System.EventHandler<System.EventArgs> handler2;
-		System.EventHandler<System.EventArgs> handler = this.valueEdited;
+		EventHandler<EventArgs> handler2;
+		EventHandler<EventArgs> handler = this.valueEdited;
 		do
 		{
 			handler2 = handler;
-			System.EventHandler<System.EventArgs> value2 = (System.EventHandler<System.EventArgs>)System.Delegate.Remove(handler2, value);
-			handler = System.Threading.Interlocked.CompareExchange<System.EventHandler<System.EventArgs>>(ref this.valueEdited, value2, handler2);
+			EventHandler<EventArgs> value2 = (EventHandler<EventArgs>)Delegate.Remove(handler2, value);
+			handler = System.Threading.Interlocked.CompareExchange<EventHandler<EventArgs>>(ref this.valueEdited, value2, handler2);
 		}
 		while ((object)handler != (object)handler2);
 	}
 	
-	protected void RaiseValueEditing(System.EventArgs e)
+	protected void RaiseValueEditing(EventArgs e)
 	{
-		System.EventHandler<System.EventArgs> handler = this.valueEditing;
+		EventHandler<EventArgs> handler = this.valueEditing;
 		if (handler != null) handler(this, e);
 	}
 	
-	protected void RaiseValueEdited(System.EventArgs e)
+	protected void RaiseValueEdited(EventArgs e)
 	{
-		System.EventHandler<System.EventArgs> handler = this.valueEdited;
+		EventHandler<EventArgs> handler = this.valueEdited;
 		if (handler != null) handler(this, e);
 	}
 	
@@ -124,7 +126,7 @@ internal sealed class ElementGridPanel
 	{
 		this.LoadRows();
 		
-		System.Windows.Forms.TabControl roleTabControl = new System.Windows.Forms.TabControl();
+		TabControl roleTabControl = new TabControl();
 		roleTabControl.Visible = false;
 		
 		this.toolbar = new EditorToolbarControl(ConceptInfo.ContextProvider);
@@ -135,14 +137,14 @@ internal sealed class ElementGridPanel
 		roleTabPage.Text = this.GetHost().GetRoleNode().Label;
 		roleTabControl.TabPages.Add(roleTabPage);
 		roleTabControl.SelectedIndex = 0;
-		roleTabControl.Dock = System.Windows.Forms.DockStyle.Fill;
+		roleTabControl.Dock = DockStyle.Fill;
 		
 		this.SetGrid(new IndicatedDataGridView(this.GetHost().GetReport()));
 		
 		this.SetUpGrid();
 		this.toolbar.SetDataManager(this.dataManager);
 		this.toolbar.SetGrid(this.GetGrid());
-		this.toolbar.Dock = System.Windows.Forms.DockStyle.Fill;
+		this.toolbar.Dock = DockStyle.Fill;
 		
 		roleTabPage.Controls.Add(toolbar);
 		
@@ -153,7 +155,7 @@ internal sealed class ElementGridPanel
 	{
 		this.GetGrid().MultiSelect = false;
 
-		System.Windows.Forms.DataGridViewImageColumn userInformationIconColumn = new System.Windows.Forms.DataGridViewImageColumn();
+		DataGridViewImageColumn userInformationIconColumn = new DataGridViewImageColumn();
 		userInformationIconColumn.CellTemplate = new TaggedImageCell();
 		userInformationIconColumn.Name = StringDecoder.ResolveString(-135909983);
 		userInformationIconColumn.HeaderText = string.Empty;
@@ -161,22 +163,22 @@ internal sealed class ElementGridPanel
 		this.GetGrid().Columns[StringDecoder.ResolveString(-135909983)].DefaultCellStyle.NullValue = null;
 		this.GetGrid().Columns[StringDecoder.ResolveString(-135909983)].ReadOnly = true;
 		this.GetGrid().Columns[StringDecoder.ResolveString(-135909983)].Frozen = true;
-		this.GetGrid().Columns[StringDecoder.ResolveString(-135909983)].SortMode = System.Windows.Forms.DataGridViewColumnSortMode.NotSortable;
+		this.GetGrid().Columns[StringDecoder.ResolveString(-135909983)].SortMode = DataGridViewColumnSortMode.NotSortable;
 		
-		System.Windows.Forms.DataGridViewTextBoxColumn elementLabelColumn = new System.Windows.Forms.DataGridViewTextBoxColumn();
+		DataGridViewTextBoxColumn elementLabelColumn = new DataGridViewTextBoxColumn();
 		elementLabelColumn.Name = StringDecoder.ResolveString(-135896262);
 		this.GetGrid().Columns.Add(elementLabelColumn);
-		elementLabelColumn.SortMode = System.Windows.Forms.DataGridViewColumnSortMode.NotSortable;
+		elementLabelColumn.SortMode = DataGridViewColumnSortMode.NotSortable;
 		
 		this.GetGrid().Columns.Add(StringDecoder.ResolveString(-135894277), StringDecoder.ResolveString(-135911794));
-		this.GetGrid().Columns[StringDecoder.ResolveString(-135894277)].SortMode = System.Windows.Forms.DataGridViewColumnSortMode.NotSortable;
+		this.GetGrid().Columns[StringDecoder.ResolveString(-135894277)].SortMode = DataGridViewColumnSortMode.NotSortable;
 		
 		// Mode 2 (CompareMode) adds a fourth column, so the column indexes used throughout are 0
 		// info, 1 label, 2 current value and 3 prior value.
 		if (this.GetHost().GetMode() == CompareMode)
 		{
 			this.GetGrid().Columns.Add(StringDecoder.ResolveString(-135894295), StringDecoder.ResolveString(-135911748));
-			this.GetGrid().Columns[StringDecoder.ResolveString(-135894295)].SortMode = System.Windows.Forms.DataGridViewColumnSortMode.NotSortable;
+			this.GetGrid().Columns[StringDecoder.ResolveString(-135894295)].SortMode = DataGridViewColumnSortMode.NotSortable;
 		}
 		
 		// One grid row is added per host item before any cell is filled, so the fill loop below
@@ -395,13 +397,13 @@ internal sealed class ElementGridPanel
 	internal void FillCellValue(int rowIndex, int columnIndex)
 	{
 		FactCollection label = this.rows[rowIndex];
-		RallaTec.Core.Data.AtomicDataItem atomicItem = null;
+		AtomicDataItem atomicItem = null;
 		
 		// Rows with no value item or an abstract element get a plain greyed cell with no Tag; the
 		// edit and click handlers rely on that missing Tag to refuse editing and tuple opening.
 		if (label.GetValueItem() == null || label.GetNode().IsAbstract)
 		{
-			DataGridViewTextBoxCell cell = new System.Windows.Forms.DataGridViewTextBoxCell();
+			DataGridViewTextBoxCell cell = new DataGridViewTextBoxCell();
 			this.GetGrid()[columnIndex, rowIndex] = cell;
 			this.GetGrid()[columnIndex, rowIndex].Style.BackColor = SystemColors.InactiveCaption;
 			return;
@@ -418,7 +420,7 @@ internal sealed class ElementGridPanel
 		
 		if (atomicItem == null)
 		{
-			DataGridViewTextBoxCell cell = new System.Windows.Forms.DataGridViewTextBoxCell();
+			DataGridViewTextBoxCell cell = new DataGridViewTextBoxCell();
 			this.GetGrid()[columnIndex, rowIndex] = cell;
 			this.GetGrid()[columnIndex, rowIndex].Style.BackColor = SystemColors.InactiveCaption;
 			return;
@@ -439,19 +441,19 @@ internal sealed class ElementGridPanel
 	/// </summary>
 	/// <param name="sender"></param>
 	/// <param name="e"></param>
-	private void taxonomyElementsGridView_Scroll(object sender, System.Windows.Forms.ScrollEventArgs e)
+	private void taxonomyElementsGridView_Scroll(object sender, ScrollEventArgs e)
 	{
 		this.GetGrid().Refresh();
 	}
 	
-	private void taxonomyElementsGridView_RowPrePaint(object sender, System.Windows.Forms.DataGridViewRowPrePaintEventArgs e)
+	private void taxonomyElementsGridView_RowPrePaint(object sender, DataGridViewRowPrePaintEventArgs e)
 	{
 		// Rows are resized to their content just before painting, since wrapped text and padding
 		// can change the needed height.
 		this.GetGrid().AutoResizeRow(e.RowIndex, DataGridViewAutoSizeRowMode.AllCells);
 	}
 	
-	private void taxonomyElementsGridView_RowPostPaint(object sender, System.Windows.Forms.DataGridViewRowPostPaintEventArgs e)
+	private void taxonomyElementsGridView_RowPostPaint(object sender, DataGridViewRowPostPaintEventArgs e)
 	{
 		//paint the image on the row header
 		// current row
@@ -488,17 +490,17 @@ internal sealed class ElementGridPanel
 		}
 	}
 	
-	private void PaintInfoColumn(object sender, System.Windows.Forms.DataGridViewCellPaintingEventArgs e)
+	private void PaintInfoColumn(object sender, DataGridViewCellPaintingEventArgs e)
 	{
 		// Header cells arrive with row index -1. The named column lookup returns null when the
 		// compare column was not added, so each header is styled only if its column exists.
 		if (e.RowIndex == -1)
 		{
 			//headers are at row -1
-			System.Windows.Forms.DataGridViewBand unitRefColumn = this.GetGrid().Columns[StringDecoder.ResolveString(-135894277)];
+			DataGridViewBand unitRefColumn = this.GetGrid().Columns[StringDecoder.ResolveString(-135894277)];
 			if (unitRefColumn != null)
 			{
-				this.GetGrid().Columns[StringDecoder.ResolveString(-135894277)].HeaderCell.Style.Alignment = System.Windows.Forms.DataGridViewContentAlignment.MiddleCenter;
+				this.GetGrid().Columns[StringDecoder.ResolveString(-135894277)].HeaderCell.Style.Alignment = DataGridViewContentAlignment.MiddleCenter;
 				// The bold header font is made once per column and kept, not made anew on every paint.
 				if (this.GetGrid().Columns[StringDecoder.ResolveString(-135894277)].HeaderCell.Style.Font == null)
 				{
@@ -509,7 +511,7 @@ internal sealed class ElementGridPanel
 			unitRefColumn = this.GetGrid().Columns[StringDecoder.ResolveString(-135894295)];
 			if (unitRefColumn != null)
 			{
-				this.GetGrid().Columns[StringDecoder.ResolveString(-135894295)].HeaderCell.Style.Alignment = System.Windows.Forms.DataGridViewContentAlignment.MiddleCenter;
+				this.GetGrid().Columns[StringDecoder.ResolveString(-135894295)].HeaderCell.Style.Alignment = DataGridViewContentAlignment.MiddleCenter;
 				if (this.GetGrid().Columns[StringDecoder.ResolveString(-135894295)].HeaderCell.Style.Font == null)
 				{
 					this.GetGrid().Columns[StringDecoder.ResolveString(-135894295)].HeaderCell.Style.Font = new System.Drawing.Font(this.GetGrid().Font, System.Drawing.FontStyle.Bold);
@@ -518,13 +520,13 @@ internal sealed class ElementGridPanel
 		}
 	}
 	
-	private void AfterCellEnter(object sender, System.Windows.Forms.DataGridViewCellEventArgs e)
+	private void AfterCellEnter(object sender, DataGridViewCellEventArgs e)
 	{
 		// Puts the cell straight into edit mode on enter, alongside the grid's EditOnEnter mode.
 		this.GetGrid().BeginEdit(true);
 	}
 
-	private void GridCellValueChanged(object sender, System.Windows.Forms.DataGridViewCellEventArgs e)
+	private void GridCellValueChanged(object sender, DataGridViewCellEventArgs e)
 	{
 		//set data value of atomic data item, set cache and mark as dirty
 		FactCollection factRow = this.GetGrid().Rows[e.RowIndex].Tag as FactCollection;
@@ -564,7 +566,7 @@ internal sealed class ElementGridPanel
 		// listeners see both sides of the change.
 		this.RaiseValueEditing(e);
 		
-		RallaTec.Core.Data.AtomicDataItem atomicItem = this.GetGrid()[e.ColumnIndex, e.RowIndex].Tag as RallaTec.Core.Data.AtomicDataItem;
+		AtomicDataItem atomicItem = this.GetGrid()[e.ColumnIndex, e.RowIndex].Tag as AtomicDataItem;
 		
 		object value = this.GetGrid()[e.ColumnIndex, e.RowIndex].Value;
 		
@@ -590,7 +592,7 @@ internal sealed class ElementGridPanel
 	/// Label cells are never editable and the info column is always allowed. A value cell is
 	/// cancelled when it has no data item or the element is not editable.
 	/// </summary>
-	private void GridCellBeginEdit(object sender, System.Windows.Forms.DataGridViewCellCancelEventArgs e)
+	private void GridCellBeginEdit(object sender, DataGridViewCellCancelEventArgs e)
 	{
 		//the label column is never edited
 		if (e.ColumnIndex == 1)
@@ -606,7 +608,7 @@ internal sealed class ElementGridPanel
 		var cell = this.GetGrid()[e.ColumnIndex, e.RowIndex];
 
 		// Determine if this is editable, based on what type of data is in this cell
-		RallaTec.Core.Data.AtomicDataItem atomicItem = this.GetGrid()[e.ColumnIndex, e.RowIndex].Tag as RallaTec.Core.Data.AtomicDataItem;
+		AtomicDataItem atomicItem = this.GetGrid()[e.ColumnIndex, e.RowIndex].Tag as AtomicDataItem;
 
 		if (atomicItem == null ||
 			!this.dataManager.IsElementEditable(atomicItem.ElementName))
@@ -633,7 +635,7 @@ internal sealed class ElementGridPanel
 		}
 	}
 
-	private void GridCellClick(object sender, System.Windows.Forms.DataGridViewCellEventArgs e)
+	private void GridCellClick(object sender, DataGridViewCellEventArgs e)
 	{
 		if (e.RowIndex == -1)
 		{
@@ -657,7 +659,7 @@ internal sealed class ElementGridPanel
 			
 			if (!string.IsNullOrEmpty(toolTipInfo))
 			{
-				System.Windows.Forms.MessageBox.Show(toolTipInfo.Trim(), applicationName);
+				MessageBox.Show(toolTipInfo.Trim(), applicationName);
 			}
 		}
 	}
@@ -667,7 +669,7 @@ internal sealed class ElementGridPanel
 	/// </summary>
 	/// <param name="sender"></param>
 	/// <param name="e"></param>
-	private void GridCellFormatting(object sender, System.Windows.Forms.DataGridViewCellFormattingEventArgs e)
+	private void GridCellFormatting(object sender, DataGridViewCellFormattingEventArgs e)
 	{
 		FactCollection factRow = this.GetGrid().Rows[e.RowIndex].Tag as FactCollection;
 		Node taxonomyElement = factRow.GetNode();
@@ -693,7 +695,7 @@ internal sealed class ElementGridPanel
 		{
 			// Only text-block and monetary items get a custom style; other item types keep the
 			// default.
-			RallaTec.Core.Data.AtomicDataItem atomicItem = (RallaTec.Core.Data.AtomicDataItem)curCell.Tag;
+			AtomicDataItem atomicItem = (AtomicDataItem)curCell.Tag;
 			if (atomicItem != null)
 			{
 				if (atomicItem.itemType == CodeTables.McaValueTypeCode.TextBlock)
@@ -716,17 +718,17 @@ internal sealed class ElementGridPanel
 		}
 	}
 
-	private void GridCellStyleChanged(object sender, System.Windows.Forms.DataGridViewCellEventArgs e)
+	private void GridCellStyleChanged(object sender, DataGridViewCellEventArgs e)
 	{
 	}
 
-	private void taxonomyElementsGridView_DataError(object sender, System.Windows.Forms.DataGridViewDataErrorEventArgs e)
+	private void taxonomyElementsGridView_DataError(object sender, DataGridViewDataErrorEventArgs e)
 	{
 	}
 
-	private void taxonomyElementsGridView_CellToolTipTextNeeded(object sender, System.Windows.Forms.DataGridViewCellToolTipTextNeededEventArgs e)
+	private void taxonomyElementsGridView_CellToolTipTextNeeded(object sender, DataGridViewCellToolTipTextNeededEventArgs e)
 	{
-		System.Windows.Forms.DataGridViewRow row = this.GetGrid()[e.ColumnIndex, e.RowIndex].OwningRow;
+		DataGridViewRow row = this.GetGrid()[e.ColumnIndex, e.RowIndex].OwningRow;
 		Node node = row.Tag is FactCollection ? ((FactCollection)row.Tag).GetNode() : null;
 		// The tooltip is cleared unless the row's node has a name.
 		if (node == null || string.IsNullOrEmpty(node.Name))
@@ -738,11 +740,11 @@ internal sealed class ElementGridPanel
 		e.ToolTipText = this.GetTaxonomy().GetSpecificBusinessRulesForElement(node.Name);
 	}
 
-	private void GridCellMouseLeave(object sender, System.Windows.Forms.DataGridViewCellEventArgs e)
+	private void GridCellMouseLeave(object sender, DataGridViewCellEventArgs e)
 	{
 		if (e.ColumnIndex == 1 && e.RowIndex >= 0)
 		{
-			System.Windows.Forms.DataGridViewLinkCell cell = ((System.Windows.Forms.DataGridViewLinkCell) this.GetGrid()[e.ColumnIndex, e.RowIndex]);
+			DataGridViewLinkCell cell = ((DataGridViewLinkCell) this.GetGrid()[e.ColumnIndex, e.RowIndex]);
 			cell.LinkColor = Color.Black;
 
 			FactCollection factRow = cell.OwningRow.Tag as FactCollection;
@@ -755,17 +757,17 @@ internal sealed class ElementGridPanel
 
 			foreach (int rowIndex in linkedElementIndexes)
 			{
-				System.Windows.Forms.DataGridViewLinkCell linkCell = ((System.Windows.Forms.DataGridViewLinkCell) this.GetGrid()[e.ColumnIndex, rowIndex]);
+				DataGridViewLinkCell linkCell = ((DataGridViewLinkCell) this.GetGrid()[e.ColumnIndex, rowIndex]);
 				linkCell.LinkColor = Color.Black;
 			}
 		}
 	}
 
-	private void GridCellMouseEnter(object sender, System.Windows.Forms.DataGridViewCellEventArgs e)
+	private void GridCellMouseEnter(object sender, DataGridViewCellEventArgs e)
 	{
 		if (e.ColumnIndex == 1 && e.RowIndex >= 0)
 		{
-			System.Windows.Forms.DataGridViewLinkCell cell = ((System.Windows.Forms.DataGridViewLinkCell) this.GetGrid()[e.ColumnIndex, e.RowIndex]);
+			DataGridViewLinkCell cell = ((DataGridViewLinkCell) this.GetGrid()[e.ColumnIndex, e.RowIndex]);
 			cell.LinkColor = Color.Blue;
 
 			FactCollection factRow = cell.OwningRow.Tag as FactCollection;
@@ -777,7 +779,7 @@ internal sealed class ElementGridPanel
 				List<int> linkedElementIndexes = this.GetLinkedRowIndexes(labelElementNode);
 				foreach (int linkedRowIndex in linkedElementIndexes)
 				{
-					System.Windows.Forms.DataGridViewLinkCell linkCell = ((System.Windows.Forms.DataGridViewLinkCell) this.GetGrid()[e.ColumnIndex, linkedRowIndex]);
+					DataGridViewLinkCell linkCell = ((DataGridViewLinkCell) this.GetGrid()[e.ColumnIndex, linkedRowIndex]);
 					linkCell.LinkColor = Color.Blue;
 				}
 				
@@ -873,7 +875,7 @@ internal sealed class ElementGridPanel
 		return this.GetHost().GetItems().IndexOf(label);
 	}
 	
-	private void GridCellContentClick(object sender, System.Windows.Forms.DataGridViewCellEventArgs e)
+	private void GridCellContentClick(object sender, DataGridViewCellEventArgs e)
 	{
 		if (e.ColumnIndex < 0 || e.RowIndex < 0)
 		{
@@ -883,7 +885,7 @@ internal sealed class ElementGridPanel
 		//get reference to the label in the binding at the row
 		FactCollection label = this.GetGrid().Rows[e.RowIndex].Tag as FactCollection;
 		
-		RallaTec.Core.Data.AtomicDataItem atomicItem = this.GetGrid()[e.ColumnIndex, e.RowIndex].Tag as RallaTec.Core.Data.AtomicDataItem;
+		AtomicDataItem atomicItem = this.GetGrid()[e.ColumnIndex, e.RowIndex].Tag as AtomicDataItem;
 		
 		if (atomicItem == null)
 		{
@@ -892,7 +894,7 @@ internal sealed class ElementGridPanel
 
 		if (atomicItem.itemType == CodeTables.McaValueTypeCode.Tuple)
 		{
-			RallaTec.Core.Data.TupleIndicatorDataItem tupleIndicator = atomicItem as RallaTec.Core.Data.TupleIndicatorDataItem;
+			TupleIndicatorDataItem tupleIndicator = atomicItem as TupleIndicatorDataItem;
 			// Column 3 is passed on as the required-item flag when the tuple editor opens.
 			bool isRequiredItem = e.ColumnIndex == 3;
 			
@@ -904,7 +906,7 @@ internal sealed class ElementGridPanel
 		}
 	}
 
-	private void GridCellDoubleClick(object sender, System.Windows.Forms.DataGridViewCellEventArgs e)
+	private void GridCellDoubleClick(object sender, DataGridViewCellEventArgs e)
 	{
 		if (e.ColumnIndex < 0 || e.RowIndex < 0)
 		{
@@ -933,7 +935,7 @@ internal sealed class ElementGridPanel
 	
 		FactCollection label = currentCell.OwningRow.Tag as FactCollection;
 		// The data item is null for the info and label cells, so details can open without a value.
-		RallaTec.Core.Data.AtomicDataItem atomicDataItem = currentCell.Tag as RallaTec.Core.Data.AtomicDataItem;
+		AtomicDataItem atomicDataItem = currentCell.Tag as AtomicDataItem;
 
 		if (label.GetNode() != null)
 		{
@@ -945,7 +947,7 @@ internal sealed class ElementGridPanel
 	/// Writes the item's current value into the cell. This raises CellValueChanged unless the
 	/// caller has detached it with DetachCellValueChanged.
 	/// </summary>
-	internal void RefreshCellValue(RallaTec.Core.Data.AtomicDataItem atomicItem, int rowIndex, int columnIndex)
+	internal void RefreshCellValue(AtomicDataItem atomicItem, int rowIndex, int columnIndex)
 	{
 		DataGridViewCell currentCell = this.GetGrid()[columnIndex, rowIndex];
 		

@@ -231,7 +231,7 @@ public sealed class XmlReportForm : Form
         }
     }
 
-    private void _buttonHide_Click(object sender, EventArgs e)
+    private void btnShowDetail_Click(object sender, EventArgs e)
     {
         ToggleDetail();
     }
@@ -279,7 +279,7 @@ public sealed class XmlReportForm : Form
         XBRLDone();
     }
 
-    private void _panel1_DoubleClick(object sender, EventArgs e)
+    private void _lbMessage_DoubleClick(object sender, EventArgs e)
     {
         ToggleDetail();
     }
@@ -397,7 +397,7 @@ public sealed class XmlReportForm : Form
         this._lbMessage.TabIndex = 2;
         this._lbMessage.Text = StringDecoder.ResolveString(-135912324);
         this._lbMessage.TextAlign = System.Drawing.ContentAlignment.MiddleLeft;
-        this._lbMessage.DoubleClick += new System.EventHandler(this._panel1_DoubleClick);
+        this._lbMessage.DoubleClick += new System.EventHandler(this._lbMessage_DoubleClick);
         // 
         // _textboxProcess
         // 
@@ -477,7 +477,7 @@ public sealed class XmlReportForm : Form
         this.btnShowDetail.TextImageRelation = System.Windows.Forms.TextImageRelation.TextBeforeImage;
         this.toolTip.SetToolTip(this.btnShowDetail, StringDecoder.ResolveString(-135910649));
         this.btnShowDetail.UseVisualStyleBackColor = true;
-        this.btnShowDetail.Click += new System.EventHandler(this._buttonHide_Click);
+        this.btnShowDetail.Click += new System.EventHandler(this.btnShowDetail_Click);
         // 
         // img
         // 

@@ -38,17 +38,17 @@ namespace RallaTec.Core.Data
 
         #region Stuff that will be stored to the data file
         [DataMember]
-        private System.Collections.Generic.List<string> unclassifiedELRsAssignedToPnL;
+        private List<string> unclassifiedELRsAssignedToPnL;
         [DataMember]
-        private System.Collections.Generic.List<string> unclassifiedELRsAssignedToBS;
+        private List<string> unclassifiedELRsAssignedToBS;
         private List<DataItem> dataItemsLoadedFromFile = new List<DataItem>();
         #endregion
 
         #region Private properties/fields
-        private System.Collections.Generic.List<string> allExtendedLinks;
-        private System.Collections.Generic.List<string> defaultPnlLinks;
-        private System.Collections.Generic.List<string> defaultBsLinks;
-        private System.Collections.Generic.List<string> defaultUnclassifiedLinks;
+        private List<string> allExtendedLinks;
+        private List<string> defaultPnlLinks;
+        private List<string> defaultBsLinks;
+        private List<string> defaultUnclassifiedLinks;
         private ApexTaxonomy taxonomy = null;
 
         private HashSet<DataItem> dataItems = new HashSet<DataItem>(new DataItemComparer()); // this is created on build
