@@ -95,15 +95,15 @@ public static class CellFactory
         return CellStyleCache[styleKey];
     }
 
-    public static DataGridViewCellStyle BuildElementStyle(Node elt, int dataGridViewRowHieLevel, bool labelCell, bool requiredNode, bool childRequiredNode, bool ypAxisNode, bool expandNode, DataGridViewCellStyle defaultStyle)
+    public static DataGridViewCellStyle BuildElementStyle(Node elt, int dataGridViewRowHieLevel, bool lastYear, bool readOnly, bool editMode, bool negative, bool summation, DataGridViewCellStyle defaultStyle)
     {
         DataGridViewCellStyle ret = new DataGridViewCellStyle(defaultStyle);
         ret.BackColor = Color.White;
 
         // The key includes the period and balance types because both change the colors and the
         // number format.
-        String styleKey = "CellStyle" + dataGridViewRowHieLevel.ToString() + StringDecoder.ResolveString(-135896266) + labelCell.ToString() + requiredNode.ToString() + childRequiredNode.ToString()
-                                        + ypAxisNode.ToString() + expandNode.ToString() + elt.PeriodType + elt.BalanceType;
+        String styleKey = "CellStyle" + dataGridViewRowHieLevel.ToString() + StringDecoder.ResolveString(-135896266) + lastYear.ToString() + readOnly.ToString() + editMode.ToString()
+                                        + negative.ToString() + summation.ToString() + elt.PeriodType + elt.BalanceType;
         if (CellStyleCache.ContainsKey(styleKey))
         {
             return CellStyleCache[styleKey];
@@ -117,7 +117,7 @@ public static class CellFactory
 
         ret.Alignment = DataGridViewContentAlignment.MiddleRight;
 
-        if (expandNode)
+        if (summation)
         {
             ret.Font = new Font("Tahoma", defaultStyle.Font.Size, FontStyle.Bold);
         }
@@ -137,10 +137,10 @@ public static class CellFactory
                 ret.ForeColor = DebitColor;
             }
         }
-        // Non-required nodes use currency formatting with the symbol removed and negatives shown
-        // in parentheses. For example, -1234.5 shows as (1,234.50), while required child nodes
-        // show -1,234.50.
-        if (!childRequiredNode)
+        // Outside edit mode, currency formatting with the symbol removed shows negatives in
+        // parentheses. For example, -1234.5 shows as (1,234.50), while a cell in edit mode
+        // shows -1,234.50.
+        if (!editMode)
         {
             var provider = new CultureInfo("En-Us", true).NumberFormat;
             provider.CurrencyNegativePattern = 0; //(-$ becomes ($
