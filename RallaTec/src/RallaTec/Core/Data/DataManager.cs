@@ -350,11 +350,11 @@ namespace RallaTec.Core.Data
             // updated totals.
             foreach (var processedADI in processedAdis)
             {
-                var di2 = processedADI.ProcessedDataItem;
-                var change2 = processedADI.Change;
+                var item = processedADI.ProcessedDataItem;
+                var itemChange = processedADI.Change;
 
-                var newVal = di2.Value.GetDecimalForCalculation() + change2;
-                var m = CodeTables.CreateMcaValueForMcaValueTypeCode(di2.itemType);
+                var newVal = item.Value.GetDecimalForCalculation() + itemChange;
+                var m = CodeTables.CreateMcaValueForMcaValueTypeCode(item.itemType);
                 m.SetValue(newVal);
 
                 bool setNull = false;
@@ -365,7 +365,7 @@ namespace RallaTec.Core.Data
                 {
                     if (newValueIsNull)
                     {
-                        setNull = AreAllImmediateChildrenNull(di2);
+                        setNull = AreAllImmediateChildrenNull(item);
                     }
                 }
 
@@ -374,7 +374,7 @@ namespace RallaTec.Core.Data
                     m.SetNull();
                 }
 
-                di2.Value = m;
+                item.Value = m;
             }
         }
 
