@@ -10,7 +10,7 @@ public sealed class XmlReportForm : Form
     /// The report is built off the UI thread by the BackgroundWorker; this form only reacts to its
     /// progress and completion events.
     /// </summary>
-    ElrWorkspace _manager;
+    ElrWorkspace _workspace;
     ReportBuilder _reportBuilder;
     XmlDocument _xmlDoc;
 
@@ -44,28 +44,28 @@ public sealed class XmlReportForm : Form
         InitializeComponent();
         // Mono gives the top-docked panels no preferred width, so the form keeps its designed size.
         this.AutoSize = false;
-        this.ReportSeries = workspace;
+        this.Workspace = workspace;
         // The builder receives the form's worker so it can report progress and observe
         // cancellation through it.
         _reportBuilder = new ReportBuilder(workspace.DataManager, workspace, workspace.DataManager.contexts, _backgroundWorker);
         InitialXBRL();
     }
 
-    ElrWorkspace ReportSeries
+    ElrWorkspace Workspace
     {
         get
         {
-            return _manager;
+            return _workspace;
         }
         set
         {
-            _manager = value;
+            _workspace = value;
             // The title is reset first so repeated assignments do not keep appending the workspace
             // name.
             base.Text = Res.E;
-            if (_manager != null)
+            if (_workspace != null)
             {
-                this.Text = this.Text + Res.F + ReportSeries.GetDocumentName();
+                this.Text = this.Text + Res.F + Workspace.GetDocumentName();
             }
         }
     }
@@ -117,7 +117,7 @@ public sealed class XmlReportForm : Form
             MessageBox.Show(Res.G, this.ProductName);
             return;
         }
-        saveFileDialog1.FileName = ReportSeries.GetDocumentName();
+        saveFileDialog1.FileName = Workspace.GetDocumentName();
         DialogResult result = saveFileDialog1.ShowDialog();
         if (result == DialogResult.OK)
         {
